@@ -1,0 +1,11 @@
+using System;
+
+
+/// <summary>
+/// JSON wrapper around the entries list.
+/// </summary>
+[Serializable]
+public class ElementQLeaderboardElementEntriesWrapper : JsonWrapper
+{
+    public ElementQLeaderboardElementEntries data;
+}

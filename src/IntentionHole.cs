@@ -1,0 +1,57 @@
+/// <summary>
+/// Intention hole.  
+/// Data relvant to Intention games.
+/// Assigned to the mmgame entry
+/// </summary>
+[JsonDataClass(true, true, true)]
+[UnityEngine.AddComponentMenu("")]
+public class IntentionHole : PoolJson
+{
+    public IntentionHole() : base() { }
+
+
+    [JsonDataField] [DefaultNameField]
+    public string holeName;
+
+    /// <summary>
+    /// Hole in Course not pool hole
+    /// </summary>
+    [JsonDataField("0")]
+    public int holeNumber;
+
+    [JsonDataField("0f")]
+    public float trophyThreshold1 = 0;
+
+    [JsonDataField("0f")]
+    public float trophyThreshold2 = 0;
+
+    [JsonDataField("0f")]
+    public float trophyThreshold3 = 0;
+
+    [JsonDataField("0f")]
+    public float trophyThreshold4 = 0;
+
+    /// <summary>
+    /// Ordered intention shot entries for this hole.
+    /// </summary>
+    [RequireType(typeof(IntentionShotEntry))]
+    [JsonDataField]
+    public ManagedEntryRef[] shotData;
+    
+	/// <summary>
+	/// Initial values set in code by Class constructor to aid in data initialization
+	/// </summary>
+    public override void OnJsonSpawn() 
+    {
+
+    }
+
+	/// <summary>
+	/// Callback for Unity Engines OnDestroy, allows behaviors to cleanup on destruction.
+	/// </summary>
+	public override void OnDespawn()
+	{
+	}
+	
+
+}

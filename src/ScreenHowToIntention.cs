@@ -1,0 +1,24 @@
+using UnityEngine;
+
+
+[AddComponentMenu("")]
+public class ScreenHowToIntention : PoolScreen
+{
+    public ScreenHowToIntention()
+        : base()
+    {
+        // Drawn at the normal screen depth.
+        this.depth = new Depth( Depth.DepthEnum.ScreenDepth );
+    }
+
+
+    public override void OnScreenSpawn()
+    {
+        
+    }
+    
+    public override void OnDespawn()
+    {
+        
+    }
+}
