@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// penalties and bonuses to currentScore, then turns the result into a score, trophies and saved
 /// progress.
 /// </summary>
-public class AdaptabilityGameManager : THINQGameManager
+public class AdaptabilityGameManager : OBROVIOGameManager
 {
 	/*				Private Members					*/
 	private int currentMazeIndex = -1;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class AttentionGameManager : THINQGameManager
+public class AttentionGameManager : OBROVIOGameManager
 {
 
 	public AttentionEngine myAttentionEngine;

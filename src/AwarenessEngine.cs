@@ -7,6 +7,8 @@ using GameData;
 public class AwarenessEngine : MonoBehaviour
 {
   public static float[] ZLayers = new float[10] { 1950f, 2002f, 2005f, 2010f, 2010.5f, 2011f, 2012f, 2017.5f, 2018f, 2020f };
+  public const int FLAG_WHEEL_HIGHTLIGHT_NONE = 0, FLAG_WHEEL_HIGHTLIGHT_ALL = 1, FLAG_WHEEL_HIGHTLIGHT_WIND = 2, FLAG_WHEEL_HIGHTLIGHT_SIZE = 3, FLAG_WHEEL_HIGHTLIGHT_COLOR = 4;
+  public const int FLAG_WHEEL_SECTION_NONE = 0, FLAG_WHEEL_SECTION_PLACE = 1, FLAG_WHEEL_SECTION_WIND = 2, FLAG_WHEEL_SECTION_SIZE = 3, FLAG_WHEEL_SECTION_HEIGHT = 5;
 
   private GameStateData workingData;
   public FlagEditUI flagEditUI;

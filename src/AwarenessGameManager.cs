@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// Runs one hole of the flag-memory game: each shot is a state, the score picks the next shot, and
 /// the hole ends when no next shot exists.
 /// </summary>
-public class AwarenessGameManager : THINQGameManager
+public class AwarenessGameManager : OBROVIOGameManager
 {
 	
 	private AwarenessEngine					engine;

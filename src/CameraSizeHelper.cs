@@ -1,23 +1,5 @@
 using UnityEngine;
 
-#region ENUMS
-/// <summary>
-/// Listed roughly from narrow to wide; NotSupported makes SetSize leave cameras unchanged.
-/// </summary>
-public enum ScreenRatio
-{
-    NotSupported,
-    Aspect1X1,
-    Landscape5X4,
-    Landscape4X3,
-    Landscape2X1,
-    Landscape16X9,
-    Landscape16X10,
-    Landscape15X9,
-    Landscape3X2
-}
-#endregion
-
 /// <summary>
 /// Determine the current ratio (landscape 16:9, 5:3 etc.)
 /// Based upon the screen width and height we can determine 

@@ -13,7 +13,7 @@ public class DebugDialog {
 		data.StringTitle = title;
 		data.StringTextButton1 = button1Text;
 		data.StringTextButton2 = button2Text;
-		if ( GeneratedBuildData.instance.type != BuildType.Release ) // only show debug dialogs on non release just incase somehow get triggerred.
+		if ( GeneratedBuildData.instance.type != BuildMode.release ) // only show debug dialogs on non release just incase somehow get triggerred.
 		{
 			return DialogManager.instance.DoDialog( DialogElement.Spawn("DebugDialog", data, button1Callback, button2Callback ) );
 		}

@@ -21,7 +21,7 @@ public class DebugMenuSpawner : MonoBehaviour {
 		}
 
 		// Checked only after preseeding, as the build data may not be ready before then.
-		if(GeneratedBuildData.instance.type == BuildType.Release) {
+		if(GeneratedBuildData.instance.type == BuildMode.release) {
 			yield break;
 		}
 

@@ -145,7 +145,7 @@ public class Dialog : DialogElement
 
     private void CloseDialog()
     {
-        DialogManager.instance.CloseActiveDialog();
+        DialogManager.instance.CloseActiveDialog(true);
     }
 
 

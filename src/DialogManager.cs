@@ -11,6 +11,7 @@ public class DialogData {
 /// </summary>
 public struct DialogHandle {
     public int id;
+    public static readonly DialogHandle Null = new DialogHandle(0);
 
     public DialogHandle(int id) {
         this.id = id;

@@ -40,6 +40,7 @@ public enum AdaptabilityTileType
 	
 	Green = 8,
 	Hole = 9,		
+	Exterior = 10, Tunnel = 11, None = 12,
 }
 
 public enum AdaptabilityTileFacing
@@ -100,6 +101,7 @@ public enum AdaptabilityDistractionType
 	// types of map rotation
 	MapZoom = 6,
 	MapSpin = 7,
+	MapRotate = 8,
 }
 
 public enum AdaptabilityObstructionType
@@ -109,6 +111,7 @@ public enum AdaptabilityObstructionType
 	Wind = 0,
 	Sprinkler = 1,
 	Bonus = 2,
+	Puck = 3,
 }
 
 public enum AdaptabilitySoundEffects
@@ -150,6 +153,7 @@ public enum AwarenessModeState
 	Inactive = 1,
 	Answering = 2,
 	EditingFlag = 3,
+	PreStart = 4,
 }
 
 public enum ExperienceEvent
@@ -177,6 +181,7 @@ public enum GameMode
 	Walkthrough = 3,
 	Demo = 4,
 	Competition = 5,
+	DailyTraining = 6,
 }
 
 public enum HoleCompleteIndex
@@ -368,8 +373,9 @@ public enum ScreenRatio
 
 public enum TerrainQuality { Unset = -1, Low, Medium, High }
 
+namespace OBROVIO.Common {
 [Serializable]
-public enum THINQGameID
+public enum OBROVIOGameID
 {
     Invalid = -1,
     Meta = 0,
@@ -377,7 +383,10 @@ public enum THINQGameID
     Awareness = 2,
     Synchronicity = 3,
     Intention = 4,
-    Adaptability = 5
+    Adaptability = 5,
+    Average = 6,
+    Overall = Average
+}
 }
 
 [Serializable]

@@ -219,7 +219,7 @@ public class GameManager : MonoBehaviour
 	internal MenuState currentMenu = MenuState.Invalid;
 	internal WalkthroughState currentWalkthroughState = WalkthroughState.Invalid;
 	
-	internal ObroVioGameScoreRecord currentGameScoreRecord = new ObroVioGameScoreRecord();
+	internal ThinQGameScoreRecord currentGameScoreRecord = new ThinQGameScoreRecord();
 	private int[] qScoreProgressInitialCounts = new int[5];
 	private int[] leaderboardsProgressInitialCounts = new int[5];
 
@@ -1305,6 +1305,7 @@ void ExitState() {
 		case GameState.Invalid: break;
 		case GameState.Startup:
 			if( initialized && !UpsightHelper.instance.Working ){
+				if( Preloader.instance != null ){ Preloader.instance.Deactivate(); }
 				m_playerID = GameSaveableData.instance.ReadPlayerIDFromPrefs(); 
 				if( m_playerID > 0 ) {
 					SubscriptionManager.instance.CurrentMembershipLevel = MembershipLevel.Unknown;
@@ -2069,7 +2070,7 @@ void ExitState() {
 				RewardRecord dailyTrainingRecord = GameSaveableData.instance.GetDailyTraining( game );
 				int trainingHoleNumber = 0;
 				bool completed = false;
-				if( dailyTrainingRecord.holeNumber > 0 && ObroVioUtility.DateIsToday( dailyTrainingRecord.date ) ){
+				if( dailyTrainingRecord.holeNumber > 0 && ThinQUtility.DateIsToday( dailyTrainingRecord.date ) ){
 					trainingHoleNumber = dailyTrainingRecord.holeNumber;
 					completed = true;
 				} else {
@@ -2098,7 +2099,7 @@ void ExitState() {
 			int index = GetTrainingElementIndex( game );
 			if( index >= 0 && index < trainingEntries.Count ) {
 				GameListElement gle = trainingEntries[ index ];
-				if( r.holeNumber > 0 && ObroVioUtility.DateIsToday( r.date ) ){
+				if( r.holeNumber > 0 && ThinQUtility.DateIsToday( r.date ) ){
 					gle.completed = true;
 					completedThisCycle++;
 				} else {
@@ -2141,7 +2142,7 @@ void ExitState() {
 			Weakness weaknessRecord = GameSaveableData.instance.GetAddressWeakness( i );
 			GameListElement gle = addressWeaknessEntries[ i - 1 ]; // Dictionary; array is confusing
 			gle.game = weaknessRecord.game;
-			gle.completed = ObroVioUtility.DateIsToday( weaknessRecord.reward.date );
+			gle.completed = ThinQUtility.DateIsToday( weaknessRecord.reward.date );
 			gle.locked = !GameSaveableData.instance.CanPlayAddressWeakness( i );
 			addressWeaknessEntries[ i - 1 ] = gle;
 		}
@@ -2161,7 +2162,7 @@ void ExitState() {
 			}
 			GameListElement gle = addressWeaknessEntries[ i - 1 ];
 			gle.game = w.game;
-			gle.completed = ObroVioUtility.DateIsToday( w.reward.date );
+			gle.completed = ThinQUtility.DateIsToday( w.reward.date );
 			if( gle.completed ){ finishedCount++; }
 			gle.locked = !GameSaveableData.instance.CanPlayAddressWeakness( i );
 			addressWeaknessEntries[ i - 1 ] = gle;
@@ -2180,7 +2181,7 @@ void ExitState() {
 		Weakness w = GameSaveableData.instance.GetAddressWeakness( 1 );
 		int holeNumber = w.reward.holeNumber;
 		float lowestScore = 101;
-		if(ObroVioUtility.DateIsToday(w.reward.date) == false )
+		if(ThinQUtility.DateIsToday(w.reward.date) == false )
 		{
 			w.game = game;
 			for( int i = 0; i < holeProgress.Count; i++ ){
@@ -2192,11 +2193,11 @@ void ExitState() {
 			w.reward.holeNumber = holeNumber;
 		}
 		GameSaveableData.instance.SetAddressWeakness( 1, w );
-		addressWeaknessEntries[ 0 ] = new GameListElement( w.reward.holeNumber, w.game, ObroVioUtility.DateIsToday( w.reward.date ), id );
+		addressWeaknessEntries[ 0 ] = new GameListElement( w.reward.holeNumber, w.game, ThinQUtility.DateIsToday( w.reward.date ), id );
 
 		int nextBestHoleNumber = 0;
 		w = GameSaveableData.instance.GetAddressWeakness( 2 );
-		if( ObroVioUtility.DateIsToday( w.reward.date ) == false 
+		if( ThinQUtility.DateIsToday( w.reward.date ) == false 
 		   && GameSaveableData.instance.HasStartedAddressWeakness() == false )
 		{
 			lowestScore = 101;
@@ -2213,7 +2214,7 @@ void ExitState() {
 			w.reward.holeNumber = nextBestHoleNumber;
 		}
 		GameSaveableData.instance.SetAddressWeakness( 2, w );
-		addressWeaknessEntries[ 1 ] = new GameListElement( w.reward.holeNumber, w.game, ObroVioUtility.DateIsToday( w.reward.date ), id );
+		addressWeaknessEntries[ 1 ] = new GameListElement( w.reward.holeNumber, w.game, ThinQUtility.DateIsToday( w.reward.date ), id );
 	}
 	
 	void SetSecondaryWeakness() {
@@ -2222,7 +2223,7 @@ void ExitState() {
 		List<HoleProgress> holeProgress = GetHoleProgress( game );
 
 		Weakness w = GameSaveableData.instance.GetAddressWeakness( 3 );
-		if( ObroVioUtility.DateIsToday( w.reward.date ) == false 
+		if( ThinQUtility.DateIsToday( w.reward.date ) == false 
 		   && GameSaveableData.instance.HasStartedAddressWeakness() == false )
 		{
 			int holeNumber = 0;
@@ -2238,7 +2239,7 @@ void ExitState() {
 		}
 		GameSaveableData.instance.SetAddressWeakness( 3, w );
 
-		addressWeaknessEntries[ 2 ] = new GameListElement( w.reward.holeNumber, w.game, ObroVioUtility.DateIsToday( w.reward.date ), GetCourseIDFromGameID(game) );
+		addressWeaknessEntries[ 2 ] = new GameListElement( w.reward.holeNumber, w.game, ThinQUtility.DateIsToday( w.reward.date ), GetCourseIDFromGameID(game) );
 	}
 
 	void ConnectionFailedPopup()
@@ -2262,7 +2263,7 @@ void ExitState() {
 
 	bool shouldShowNewDay { get { 
 			if( hasShownNewDay == false && NonpremiumAccount == false ){
-				return DateTime.ParseExact( playerData.lastSyncDate, ObroVioUtility.MySQLDateFormatString, null ) < DateTime.Now.Date;
+				return DateTime.ParseExact( playerData.lastSyncDate, ThinQUtility.MySQLDateFormatString, null ) < DateTime.Now.Date;
 			} else { return false; }
 		}
 	}

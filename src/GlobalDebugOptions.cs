@@ -14,7 +14,7 @@ public class GlobalDebugOptions : GlobalCommonDebugOptions
 		{
 			if (_instance == null)
 			{
-				if (GeneratedBuildData.instance.type != BuildVariant.Store)
+				if (GeneratedBuildData.instance.type != BuildMode.release)
 				{
 					var type = typeof(GlobalDebugOptions);
 					_instance =

@@ -83,10 +83,10 @@ public class HoleCompleteScreenHandler : MonoBehaviour {
 				if(golfParScore > 0) { str = "+" + str; } else {
 						if(golfParScore == 0) { str = "E"; }
 						}
-				ObroVioUtility.SetPlaneUVFromTiledTexture(UVCoordToUse,GolfScoreNameTileWidth,GolfScoreNameTileHeight,GolfScoreName);
+				ThinQUtility.SetPlaneUVFromTiledTexture(UVCoordToUse,GolfScoreNameTileWidth,GolfScoreNameTileHeight,GolfScoreName);
 				// currentHoleNumber is 1-based and must not exceed numberOfProTips, or the lookup
 				// goes out of range.
-				ObroVioUtility.SetPlaneUVFromTiledTexture(proTipArray[currentHoleNumber-1],PTtextureTileWidth,PTtextureTileHeight,ProTip);
+				ThinQUtility.SetPlaneUVFromTiledTexture(proTipArray[currentHoleNumber-1],PTtextureTileWidth,PTtextureTileHeight,ProTip);
 				
 				// The game score is shown with three decimals; for example, 12.5 shows as
 				// "12.500".

@@ -45,3 +45,14 @@ public class MUIButtonAdvancedListObjectEntriesWrapper : JsonWrapper
 {
 	public MUIButtonAdvancedListObjectEntries data;
 }
+
+/// <summary>
+/// Pooled list element that keeps the reference to the entry it shows.
+/// </summary>
+[AddComponentMenu("")]
+[JsonDataClass(true, true, true)]
+public class MUIButtonAdvancedListObject : PoolJson
+{
+	[JsonDataField]
+	public ManagedEntryRef elementEntry;
+}

@@ -54,3 +54,13 @@ public class MUIButtonAdvancedObjectEntriesWrapper : JsonWrapper
 {
 	public MUIButtonAdvancedObjectEntries data;
 }
+
+/// <summary>
+/// Pooled button whose label its entry sets.
+/// </summary>
+[AddComponentMenu("")]
+[JsonDataClass(true, true, true)]
+public class MUIButtonAdvancedObject : PoolJson
+{
+	public MUIText Text_Button;
+}

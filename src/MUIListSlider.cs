@@ -28,7 +28,7 @@ public class MUIListSlider : MUISlider
 
 		if (Application.isPlaying && list != null)
 		{
-			if (list.scrollDirection != MUIList.eScrollDirection.Vertical)
+			if (list.scrollDirection != MUIListDirection.Vertical)
 			{
 				GeneratedPlugin.DebugLogError("MUIList only supports scrollbars with vertical lists!");
 			}

@@ -326,8 +326,7 @@ public class ScreenAdaptabilityHUD : PoolScreen
 					alpha = edgeGlowCurve.Evaluate(timeRatio);
 					if (!EdgeGlows[0].gameObject.activeInHierarchy)
 					{
-						MUIImage[] edgeGlows = EdgeGlows;
-						foreach (MUIImage glow in edgeGlows)
+						foreach (MUIImage glow in EdgeGlows)
 						{
 							glow.gameObject.SetActive(true);
 						}

@@ -170,7 +170,7 @@ public class ScreenHoleComplete : PoolScreen{
 		}
 		
 		// Removed in OnDespawn; without it a pooled respawn would add a second handler.
-		THINQSocialManager.instance.onTweetPostSucceeded += AcknowledgeSucceededTweet;
+		OBROVIOSocialManager.instance.onTweetPostSucceeded += AcknowledgeSucceededTweet;
 		
 		ShowScores();
 		SetProTip();
@@ -204,10 +204,10 @@ public class ScreenHoleComplete : PoolScreen{
 		StartCoroutine(NavButtonsPulse());
 		
 		//social buttons
-		twShare.clickCallback = () => THINQSocialManager.instance.TriggerSocialAction (THINQSocialManager.SocialActionType.ShareTwitter, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
-		fbShare.clickCallback = () => THINQSocialManager.instance.TriggerSocialAction (THINQSocialManager.SocialActionType.ShareFacebook, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
-		twChallenge.clickCallback = () => THINQSocialManager.instance.TriggerSocialAction (THINQSocialManager.SocialActionType.ChallengeTwitter, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
-		fbChallenge.clickCallback = () => THINQSocialManager.instance.TriggerSocialAction (THINQSocialManager.SocialActionType.ChallengeFacebook, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
+		twShare.clickCallback = () => OBROVIOSocialManager.instance.TriggerSocialAction (OBROVIOSocialManager.SocialActionType.ShareTwitter, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
+		fbShare.clickCallback = () => OBROVIOSocialManager.instance.TriggerSocialAction (OBROVIOSocialManager.SocialActionType.ShareFacebook, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
+		twChallenge.clickCallback = () => OBROVIOSocialManager.instance.TriggerSocialAction (OBROVIOSocialManager.SocialActionType.ChallengeTwitter, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
+		fbChallenge.clickCallback = () => OBROVIOSocialManager.instance.TriggerSocialAction (OBROVIOSocialManager.SocialActionType.ChallengeFacebook, endGameResult.gameID, endGameResult.gameHoleNumber, endGameResult.score);
 
 		if (GameManager.instance.currentGameMode == GameMode.Walkthrough || GameManager.instance.currentGameMode == GameMode.Demo)
 		{
@@ -333,7 +333,7 @@ public class ScreenHoleComplete : PoolScreen{
 	}
 	
 	public override void OnDespawn(){
-		THINQSocialManager.instance.onTweetPostSucceeded -= AcknowledgeSucceededTweet;
+		OBROVIOSocialManager.instance.onTweetPostSucceeded -= AcknowledgeSucceededTweet;
 	}
 
 }

@@ -48,7 +48,7 @@ public class ScreenWalkthroughAttentionCompareLeaderboard : PoolScreen
 		firstRun = false;
 		
 		leaderboardScreen.showQLeaderboards = true;
-		if(!leaderboardScreen.UpdateLeaderboardData())
+		if(!leaderboardScreen.UpdateLeaderboardData(0))
 		{
 			// Retry restarts this coroutine, while the other choice moves the walkthrough on.
 			Dialog.DoDialog(GlobalDialogData.instance.ConnectionFailedWalkthrough, 

@@ -47,7 +47,7 @@ public class ScreenWalkthroughAwarenessCompareLeaderboard : PoolScreen
 		}
 		firstRun = false;
 		
-		if(!leaderboardScreen.UpdateLeaderboardData())
+		if(!leaderboardScreen.UpdateLeaderboardData(0))
 		{
 			// Retry restarts this coroutine, while the other choice moves the walkthrough on.
 			Dialog.DoDialog(GlobalDialogData.instance.ConnectionFailedWalkthrough, 

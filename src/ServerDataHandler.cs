@@ -53,7 +53,7 @@ public class ServerDataHandler
             yield return runner.StartCoroutine(DoGameScoreSync(postData));
         }
 
-        postData["timestamp"] = DateTime.Now.Date.ToString(ObroVioUtility.MySQLDateFormatString);
+        postData["timestamp"] = DateTime.Now.Date.ToString(ThinQUtility.MySQLDateFormatString);
 
         ObneTix.Util.WWWRequest(runner, getDataURL, basicHTTPAuthUser, basicHTTPAuthPass, postData, ServerSyncSuccess, ServerSyncError, 20);
     }

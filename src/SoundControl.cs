@@ -10,7 +10,7 @@ public class SoundControl : MonoBehaviour
     /// Indexes at or past the array end are ignored. A positive delay plays the clip later as a
     /// one-shot.
     /// </summary>
-    public void PlaySound(int clip, float delay, float volume)
+    public void PlaySound(int clip, float delay = 0f, float volume = 1f)
     {
         if (clip < GameSounds.Length)
         {

@@ -521,7 +521,7 @@ public class SynchronicityGameEngine : MonoBehaviour
 
         // Half a beat is the judging window on each side of a tick; it is rounded to seven
         // decimals.
-        halfTimeStep = ObroVioUtility.RoundToSevenDecimals(CurrentData.tickTimeStep * 0.5f);
+        halfTimeStep = ThinQUtility.RoundToSevenDecimals(CurrentData.tickTimeStep * 0.5f);
 
         for (int i = 0; i < TickIndicators.Length; i++)
         {

@@ -10,7 +10,7 @@ using Hashtable = System.Collections.Hashtable;
 /// Runs a hole as a series of rounds, one per shot entry of the current hole, scoring each round's
 /// taps and playing the landing feedback between rounds.
 /// </summary>
-public class SynchronicityGameManager : THINQGameManager
+public class SynchronicityGameManager : OBROVIOGameManager
 {
     public SynchronicityGameEngine engine;
     internal SynchronicityHoleEntry currentHole;

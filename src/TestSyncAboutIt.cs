@@ -37,19 +37,19 @@ public class TestSyncAboutIt : MonoBehaviour
 		headers.Add("Authorization", HeaderAuth);
 	}
 
-	ObroVioGameScoreRecord CreateArbitraryGameScoreRecord(OBROVIOGameID gid, int pid, GameMode gmid, int holeNum, float scr, int trophies)
+	ThinQGameScoreRecord CreateArbitraryGameScoreRecord(OBROVIOGameID gid, int pid, GameMode gmid, int holeNum, float scr, int trophies)
 	{
-		var rec = new ObroVioGameScoreRecord();
+		var rec = new ThinQGameScoreRecord();
 
 		rec.playerID = pid;
-		rec.courseID = ObroVioUtility.GetCourseIDFromGameID(gid);
+		rec.courseID = ThinQUtility.GetCourseIDFromGameID(gid);
 		rec.gameID = gid;
 		rec.gameMode = gmid;
 		rec.holeNumber = holeNum;
 		rec.gameHoleNumber = holeNum; // using the end test value - doesn't matter here
 		rec.score = scr;
 		rec.trophyCount = trophies;
-		rec.timestamp = DateTime.Now.ToString(ObroVioUtility.MySQLDateFormatString);
+		rec.timestamp = DateTime.Now.ToString(ThinQUtility.MySQLDateFormatString);
 		rec.experience = XPValues.individualGame;
 		
 		return rec;
@@ -109,7 +109,7 @@ public class TestSyncAboutIt : MonoBehaviour
 		{
 			WWWForm newForm = new WWWForm();
 			newForm.AddField("playerID", 50);
-			newForm.AddField("timestamp", DateTime.Now.Date.ToString(ObroVioUtility.MySQLDateFormatString));
+			newForm.AddField("timestamp", DateTime.Now.Date.ToString(ThinQUtility.MySQLDateFormatString));
 			postData = newForm.data;
 			
 			StartCoroutine(ObneTix.Util.DoWWWRequest(testURL, postData, headers, EchoWebResults, null, 20f));
@@ -130,7 +130,7 @@ public class TestSyncAboutIt : MonoBehaviour
 		{
 			WWWForm newForm = new WWWForm();
 			newForm.AddField("playerID", 3);
-			newForm.AddField("timestamp", DateTime.Now.Date.ToString(ObroVioUtility.MySQLDateFormatString));
+			newForm.AddField("timestamp", DateTime.Now.Date.ToString(ThinQUtility.MySQLDateFormatString));
 			postData = newForm.data;
 			
 			StartCoroutine(ObneTix.Util.DoWWWRequest(testProdURL, postData, headers, EchoWebResults, null, 20f));

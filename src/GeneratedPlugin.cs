@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Logging entry points of the framework; they write to the engine log.
+/// </summary>
+public static class GeneratedPlugin
+{
+	public static void DebugLog(string message)
+	{
+		Debug.Log(message);
+	}
+
+	public static void DebugLogWarning(string message)
+	{
+		Debug.LogWarning(message);
+	}
+
+	public static void DebugLogError(string message)
+	{
+		Debug.LogError(message);
+	}
+}

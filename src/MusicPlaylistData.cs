@@ -1,0 +1,8 @@
+/// <summary>
+/// Data of MusicPlaylistDataWrapper. The game reads none of it.
+/// </summary>
+[System.Serializable]
+[JsonDataWrapper]
+public class MusicPlaylistData
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a name that the exporter keeps as it is.
+/// </summary>
+public class NotRenamed : System.Attribute
+{
+}

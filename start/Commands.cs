@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The player's finger and eyes: one command a line, frames run after each so that the screen settles.
+///   wait SECONDS            runs frames
+///   click NAME              a click on the active input element named NAME, or whose path ends with NAME
+///                           (e.g. ScreenWelcome/buttonLogin)
+///   type NAME TEXT          text into a text field (a click on it, then the on-screen keyboard)
+///   down X Y / up X Y       the pointer pressed or released at a screen position (pixels)
+///   tap X Y                 down then up
+///   drag X1 Y1 X2 Y2        down, moved, up
+///   key CODE                a key press (a KeyCode name, e.g. Escape)
+///   show                    "screens:", then the screens (front first) and the text of every active MUIText
+///                           under each
+///   quit                    ends
+/// </summary>
+public class Commands
+{
+	// Frames run after a command, in seconds.
+	const float SETTLE_SECONDS = 0.5f;
+	const float PRESS_SECONDS = 0.1f;
+	const int DRAG_STEPS = 10;
+
+	public static void Run(TextReader input)
+	{
+		string line;
+		while ((line = input.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			if (words[0] == "quit")
+				return;
+			try
+			{
+				Do(words, line.Trim());
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("? " + line.Trim() + ": " + e.Message);
+			}
+		}
+	}
+
+	static void Do(string[] words, string line)
+	{
+		switch (words[0])
+		{
+		case "wait":
+			Player.RunSeconds(Number(words[1]));
+			break;
+		case "click":
+			Click(words[1]);
+			break;
+		case "type":
+			// the text is the rest of the line after the name
+			Type(words[1], line.Substring(line.IndexOf(words[1], words[0].Length) + words[1].Length).Trim());
+			break;
+		case "down":
+			Player.SetMouse(Position(words, 1), true);
+			Player.RunSeconds(PRESS_SECONDS);
+			break;
+		case "up":
+			Player.SetMouse(Position(words, 1), false);
+			Player.RunSeconds(SETTLE_SECONDS);
+			break;
+		case "tap":
+			Player.SetMouse(Position(words, 1), true);
+			Player.RunSeconds(PRESS_SECONDS);
+			Player.SetMouse(Position(words, 1), false);
+			Player.RunSeconds(SETTLE_SECONDS);
+			break;
+		case "drag":
+			Drag(Position(words, 1), Position(words, 3));
+			break;
+		case "key":
+			Player.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+			Player.RunSeconds(SETTLE_SECONDS);
+			break;
+		case "show":
+			Show();
+			break;
+		default:
+			Console.WriteLine("? unknown command: " + line);
+			break;
+		}
+	}
+
+	// --- the finger
+
+	static void Click(string name)
+	{
+		MUIInputBase target = FindInput(name);
+		if (target == null)
+		{
+			Console.WriteLine("? no active input element " + name);
+			return;
+		}
+		target.DoEvent(MUIEvent.Click);
+		Player.RunSeconds(SETTLE_SECONDS);
+	}
+
+	static void Type(string name, string text)
+	{
+		MUIInputBase target = FindInput(name);
+		if (!(target is MUITextInputField))
+		{
+			Console.WriteLine("? no active text field " + name);
+			return;
+		}
+		target.DoEvent(MUIEvent.Click);
+		Player.Frame();
+		if (!Player.TypeText(text, true))
+			Console.WriteLine("? no keyboard open for " + name);
+		Player.RunSeconds(SETTLE_SECONDS);
+	}
+
+	static void Drag(Vector3 from, Vector3 to)
+	{
+		Player.SetMouse(from, true);
+		Player.Frame();
+		for (int i = 1; i <= DRAG_STEPS; i++)
+		{
+			Player.SetMouse(Vector3.Lerp(from, to, (float)i / DRAG_STEPS), true);
+			Player.Frame();
+		}
+		Player.SetMouse(to, false);
+		Player.RunSeconds(SETTLE_SECONDS);
+	}
+
+	// The active input element named so, or whose hierarchy path ends with the name.
+	static MUIInputBase FindInput(string name)
+	{
+		foreach (MUIInputBase input in Object.FindObjectsOfType<MUIInputBase>())
+		{
+			string path = PathOf(input.transform, null);
+			if (input.enabled && (path == name || path.EndsWith("/" + name)))
+				return input;
+		}
+		return null;
+	}
+
+	// --- the eyes
+
+	static void Show()
+	{
+		List<PoolScreen> screens = new List<PoolScreen>(Object.FindObjectsOfType<PoolScreen>());
+		// front first: the screens nearer the camera have the lower z
+		screens.Sort(delegate(PoolScreen a, PoolScreen b) { return a.transform.position.z.CompareTo(b.transform.position.z); });
+
+		// each text under the screen it belongs to; texts outside screens (dialogs ...) under their root object
+		List<Transform> owners = new List<Transform>();
+		Dictionary<Transform, List<string>> texts = new Dictionary<Transform, List<string>>();
+		foreach (PoolScreen screen in screens)
+		{
+			owners.Add(screen.transform);
+			texts[screen.transform] = new List<string>();
+		}
+		foreach (MUIText text in Object.FindObjectsOfType<MUIText>())
+		{
+			if (string.IsNullOrEmpty(text.text))
+				continue;
+			PoolScreen screen = text.GetComponentInParent<PoolScreen>();
+			Transform owner = screen != null ? screen.transform : text.transform.root;
+			if (!texts.ContainsKey(owner))
+			{
+				owners.Add(owner);
+				texts[owner] = new List<string>();
+			}
+			texts[owner].Add(PathOf(text.transform, owner) + ": " + text.text.Replace("\n", " / "));
+		}
+
+		Console.WriteLine("screens:");
+		foreach (Transform owner in owners)
+		{
+			Console.WriteLine((owner.GetComponent<PoolScreen>() != null ? "[" + owner.name + "]" : "(" + owner.name + ")"));
+			foreach (string text in texts[owner])
+				Console.WriteLine("  " + text);
+		}
+	}
+
+	// The names from the root (or from below the owner) down to the object, joined by '/'.
+	static string PathOf(Transform t, Transform owner)
+	{
+		string path = t.name;
+		for (Transform p = t.parent; p != null && p != owner; p = p.parent)
+			path = p.name + "/" + path;
+		return path;
+	}
+
+	// ---
+
+	static float Number(string word)
+	{
+		return float.Parse(word, CultureInfo.InvariantCulture);
+	}
+
+	static Vector3 Position(string[] words, int first)
+	{
+		return new Vector3(Number(words[first]), Number(words[first + 1]), 0f);
+	}
+}

@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text.Json;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The prefabs that Unity's project would hold, made blank: for every pooled class of the game (every type
+/// deriving from PoolObject) a GameObject named after the class, carrying it, marked as an asset and handed to
+/// AssetManager. Each empty field (public or [SerializeField]) that holds a Component, GameObject or Transform
+/// gets a child object named after the field, carrying that type; a field that holds a texture, clip or
+/// material gets a blank placeholder. Resources/prefabs.json adds what a blank can't give:
+///   { "ScreenPreloader": { "loadingStrings": [ "Loading..." ] },       values of fields (an id by name or number)
+///     "ElementList": { "buttons": 3 },                                 an array of children by its length
+///     "ScreenLoading": { "MentalKey": { "components": [ "Animation" ] } },   a field's child, filled the same way
+///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } } }
+/// "components" adds engine or game components to the object; "children" adds objects that no field names.
+/// </summary>
+public class Prefabs
+{
+	// How deep the children of fields are filled in their turn (a button's image, a list's elements ...).
+	const int MAX_DEPTH = 3;
+
+	const BindingFlags FIELDS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+	static Assembly gameAssembly = typeof(PoolObject).Assembly;
+
+	public static void Make()
+	{
+		Dictionary<string, JsonElement> data = ReadData();
+
+		foreach (Type type in gameAssembly.GetTypes())
+		{
+			if (!typeof(PoolObject).IsAssignableFrom(type) || type.IsAbstract || type.ContainsGenericParameters)
+				continue;
+			string name = type.ToString();
+			JsonElement json;
+			bool hasJson = data.TryGetValue(name, out json);
+			try
+			{
+				GameObject go = Player.MakeAsset(new GameObject(name));
+				Component component = go.AddComponent(type);
+				Fill(go, component, hasJson ? json : default(JsonElement), 0);
+				AssetManager.AddAsset(name, go);
+			}
+			catch (Exception e)
+			{
+				Debug.LogError("prefab " + name + ": " + e.Message);
+			}
+		}
+
+		// --- assets that are not pooled classes
+
+		// GameManager instantiates Resources "SceneTransitioner"; the loading camera is a child of it.
+		GameObject transitioner = Player.MakeAsset(new GameObject("SceneTransitioner"));
+		Component sceneTransitioner = transitioner.AddComponent<SceneTransitioner>();
+		Fill(transitioner, sceneTransitioner, default(JsonElement), 0);
+		Player.AddResource("SceneTransitioner", transitioner);
+
+		// The plain white texture and the grey that text fields draw their selection with.
+		AssetManager.AddAsset("UI_White_Opaque", ScriptableObject.CreateInstance(typeof(MUITextureAsset)));
+		MUIColor grey = (MUIColor)ScriptableObject.CreateInstance(typeof(MUIColor));
+		grey.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+		AssetManager.AddAsset("Color_Grey50", grey);
+	}
+
+	static Dictionary<string, JsonElement> ReadData()
+	{
+		Dictionary<string, JsonElement> data = new Dictionary<string, JsonElement>();
+		TextAsset file = Resources.Load("prefabs", typeof(TextAsset)) as TextAsset;
+		if (file == null)
+			return data;
+		using (JsonDocument doc = JsonDocument.Parse(file.text))
+		{
+			foreach (JsonProperty prefab in doc.RootElement.EnumerateObject())
+				data[prefab.Name] = prefab.Value.Clone();
+		}
+		return data;
+	}
+
+	// --- filling an object: the data's values, then blanks for the empty fields
+
+	static void Fill(GameObject go, Component component, JsonElement json, int depth)
+	{
+		if (json.ValueKind == JsonValueKind.Object)
+		{
+			JsonElement list;
+			if (json.TryGetProperty("components", out list))
+			{
+				foreach (JsonElement typeName in list.EnumerateArray())
+				{
+					Type type = FindType(typeName.GetString());
+					if (go.GetComponent(type) == null)
+						go.AddComponent(type);
+				}
+			}
+			if (json.TryGetProperty("children", out list))
+			{
+				foreach (JsonProperty child in list.EnumerateObject())
+				{
+					JsonElement typeName;
+					Type type = child.Value.TryGetProperty("component", out typeName) ? FindType(typeName.GetString()) : null;
+					GameObject childObject = Child(go, child.Name);
+					Component childComponent = type != null ? childObject.AddComponent(type) : null;
+					Fill(childObject, childComponent, child.Value, depth + 1);
+				}
+			}
+		}
+		if (component == null)
+			return;
+
+		for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+		{
+			foreach (FieldInfo field in t.GetFields(FIELDS))
+			{
+				if (field.IsNotSerialized || field.IsInitOnly || field.IsLiteral)
+					continue;
+				if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true))
+					continue;
+				JsonElement value;
+				if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty(field.Name, out value))
+					SetField(go, component, field, value, depth);
+				else if (IsEmpty(field.GetValue(component)))
+					SetBlank(go, component, field, depth);
+			}
+		}
+	}
+
+	static bool IsEmpty(object value)
+	{
+		Object o = value as Object;
+		return value == null || ((object)o != null && o == null);
+	}
+
+	static void SetBlank(GameObject go, Component component, FieldInfo field, int depth)
+	{
+		Type type = field.FieldType;
+		if (IsSceneObject(type))
+		{
+			if (depth < MAX_DEPTH)
+				field.SetValue(component, Blank(go, field.Name, type, default(JsonElement), depth + 1));
+		}
+		else if (typeof(Object).IsAssignableFrom(type))
+		{
+			Object art = Placeholder(type);
+			if (art != null)
+			{
+				art.name = field.Name;
+				field.SetValue(component, art);
+			}
+		}
+	}
+
+	static bool IsSceneObject(Type type)
+	{
+		return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract);
+	}
+
+	// A child named after the field, carrying the field's type, filled in its turn.
+	static object Blank(GameObject parent, string name, Type type, JsonElement json, int depth)
+	{
+		GameObject child = Child(parent, name);
+		if (type == typeof(GameObject))
+		{
+			Fill(child, null, json, depth);
+			return child;
+		}
+		if (type == typeof(Transform))
+		{
+			Fill(child, null, json, depth);
+			return child.transform;
+		}
+		Component component = child.AddComponent(type);
+		Fill(child, component, json, depth);
+		return component;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		// a child of an asset is an asset too, so its components are not woken
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	// Art: a blank object where the code needs one; none for other assets (styles, fonts), whose absence the
+	// code allows.
+	static Object Placeholder(Type type)
+	{
+		if (type.IsAssignableFrom(typeof(Texture2D)))
+			return new Texture2D(1, 1);
+		if (type == typeof(AudioClip))
+			return new AudioClip();
+		if (type == typeof(Material))
+			return new Material();
+		return null;
+	}
+
+	// --- values from prefabs.json
+
+	static void SetField(GameObject go, Component component, FieldInfo field, JsonElement value, int depth)
+	{
+		Type type = field.FieldType;
+		if (type.IsArray && value.ValueKind == JsonValueKind.Number)
+		{
+			// an array of that length: children named after the field and their index
+			Type element = type.GetElementType();
+			Array array = Array.CreateInstance(element, value.GetInt32());
+			for (int i = 0; i < array.Length; i++)
+			{
+				if (IsSceneObject(element))
+					array.SetValue(Blank(go, field.Name + i, element, default(JsonElement), depth + 1), i);
+				else if (!element.IsValueType && element != typeof(string) && !typeof(Object).IsAssignableFrom(element))
+					array.SetValue(Activator.CreateInstance(element, true), i);
+			}
+			field.SetValue(component, array);
+		}
+		else if (IsSceneObject(type) || type == typeof(Transform))
+		{
+			field.SetValue(component, Blank(go, field.Name, type, value, depth + 1));
+		}
+		else
+		{
+			field.SetValue(component, Value(value, type));
+		}
+	}
+
+	static object Value(JsonElement json, Type type)
+	{
+		if (type.IsArray)
+		{
+			Type element = type.GetElementType();
+			Array array = Array.CreateInstance(element, json.GetArrayLength());
+			int i = 0;
+			foreach (JsonElement item in json.EnumerateArray())
+				array.SetValue(Value(item, element), i++);
+			return array;
+		}
+		if (type == typeof(string))
+			return json.GetString();
+		if (type == typeof(bool))
+			return json.GetBoolean();
+		if (type.IsEnum)
+			return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString(), true) : Enum.ToObject(type, json.GetInt64());
+		if (type.IsPrimitive)
+			return Convert.ChangeType(json.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
+		// a reference by id or by name (ManagedEntryRef, AssetManagerRef ...), through its own conversion
+		object from = json.ValueKind == JsonValueKind.Number ? (object)json.GetInt32() : json.GetString();
+		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Static))
+		{
+			if (m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType == from.GetType())
+				return m.Invoke(null, new object[] { from });
+		}
+		throw new FormatException("can't set a " + type + " from " + json.GetRawText());
+	}
+
+	static Type FindType(string name)
+	{
+		Type type = gameAssembly.GetType(name);
+		if (type == null)
+			type = typeof(GameObject).Assembly.GetType("UnityEngine." + name);
+		if (type == null)
+			throw new ArgumentException("no component type " + name);
+		return type;
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// The scenes that Unity's project would hold, as builders of their root objects: only the objects with the
+/// project's components that the code expects to find in them. Registered in build order (the boot scene is
+/// level 0).
+/// </summary>
+public class Scenes
+{
+	public const string BOOT = "Boot";
+
+	public static void Register()
+	{
+		Player.RegisterScene(BOOT, Boot);
+		Player.RegisterScene("Main", MainScene);
+		Player.RegisterScene("Transition", Transition);
+		Player.RegisterScene("HoleComplete", HoleComplete);
+
+		// The course scenes: the game issues fill them.
+		Player.RegisterScene("Course_9Hole_Awareness", Empty);
+		Player.RegisterScene("Course_9Hole_Attention_Green", Empty);
+		Player.RegisterScene("Course_9Hole_Synchronicity", Empty);
+		Player.RegisterScene("Course_9Hole_Intention", Empty);
+		Player.RegisterScene("Course_9Hole_Adaptability", Empty);
+	}
+
+	// --- the scenes
+
+	// The first scene: the Preloader shows the loading screen and loads "Main" beside it.
+	static void Boot()
+	{
+		new GameObject("Preloader").AddComponent<Preloader>();
+	}
+
+	// The menus' scene: GameManager (kept across loads, so a reload of Main finds the one it has) and the UI
+	// camera whose MUISystem sends the pointer to the screens.
+	static void MainScene()
+	{
+		if (Object.FindObjectOfType<GameManager>() == null)
+			new GameObject("GameManager").AddComponent<GameManager>();
+		UICamera();
+	}
+
+	// Between two scenes: the screens and the loading camera come with SceneTransitioner.
+	static void Transition()
+	{
+	}
+
+	// Hole complete: its screens are spawned from the pool.
+	static void HoleComplete()
+	{
+		UICamera();
+	}
+
+	static void Empty()
+	{
+	}
+
+	static void UICamera()
+	{
+		// MUISystem makes its own orthographic camera
+		new GameObject("UICamera").AddComponent<MUISystem>();
+	}
+}

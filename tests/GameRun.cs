@@ -1,0 +1,162 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+/// <summary>
+/// Runs the program as the start command does, for a test: the server stand-in on a free loopback port with a
+/// data file in a temporary folder, and the built game (its dll, as built beside this test project) with its
+/// PlayerPrefs file in the same folder. Run feeds the game commands and returns what it printed; the folder
+/// keeps the player and the server's data for the next Run, as a restart would. Dispose stops the server and
+/// deletes the folder.
+/// </summary>
+public class GameRun : IDisposable
+{
+	const int TIMEOUT_MS = 60000;
+
+	public readonly string Folder;
+	public readonly string PlayerPrefsPath;
+	public readonly string ServerDataPath;
+
+	string root;
+	string configuration;
+	Process server;
+	int port;
+	StringBuilder serverOutput = new StringBuilder();
+
+	public GameRun()
+	{
+		// tests/bin/<configuration>/net10.0/ -> the repository's root and the configuration built
+		DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+		configuration = bin.Parent.Name;
+		root = bin.Parent.Parent.Parent.Parent.FullName;
+
+		Folder = Path.Combine(Path.GetTempPath(), "gamerun-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Folder);
+		PlayerPrefsPath = Path.Combine(Folder, "playerprefs.json");
+		ServerDataPath = Path.Combine(Folder, "server-data.json");
+		StartServer();
+	}
+
+	/// <summary>
+	/// The game's output for these commands, from the start to its end; the game ends at "quit" or when the
+	/// commands run out.
+	/// </summary>
+	public string Run(params string[] commands)
+	{
+		return Run(null, commands);
+	}
+
+	/// <summary>
+	/// The same, booting another scene (the start's first argument).
+	/// </summary>
+	public string Run(string scene, string[] commands)
+	{
+		ProcessStartInfo info = Dotnet(Path.Combine(root, "bin", configuration, "net10.0", "Game.dll"), scene);
+		info.RedirectStandardInput = true;
+		info.Environment["GAME_SERVER"] = "http://127.0.0.1:" + port;
+		info.Environment["GAME_PLAYERPREFS"] = PlayerPrefsPath;
+		info.Environment["GAME_RESOURCES"] = Path.Combine(root, "Resources");
+
+		StringBuilder output = new StringBuilder();
+		using (Process game = Process.Start(info))
+		{
+			game.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { Append(output, e.Data); };
+			game.ErrorDataReceived += delegate(object sender, DataReceivedEventArgs e) { Append(output, e.Data); };
+			game.BeginOutputReadLine();
+			game.BeginErrorReadLine();
+			foreach (string command in commands)
+				game.StandardInput.WriteLine(command);
+			game.StandardInput.Close();
+			if (!game.WaitForExit(TIMEOUT_MS))
+			{
+				game.Kill(true);
+				throw new TimeoutException("the game did not end; its output:\n" + output);
+			}
+			game.WaitForExit();
+			ExitCode = game.ExitCode;
+		}
+		lock (output)
+			return output.ToString();
+	}
+
+	/// <summary>
+	/// The exit code of the last Run.
+	/// </summary>
+	public int ExitCode { get; private set; }
+
+	/// <summary>
+	/// What the server stand-in printed so far (a line for each request).
+	/// </summary>
+	public string ServerOutput
+	{
+		get
+		{
+			lock (serverOutput)
+				return serverOutput.ToString();
+		}
+	}
+
+	public void Dispose()
+	{
+		if (server != null && !server.HasExited)
+			server.Kill(true);
+		if (server != null)
+			server.Dispose();
+		try
+		{
+			Directory.Delete(Folder, true);
+		}
+		catch (IOException)
+		{
+		}
+	}
+
+	// ---
+
+	void StartServer()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+
+		ManualResetEvent listening = new ManualResetEvent(false);
+		ProcessStartInfo info = Dotnet(Path.Combine(root, "stubs", "server", "bin", configuration, "net10.0", "Server.dll"),
+			"--port " + port + " --data \"" + ServerDataPath + "\"");
+		server = Process.Start(info);
+		server.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e)
+		{
+			Append(serverOutput, e.Data);
+			if (e.Data != null && e.Data.StartsWith("listening"))
+				listening.Set();
+		};
+		server.ErrorDataReceived += delegate(object sender, DataReceivedEventArgs e) { Append(serverOutput, e.Data); };
+		server.BeginOutputReadLine();
+		server.BeginErrorReadLine();
+		if (!listening.WaitOne(TIMEOUT_MS))
+			throw new TimeoutException("the server stand-in did not start: " + ServerOutput);
+	}
+
+	static ProcessStartInfo Dotnet(string dll, string arguments)
+	{
+		if (!File.Exists(dll))
+			throw new FileNotFoundException("not built: " + dll);
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\"" + (string.IsNullOrEmpty(arguments) ? "" : " " + arguments));
+		info.UseShellExecute = false;
+		info.RedirectStandardOutput = true;
+		info.RedirectStandardError = true;
+		return info;
+	}
+
+	static void Append(StringBuilder sb, string line)
+	{
+		if (line == null)
+			return;
+		lock (sb)
+			sb.Append(line).Append('\n');
+	}
+}

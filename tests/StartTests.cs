@@ -1,0 +1,69 @@
+using System;
+using Xunit;
+
+/// <summary>
+/// The program's start (issue 7), run as the start command runs it: a new player passes the preloader and sees
+/// the Welcome screen with the persistent menu; its buttons lead to the log-in screen and to the first
+/// walkthrough screen; quit ends the program.
+/// </summary>
+public class StartTests
+{
+	[Fact]
+	public void ANewPlayerSeesWelcomeAndReachesLogInAndTheWalkthrough()
+	{
+		using (GameRun run = new GameRun())
+		{
+			string output = run.Run(
+				"show",
+				"click ScreenWelcome/buttonLogin",
+				"show",
+				"click ScreenAuthentication/buttonBack",
+				"click buttonWalkthrough",
+				"show",
+				"quit",
+				"show");
+			string[] shows = Shows(output);
+			Assert.Equal(3, shows.Length);
+
+			// past the preloader: the Welcome screen and the persistent menu, with their texts
+			Assert.DoesNotContain("[ScreenPreloader]", shows[0]);
+			Assert.Contains("[ScreenWelcome]", shows[0]);
+			Assert.Contains("[ScreenPersistentMenuItems]", shows[0]);
+			Assert.Contains("buttonLogin/label: Log in", shows[0]);
+			Assert.Contains("buttonWalkthrough/label: New player", shows[0]);
+
+			// Log in: the log-in screen alone, with the version that it reads from Resources
+			Assert.Contains("[ScreenAuthentication]", shows[1]);
+			Assert.DoesNotContain("[ScreenWelcome]", shows[1]);
+			Assert.Contains("versionNumber: v 1.0 (20150429)", shows[1]);
+
+			// Back, then the new player's way: the first walkthrough screen, creating the account
+			Assert.Contains("[ScreenCreateAccount]", shows[2]);
+			Assert.DoesNotContain("[ScreenWelcome]", shows[2]);
+			Assert.Contains("Walkthrough:CreateAccount", output);
+
+			// nothing after quit runs, and the program ends by itself
+			Assert.Equal(0, run.ExitCode);
+			Assert.DoesNotContain("Exception", output);
+		}
+	}
+
+	[Fact]
+	public void AClickOnNothingIsReported()
+	{
+		using (GameRun run = new GameRun())
+		{
+			string output = run.Run("click buttonThatIsNotThere", "quit");
+			Assert.Contains("? no active input element buttonThatIsNotThere", output);
+		}
+	}
+
+	// The output of each show: from its "screens:" line to the next show or the end.
+	static string[] Shows(string output)
+	{
+		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
+		string[] shows = new string[parts.Length - 1];
+		Array.Copy(parts, 1, shows, 0, shows.Length);
+		return shows;
+	}
+}
