@@ -16,12 +16,12 @@ public class Scenes
 		Player.RegisterScene("Transition", Transition);
 		Player.RegisterScene("HoleComplete", HoleComplete);
 
-		// The course scenes: the game issues fill them.
-		Player.RegisterScene("Course_9Hole_Awareness", Empty);
-		Player.RegisterScene("Course_9Hole_Attention_Green", Empty);
-		Player.RegisterScene("Course_9Hole_Synchronicity", Empty);
-		Player.RegisterScene("Course_9Hole_Intention", Empty);
-		Player.RegisterScene("Course_9Hole_Adaptability", Empty);
+		// The course scenes, one builder each.
+		Player.RegisterScene("Course_9Hole_Awareness", AwarenessScene.Build);
+		Player.RegisterScene("Course_9Hole_Attention_Green", AttentionScene.Build);
+		Player.RegisterScene("Course_9Hole_Synchronicity", SynchronicityScene.Build);
+		Player.RegisterScene("Course_9Hole_Intention", IntentionScene.Build);
+		Player.RegisterScene("Course_9Hole_Adaptability", AdaptabilityScene.Build);
 	}
 
 	// --- the scenes
@@ -50,10 +50,6 @@ public class Scenes
 	static void HoleComplete()
 	{
 		UICamera();
-	}
-
-	static void Empty()
-	{
 	}
 
 	static void UICamera()
