@@ -27,7 +27,15 @@ public class GameRun : IDisposable
 	int port;
 	StringBuilder serverOutput = new StringBuilder();
 
-	public GameRun()
+	public GameRun() : this(null, null)
+	{
+	}
+
+	/// <summary>
+	/// The same, with the server's data file and its settings file (the stand-in's own when null) written
+	/// before the server starts.
+	/// </summary>
+	public GameRun(string serverData, string serverSettings)
 	{
 		// tests/bin/<configuration>/net10.0/ -> the repository's root and the configuration built
 		DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -38,7 +46,11 @@ public class GameRun : IDisposable
 		Directory.CreateDirectory(Folder);
 		PlayerPrefsPath = Path.Combine(Folder, "playerprefs.json");
 		ServerDataPath = Path.Combine(Folder, "server-data.json");
-		StartServer();
+		if (serverData != null)
+			File.WriteAllText(ServerDataPath, serverData);
+		if (serverSettings != null)
+			File.WriteAllText(Path.Combine(Folder, "server-settings.json"), serverSettings);
+		StartServer(serverSettings != null);
 	}
 
 	/// <summary>
@@ -117,7 +129,7 @@ public class GameRun : IDisposable
 
 	// ---
 
-	void StartServer()
+	void StartServer(bool ownSettings)
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
@@ -126,7 +138,8 @@ public class GameRun : IDisposable
 
 		ManualResetEvent listening = new ManualResetEvent(false);
 		ProcessStartInfo info = Dotnet(Path.Combine(root, "stubs", "server", "bin", configuration, "net10.0", "Server.dll"),
-			"--port " + port + " --data \"" + ServerDataPath + "\"");
+			"--port " + port + " --data \"" + ServerDataPath + "\""
+			+ (ownSettings ? " --settings \"" + Path.Combine(Folder, "server-settings.json") + "\"" : ""));
 		server = Process.Start(info);
 		server.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e)
 		{
