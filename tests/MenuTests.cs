@@ -19,20 +19,22 @@ public class MenuTests
 		"wait 3" };
 
 	[Fact]
-	public void TheTopMenuShowsThePlayerAndKeepsAddressWeaknessLockedForANewPlayer()
+	public void TheTopMenuShowsThePlayerTodaysTrainingDoneAndAddressWeaknessLocked()
 	{
-		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, string.Empty), null))
+		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, TrainedToday(5)), null))
 		{
-			string[] shows = Shows(run.Run(Commands("show", "click ButtonAddressWeakness", "show", "key Escape", "wait 1",
-				"click ButtonStatistics", "show")));
+			string[] shows = Shows(run.Run(Commands("show", "click ButtonTraining", "show", "click ContinueButton",
+				"click ButtonAddressWeakness", "show", "key Escape", "wait 1", "click ButtonStatistics", "show")));
 
+			// the five games trained today (the server's summary): the menu opens on Freestyle
 			Assert.Contains("[ScreenTopMenu]", shows[0]);
 			Assert.Contains("PlayerName: golfer", shows[0]);
-			Assert.Contains("[ScreenTraining]", shows[0]);
+			Assert.Contains("[ScreenFreestyleMenu]", shows[0]);
 			Assert.Contains("QuestionMark/label: ?", shows[0]);
-			Assert.Contains("MUITextTitle: Address Weakness locked", shows[1]);
-			Assert.Contains("[ScreenStatisticsSubMenu]", shows[2]);
-			Assert.DoesNotContain("Address Weakness locked", shows[2]);
+			Assert.Contains("[ScreenDailyTrainingComplete]\n  textMessage: You have finished today's training.", shows[1]);
+			Assert.Contains("MUITextTitle: Address Weakness locked", shows[2]);
+			Assert.Contains("[ScreenStatisticsSubMenu]", shows[3]);
+			Assert.DoesNotContain("Address Weakness locked", shows[3]);
 		}
 	}
 
@@ -166,14 +168,20 @@ public class MenuTests
 		rows.Add(Row("AD1", 5, 1, 80, 2));
 		rows.Add(Row("AD1", 5, 2, 80, 2));
 
+		return ServerData(membership, string.Join(", ", rows), TrainedToday(4));
+	}
+
+	// Games 1 to count uploaded today in Training mode, 30 XP each.
+	static string TrainedToday(int count)
+	{
 		List<string> games = new List<string>();
 		string today = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-		for (int game = 1; game <= 4; game++)
+		for (int game = 1; game <= count; game++)
 		{
 			games.Add("{ \"playerID\": 1, \"received\": \"" + today + "\", \"record\": { \"gameID\": " + game
 				+ ", \"gameMode\": 0, \"holeNumber\": 1, \"score\": 50, \"trophyCount\": 1, \"experience\": 30 } }");
 		}
-		return ServerData(membership, string.Join(", ", rows), string.Join(", ", games));
+		return string.Join(", ", games);
 	}
 
 	static string Row(string course, int game, int hole, int score, int trophies)
