@@ -234,7 +234,7 @@ public class Prefabs
 			field.SetValue(component, Value(value, type));
 			// art that a reference names: a blank of the type the field requires
 			RequireType require = (RequireType)Attribute.GetCustomAttribute(field, typeof(RequireType));
-			if (type == typeof(AssetManagerRef) && require != null && typeof(ScriptableObject).IsAssignableFrom(require.type)
+			if (type == typeof(AssetManagerRef) && value.ValueKind == JsonValueKind.String && require != null && typeof(ScriptableObject).IsAssignableFrom(require.type)
 				&& AssetManager.GetAsset<Object>(value.GetString(), false) == null)
 				AssetManager.AddAsset(value.GetString(), ScriptableObject.CreateInstance(require.type));
 		}

@@ -20,7 +20,7 @@ public class SynchronicityTests
 	[Fact]
 	public void TapsOnTheBeatScoreTheHoleAndLateTapsMissLate()
 	{
-		using (GameRun run = new GameRun("{ \"accounts\": [ { \"playerID\": 1, \"username\": \"sam\", \"password\": \"pw\", \"email\": \"sam@example.com\" } ] }"))
+		using (GameRun run = new GameRun("{ \"accounts\": [ { \"playerID\": 1, \"username\": \"sam\", \"password\": \"pw\", \"email\": \"sam@example.com\" } ] }", null))
 		{
 			List<string> commands = new List<string> {
 				"click ScreenWelcome/buttonLogin",
