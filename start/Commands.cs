@@ -16,7 +16,8 @@ using Object = UnityEngine.Object;
 ///   drag X1 Y1 X2 Y2        down, moved, up
 ///   key CODE                a key press (a KeyCode name, e.g. Escape)
 ///   show                    "screens:", then the screens (front first) and the text of every active MUIText
-///                           under each
+///                           under each; then "objects:", the objects in a game camera's view that a tap can
+///                           reach, with their sprite and screen position
 ///   quit                    ends
 /// </summary>
 public class Commands
@@ -182,6 +183,41 @@ public class Commands
 			foreach (string text in texts[owner])
 				Console.WriteLine("  " + text);
 		}
+		ShowObjects();
+	}
+
+	// Every active collider that is not part of a screen's input element (click reaches those by name) and that an
+	// enabled camera draws: its name, its sprite and its screen position, from the top of the screen down.
+	static void ShowObjects()
+	{
+		List<Vector3> positions = new List<Vector3>();
+		List<string> lines = new List<string>();
+		foreach (Collider collider in Object.FindObjectsOfType<Collider>())
+		{
+			if (!collider.enabled || collider.GetComponentInParent<MUIInputBase>() != null)
+				continue;
+			foreach (Camera camera in Object.FindObjectsOfType<Camera>())
+			{
+				Vector3 p = camera.WorldToScreenPoint(collider.transform.position);
+				Rect view = camera.pixelRect;
+				if (!camera.enabled || (camera.cullingMask & (1 << collider.gameObject.layer)) == 0
+					|| p.z < camera.nearClipPlane || p.z > camera.farClipPlane || p.x < view.x || p.x > view.x + view.width || p.y < view.y || p.y > view.y + view.height)
+					continue;
+				SpriteRenderer sprite = collider.GetComponent<SpriteRenderer>();
+				int at = 0;
+				while (at < positions.Count && (positions[at].y > p.y || (positions[at].y == p.y && positions[at].x < p.x)))
+					at++;
+				positions.Insert(at, p);
+				lines.Insert(at, "  " + collider.name + (sprite != null && sprite.sprite != null ? " " + sprite.sprite.name : "")
+					+ " at " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y));
+				break;
+			}
+		}
+		if (lines.Count == 0)
+			return;
+		Console.WriteLine("objects:");
+		foreach (string line in lines)
+			Console.WriteLine(line);
 	}
 
 	// The names from the root (or from below the owner) down to the object, joined by '/'.

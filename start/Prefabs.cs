@@ -64,6 +64,9 @@ public class Prefabs
 		MUIColor grey = (MUIColor)ScriptableObject.CreateInstance(typeof(MUIColor));
 		grey.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		AssetManager.AddAsset("Color_Grey50", grey);
+
+		// The material that GameScreenSnapshot shows its capture with (Resources "Snapshot").
+		Player.AddResource("Snapshot", new Material());
 	}
 
 	static Dictionary<string, JsonElement> ReadData()
