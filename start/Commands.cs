@@ -16,8 +16,7 @@ using Object = UnityEngine.Object;
 ///   drag X1 Y1 X2 Y2        down, moved, up
 ///   key CODE                a key press (a KeyCode name, e.g. Escape)
 ///   show                    "screens:", then the screens (front first) and the text of every active MUIText
-///                           under each; then "objects:", the objects in a game camera's view that a tap can
-///                           reach, with their sprite and screen position
+///                           under each; "in view:", then what a tap can reach in the game's own views (see ShowInView)
 ///   quit                    ends
 /// </summary>
 public class Commands
@@ -183,39 +182,52 @@ public class Commands
 			foreach (string text in texts[owner])
 				Console.WriteLine("  " + text);
 		}
-		ShowObjects();
+		ShowInView();
 	}
 
-	// Every active collider that is not part of a screen's input element (click reaches those by name) and that an
-	// enabled camera draws: its name, its sprite and its screen position, from the top of the screen down.
-	static void ShowObjects()
+	// The objects in the game's own views that a tap can reach (an enabled collider that is not a UI element's, on a
+	// layer that the camera draws):
+	// name, screen position, size on screen and the sprite it shows.
+	static void ShowInView()
 	{
-		List<Vector3> positions = new List<Vector3>();
-		List<string> lines = new List<string>();
-		foreach (Collider collider in Object.FindObjectsOfType<Collider>())
+		List<Camera> cameras = new List<Camera>();
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
 		{
-			if (!collider.enabled || collider.GetComponentInParent<MUIInputBase>() != null)
+			if (cam.enabled && cam.GetComponent<MUISystem>() == null)
+				cameras.Add(cam);
+		}
+		// the camera drawn last (highest depth) first
+		cameras.Sort(delegate(Camera a, Camera b) { return b.depth.CompareTo(a.depth); });
+
+		List<string> lines = new List<string>();
+		foreach (Collider col in Object.FindObjectsOfType<Collider>())
+		{
+			if (!col.enabled || col.GetComponentInParent<MUIBase>() != null)
 				continue;
-			foreach (Camera camera in Object.FindObjectsOfType<Camera>())
+			foreach (Camera cam in cameras)
 			{
-				Vector3 p = camera.WorldToScreenPoint(collider.transform.position);
-				Rect view = camera.pixelRect;
-				if (!camera.enabled || (camera.cullingMask & (1 << collider.gameObject.layer)) == 0
-					|| p.z < camera.nearClipPlane || p.z > camera.farClipPlane || p.x < view.x || p.x > view.x + view.width || p.y < view.y || p.y > view.y + view.height)
+				Vector3 centre = cam.WorldToScreenPoint(col.bounds.center);
+				if ((cam.cullingMask & (1 << col.gameObject.layer)) == 0 || centre.z < cam.nearClipPlane || centre.z > cam.farClipPlane
+					|| centre.x < 0f || centre.x > Screen.width || centre.y < 0f || centre.y > Screen.height)
 					continue;
-				SpriteRenderer sprite = collider.GetComponent<SpriteRenderer>();
-				int at = 0;
-				while (at < positions.Count && (positions[at].y > p.y || (positions[at].y == p.y && positions[at].x < p.x)))
-					at++;
-				positions.Insert(at, p);
-				lines.Insert(at, "  " + collider.name + (sprite != null && sprite.sprite != null ? " " + sprite.sprite.name : "")
-					+ " at " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y));
+				Vector3 size = cam.WorldToScreenPoint(col.bounds.max) - cam.WorldToScreenPoint(col.bounds.min);
+				string line = "  " + col.name + " at " + Mathf.RoundToInt(centre.x) + "," + Mathf.RoundToInt(centre.y)
+					+ " size " + Mathf.RoundToInt(Mathf.Abs(size.x)) + "x" + Mathf.RoundToInt(Mathf.Abs(size.y));
+				foreach (SpriteRenderer sprite in col.GetComponentsInChildren<SpriteRenderer>())
+				{
+					if (sprite.sprite != null)
+					{
+						line += ": " + sprite.sprite.name;
+						break;
+					}
+				}
+				lines.Add(line);
 				break;
 			}
 		}
 		if (lines.Count == 0)
 			return;
-		Console.WriteLine("objects:");
+		Console.WriteLine("in view:");
 		foreach (string line in lines)
 			Console.WriteLine(line);
 	}

@@ -27,7 +27,14 @@ public class GameRun : IDisposable
 	int port;
 	StringBuilder serverOutput = new StringBuilder();
 
-	public GameRun()
+	public GameRun() : this(null)
+	{
+	}
+
+	/// <summary>
+	/// The same, with the server's data file written first (accounts ...), as a test's own setup.
+	/// </summary>
+	public GameRun(string serverData)
 	{
 		// tests/bin/<configuration>/net10.0/ -> the repository's root and the configuration built
 		DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -38,6 +45,8 @@ public class GameRun : IDisposable
 		Directory.CreateDirectory(Folder);
 		PlayerPrefsPath = Path.Combine(Folder, "playerprefs.json");
 		ServerDataPath = Path.Combine(Folder, "server-data.json");
+		if (serverData != null)
+			File.WriteAllText(ServerDataPath, serverData);
 		StartServer();
 	}
 
