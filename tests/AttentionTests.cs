@@ -32,7 +32,7 @@ public class AttentionTests
 	[Fact]
 	public void AHolePlayedFromTheMainMenuScoresGoodTappingAboveWrongTapping()
 	{
-		using (GameRun run = new GameRun(ACCOUNT))
+		using (GameRun run = new GameRun(ACCOUNT, null))
 		{
 			List<string> look = new List<string>(TO_HOLE_1);
 			look.AddRange(new string[] { "show", "click ButtonStart", "wait " + TUTORIAL });
