@@ -185,7 +185,8 @@ public class Commands
 		ShowInView();
 	}
 
-	// The objects in the game's own views that a tap can reach (an enabled collider that is not a UI element's):
+	// The objects in the game's own views that a tap can reach (an enabled collider that is not a UI element's, on a
+	// layer that the camera draws):
 	// name, screen position, size on screen and the sprite it shows.
 	static void ShowInView()
 	{
@@ -206,7 +207,7 @@ public class Commands
 			foreach (Camera cam in cameras)
 			{
 				Vector3 centre = cam.WorldToScreenPoint(col.bounds.center);
-				if (centre.z < cam.nearClipPlane || centre.z > cam.farClipPlane
+				if ((cam.cullingMask & (1 << col.gameObject.layer)) == 0 || centre.z < cam.nearClipPlane || centre.z > cam.farClipPlane
 					|| centre.x < 0f || centre.x > Screen.width || centre.y < 0f || centre.y > Screen.height)
 					continue;
 				Vector3 size = cam.WorldToScreenPoint(col.bounds.max) - cam.WorldToScreenPoint(col.bounds.min);
