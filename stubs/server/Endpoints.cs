@@ -206,7 +206,8 @@ public class Endpoints
 	}
 
 	// playerID. Plain JSON: boards "0" (sum of the five Q scores), "1".."5" (each game's Q score) and
-	// "6" (the Q handicap), each with the player's rank and ten entries (empty names fill the rest).
+	// "6" (the Q handicap), each with the player's rank and ten entries (empty names fill the rest: the
+	// game takes a board of fewer than ten as no data, and shows an empty name as "---").
 	string GetLeaderboards(Dictionary<string, string> form)
 	{
 		int pid = Int(Field(form, "playerID"));
@@ -303,7 +304,7 @@ public class Endpoints
 	}
 
 	// gameID, score. Plain JSON: where this score would rank among every player's best uploaded score in
-	// that game, and the top ten (rank as a string, as the game casts it).
+	// that game, and the top ten (rank as a string, as the game casts it); only the players there are.
 	string GetRankingForWalkthrough(Dictionary<string, string> form)
 	{
 		int gameID = Int(Field(form, "gameID"));
@@ -347,10 +348,6 @@ public class Endpoints
 			{
 				entries.Add(BoardEntry(i + 1, Str(ranked[i].Key["username"]), null, ScoreText(ranked[i].Value)));
 			}
-		}
-		for (int i = entries.Count; i < LEADERBOARD_SIZE; i++)
-		{
-			entries.Add(BoardEntry(i + 1, string.Empty, null, string.Empty));
 		}
 
 		JsonObject reply = new JsonObject();

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Competition, Q leaderboards, membership and the daily popups (issue 10), run as the start command runs them:
+/// the player logs in through the log-in screen and each job shows what the server stand-in's data and settings say.
+/// </summary>
+public class CompetitionAndMembershipTests
+{
+	static readonly string[] LOG_IN = {
+		"click ScreenWelcome/buttonLogin",
+		"type inputUsername ann",
+		"type inputPassword secret",
+		"click ScreenAuthentication/buttonLogin",
+		"wait 3" };
+
+	// Registered through the terms, on to the competition's first hole (Awareness), started; the flag shows at 11 s.
+	static readonly string[] TO_THE_FLAG = {
+		"click ButtonCompetition",
+		"show",
+		"click PlayNowButton",
+		"click ButtonPlayNow",
+		"show",
+		"click Dialog/Button1",
+		"click ButtonInvisibleAccept",
+		"click ButtonPlayNow",
+		"wait 2",
+		"click holeButton 2",
+		"show",
+		"click Dialog/Button1",
+		"click holeButton 1",
+		"wait 2",
+		"click ButtonStart",
+		"wait 11",
+		"show" };
+
+	[Fact]
+	public void ACompetitionRegistersThroughItsTermsOpensItsHolesInOrderAndRanksThePlayer()
+	{
+		// The runs repeat (the engine's random is seeded): one run to see the flag, the same run to play it.
+		Match flag;
+		using (GameRun look = new GameRun(Players(1, null), Competition("2099-12-31 23:59:59", 3)))
+		{
+			string output = look.Run(Commands(TO_THE_FLAG, "quit"));
+			flag = Regex.Match(output, @"DisplayFlag0 at (\d+),(\d+) size (\d+)x\d+: (Low|Medium|High)Wind(\w+)");
+			Assert.True(flag.Success, output);
+		}
+		int x = int.Parse(flag.Groups[1].Value);
+		int y = int.Parse(flag.Groups[2].Value);
+		string size = flag.Groups[3].Value == "100" ? "448 320" : flag.Groups[3].Value == "75" ? "568 320" : "688 320";
+		string wind = flag.Groups[4].Value == "Low" ? "448 200" : flag.Groups[4].Value == "Medium" ? "568 200" : "688 200";
+		string colour = flag.Groups[5].Value == "Red" ? "388 440" : flag.Groups[5].Value == "Blue" ? "508 440"
+			: flag.Groups[5].Value == "Yellow" ? "628 440" : "748 440";
+		int placedX = Math.Min(Math.Max(x, 50), 1086);
+		int placedY = Math.Min(Math.Max(y, 170), 510);
+
+		using (GameRun run = new GameRun(Players(1, null), Competition("2099-12-31 23:59:59", 3)))
+		{
+			string[] shows = Shows(run.Run(Commands(TO_THE_FLAG, "wait 4", "tap " + x + " " + y, "tap " + colour, "tap " + size,
+				"tap " + wind, "tap 900 320", placedX != x || placedY != y ? "drag " + placedX + " " + placedY + " " + x + " " + y : "wait 0",
+				"click submitButton", "wait 12", "click navButtonsNoReplay/buttonMenu", "wait 4", "show",
+				"click holeButton 1", "show", "click Dialog/Button1", "key Escape", "wait 1", "click LeaderboardButton", "wait 3", "show")));
+
+			// the competition and its countdown; Play asks for the terms, which must be ticked
+			Assert.Contains("TextTimeRemaining: ", shows[0]);
+			Assert.Contains("days left", shows[0]);
+			Assert.Contains("[ScreenCompetitionSubMenu]", shows[0]);
+			Assert.Contains("[ScreenCompetitionTerms]", shows[1]);
+			Assert.Contains("MUITextTitle: Terms", shows[1]);
+			Assert.Contains("POST /ancillary/RegisterForCompetition.php playerID=1&courseID=7", run.ServerOutput);
+
+			// the course: hole 2 locked until hole 1 is done, then hole 1 done and hole 2 open
+			Assert.Contains("[ScreenCompetitionCourse]", shows[2]);
+			Assert.Contains("gameNameText: Awareness\n  ElementCompetitionHoleButton/holeLabel: Hole 1\n"
+				+ "  ElementCompetitionHoleButton/gameNameText: Attention\n  ElementCompetitionHoleButton/holeLabel: Hole 2", shows[2]);
+			Assert.Contains("MUITextTitle: Hole locked", shows[2]);
+			Assert.Contains("[ScreenAwarenessSubmit]", shows[3]);
+			Assert.Contains("[ScreenCompetitionCourse]", shows[4]);
+			Assert.Contains("Hole 1\n  ElementCompetitionHoleButton/scoreText: ", shows[4]);
+			Assert.Contains("MUITextTitle: Hole completed", shows[5]);
+			Assert.DoesNotContain("Hole locked", shows[4] + shows[5]);
+
+			// the leaderboard: the player first with one hole, the empty ranks as "---"
+			Assert.Contains("POST /ancillary/GetCompetitionLeaderboards.php", run.ServerOutput);
+			Assert.Contains("[ScreenLeaderboard]", shows[6]);
+			Assert.Matches(@"RankText: 1\n  \S+/UsernameText: ann\n  \S+/ScoreText: \d+\n  \S+/HolesCompletedText: 1\n", shows[6]);
+			Assert.Contains("RankText: 10\n  root/ElementQLeaderboardElement/UsernameText: ---", shows[6]);
+
+			// a finished competition, then one for members only, refuse Play with their dialogs
+			File.WriteAllText(Path.Combine(run.Folder, "server-settings.json"), Competition("2015-02-01 00:00:00", 3));
+			run.StopServer();
+			run.StartServer();
+			string finished = Shows(run.Run("wait 3", "click ButtonCompetition", "wait 1", "click PlayNowButton", "show"))[0];
+			Assert.Contains("MUITextTitle: Competition finished", finished);
+			File.WriteAllText(Path.Combine(run.Folder, "server-settings.json"), Competition("2099-12-31 23:59:59", 2));
+			run.StopServer();
+			run.StartServer();
+			string locked = Shows(run.Run("wait 3", "click ButtonCompetition", "wait 1", "click PlayNowButton", "show"))[0];
+			Assert.Contains("MUITextTitle: Members only", locked);
+			Assert.DoesNotContain("[ScreenCompetitionTerms]", finished + locked);
+		}
+	}
+
+	// --- data
+
+	// The server's settings: one competition, CP7, of two holes (Awareness 1, Attention 2).
+	static string Competition(string endDate, int allowedMembershipLevels)
+	{
+		return "{ \"miscSettings\": { \"frequencyOfSubscriptionReminder\": 2 }, \"competitions\": { \"CP7\": {"
+			+ " \"startDate\": \"2015-01-01 00:00:00\", \"endDate\": \"" + endDate + "\", \"numberOfHoles\": 2,"
+			+ " \"termsURL\": \"http://golfapp.example/terms/\", \"prizesURL\": \"http://golfapp.example/prizes/\","
+			+ " \"allowedMembershipLevels\": " + allowedMembershipLevels + ","
+			+ " \"holes\": [ { \"gameID\": 2, \"gameHoleNumber\": 1 }, { \"gameID\": 1, \"gameHoleNumber\": 2 } ] } } }";
+	}
+
+	// The server's data file: ann (id 1) and count - 1 other players, each with Awareness holes; ann's own
+	// account fields (membership, last sync) as given.
+	static string Players(int count, string annFields)
+	{
+		List<string> accounts = new List<string>();
+		List<string> rows = new List<string>();
+		for (int id = 1; id <= count; id++)
+		{
+			accounts.Add("{ \"playerID\": " + id + ", \"username\": \"" + (id == 1 ? "ann" : "p" + id) + "\", \"password\": \"secret\","
+				+ " \"email\": \"p" + id + "@example.com\", \"membershipLevel\": \"inactive\"" + (id == 1 && annFields != null ? ", " + annFields : "") + " }");
+			if (count > 1)
+			{
+				for (int hole = 1; hole <= 5; hole++)
+				{
+					rows.Add("{ \"playerID\": " + id + ", \"courseID\": \"AW1\", \"holeNumber\": " + hole + ", \"gameID\": 2, \"gameHoleNumber\": " + hole
+						+ ", \"trophyCount\": 2, \"score\": " + (40 + 5 * id) + ", \"completed\": true }");
+				}
+			}
+		}
+		return "{ \"accounts\": [ " + string.Join(", ", accounts) + " ], \"holeProgress\": [ " + string.Join(", ", rows) + " ] }";
+	}
+
+	// --- output
+
+	static string[] Commands(string[] first, params string[] more)
+	{
+		string[] all = new string[LOG_IN.Length + first.Length + more.Length];
+		LOG_IN.CopyTo(all, 0);
+		first.CopyTo(all, LOG_IN.Length);
+		more.CopyTo(all, LOG_IN.Length + first.Length);
+		return all;
+	}
+
+	// The output of each show: from its "screens:" line to the next show or the end.
+	static string[] Shows(string output)
+	{
+		Assert.DoesNotContain("Exception", output);
+		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
+		string[] shows = new string[parts.Length - 1];
+		Array.Copy(parts, 1, shows, 0, shows.Length);
+		return shows;
+	}
+}
