@@ -105,6 +105,32 @@ public class CompetitionAndMembershipTests
 		}
 	}
 
+	[Fact]
+	public void QLeaderboardsRankTheUploadedScoresShowThePlayersRowAndRetryAServerThatDidNotAnswer()
+	{
+		using (GameRun run = new GameRun(Players(12, null), null))
+		{
+			// the server goes down at the first pause, comes back at the second
+			int pauses = 0;
+			string[] shows = Shows(run.Run(null, Commands(new string[] { GameRun.PAUSE },
+				"click ButtonStatistics", "click QLeaderboardsButton", "wait 2", "show", GameRun.PAUSE,
+				"click Dialog/Button2", "wait 3", "show", "click AwarenessButton", "show", "quit"),
+				delegate { if (pauses++ == 0) run.StopServer(); else run.StartServer(); }));
+
+			// The server is down, then back: the dialog's Retry asks again
+			Assert.Contains("MUITextTitle: Connection failed", shows[0]);
+			Assert.Contains("MUITextButton1: Back", shows[0]);
+			Assert.Contains("[ScreenQLeaderboards]", shows[1]);
+			Assert.Contains("AwarenessButton/label: Awareness", shows[1]);
+
+			// Awareness: ranked by Q-score, the best first, ten rows and the player's own (twelfth) below them
+			Assert.Contains("RankText: 1\n  root/ElementQLeaderboardElement/UsernameText: p12\n  root/ElementQLeaderboardElement/ScoreText: 100", shows[2]);
+			Assert.Contains("RankText: 10\n  root/ElementQLeaderboardElement/UsernameText: p3\n", shows[2]);
+			Assert.DoesNotContain("UsernameText: p2\n", shows[2]);
+			Assert.Contains("RankText: 12\n  root/ElementQLeaderboardElement/UsernameText: Your score\n  root/ElementQLeaderboardElement/ScoreText: 45", shows[2]);
+		}
+	}
+
 	// --- data
 
 	// The server's settings: one competition, CP7, of two holes (Awareness 1, Attention 2).
