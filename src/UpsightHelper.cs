@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Stands between the game and the Upsight marketing SDK, which showed its content at these
 /// triggers. The SDK is not part of this build: the helper only records the triggers it is
-/// given, in order, and is never busy.
+/// given, in order (and logs each), and is never busy.
 /// </summary>
 public class UpsightHelper
 {
@@ -44,21 +45,27 @@ public class UpsightHelper
 
 	public void AppLaunchTrigger()
 	{
-		triggers.Add( "AppLaunch" );
+		Record( "AppLaunch" );
 	}
 
 	public void MainMenuTrigger( bool isPremium )
 	{
-		triggers.Add( isPremium ? "MainMenu:premium" : "MainMenu:nonpremium" );
+		Record( isPremium ? "MainMenu:premium" : "MainMenu:nonpremium" );
 	}
 
 	public void SubscriptionOptionsTrigger()
 	{
-		triggers.Add( "SubscriptionOptions" );
+		Record( "SubscriptionOptions" );
 	}
 
 	public void LockedNonPremiumTrigger()
 	{
-		triggers.Add( "LockedNonPremium" );
+		Record( "LockedNonPremium" );
+	}
+
+	void Record( string trigger )
+	{
+		triggers.Add( trigger );
+		Debug.Log( "Upsight trigger: " + trigger );
 	}
 }

@@ -41,28 +41,15 @@ public class CompetitionAndMembershipTests
 	[Fact]
 	public void ACompetitionRegistersThroughItsTermsOpensItsHolesInOrderAndRanksThePlayer()
 	{
-		// The runs repeat (the engine's random is seeded): one run to see the flag, the same run to play it.
-		Match flag;
-		using (GameRun look = new GameRun(Players(1, null), Competition("2099-12-31 23:59:59", 3)))
+		string[] play;
+		using (GameRun look = new GameRun(Players(1), Competition("2099-12-31 23:59:59", 3)))
 		{
-			string output = look.Run(Commands(TO_THE_FLAG, "quit"));
-			flag = Regex.Match(output, @"DisplayFlag0 at (\d+),(\d+) size (\d+)x\d+: (Low|Medium|High)Wind(\w+)");
-			Assert.True(flag.Success, output);
+			play = PlayTheFlag(look.Run(Commands(TO_THE_FLAG, "quit")));
 		}
-		int x = int.Parse(flag.Groups[1].Value);
-		int y = int.Parse(flag.Groups[2].Value);
-		string size = flag.Groups[3].Value == "100" ? "448 320" : flag.Groups[3].Value == "75" ? "568 320" : "688 320";
-		string wind = flag.Groups[4].Value == "Low" ? "448 200" : flag.Groups[4].Value == "Medium" ? "568 200" : "688 200";
-		string colour = flag.Groups[5].Value == "Red" ? "388 440" : flag.Groups[5].Value == "Blue" ? "508 440"
-			: flag.Groups[5].Value == "Yellow" ? "628 440" : "748 440";
-		int placedX = Math.Min(Math.Max(x, 50), 1086);
-		int placedY = Math.Min(Math.Max(y, 170), 510);
 
-		using (GameRun run = new GameRun(Players(1, null), Competition("2099-12-31 23:59:59", 3)))
+		using (GameRun run = new GameRun(Players(1), Competition("2099-12-31 23:59:59", 3)))
 		{
-			string[] shows = Shows(run.Run(Commands(TO_THE_FLAG, "wait 4", "tap " + x + " " + y, "tap " + colour, "tap " + size,
-				"tap " + wind, "tap 900 320", placedX != x || placedY != y ? "drag " + placedX + " " + placedY + " " + x + " " + y : "wait 0",
-				"click submitButton", "wait 12", "click navButtonsNoReplay/buttonMenu", "wait 4", "show",
+			string[] shows = Shows(run.Run(Commands(Then(TO_THE_FLAG, play), "click navButtonsNoReplay/buttonMenu", "wait 4", "show",
 				"click holeButton 1", "show", "click Dialog/Button1", "key Escape", "wait 1", "click LeaderboardButton", "wait 3", "show")));
 
 			// the competition and its countdown; Play asks for the terms, which must be ticked
@@ -108,7 +95,7 @@ public class CompetitionAndMembershipTests
 	[Fact]
 	public void QLeaderboardsRankTheUploadedScoresShowThePlayersRowAndRetryAServerThatDidNotAnswer()
 	{
-		using (GameRun run = new GameRun(Players(12, null), null))
+		using (GameRun run = new GameRun(Players(12), null))
 		{
 			// the server goes down at the first pause, comes back at the second
 			int pauses = 0;
@@ -131,6 +118,73 @@ public class CompetitionAndMembershipTests
 		}
 	}
 
+	[Fact]
+	public void SignMeUpOpensTheMemberPageAndResyncsAndTheReminderComesEveryNGames()
+	{
+		string[] toTheFlag = { "click ButtonFreestyle", "click buttonAwareness", "click holeButton", "wait 2", "click ButtonStart", "wait 11", "show" };
+		string[] play;
+		using (GameRun look = new GameRun(Players(1), Settings(2, 2)))
+		{
+			play = PlayTheFlag(look.Run(Commands(toTheFlag, "quit")));
+		}
+
+		using (GameRun run = new GameRun(Players(1), Settings(2, 2)))
+		{
+			// the player has one game since the last reminder (as the game keeps it); every second game reminds
+			File.WriteAllText(run.PlayerPrefsPath, "{ \"ints\": { \"NonpremiumGameCount_1\": 1 }, \"floats\": {}, \"strings\": {} }");
+			string output = run.Run(Commands(Then(toTheFlag, play), "click navButtonsAll/buttonMenu", "wait 4", "key Escape", "wait 1",
+				"click ButtonCompetition", "wait 1", "click PlayNowButton", "click Dialog/Button2", "click Dialog/Button2", "wait 1", "show",
+				"click Dialog/Button1", "wait 5", "show"));
+			string[] shows = Shows(output);
+
+			Assert.Contains("Upsight trigger: SubscriptionOptions", output);
+			Assert.Contains("\"NonpremiumGameCount_1\": 0", File.ReadAllText(run.PlayerPrefsPath));
+
+			// members only: Sign me up opens the member page, and the game syncs again on its return
+			Assert.Contains("OpenURL: http://golfapp.example/become-a-member/", output);
+			Assert.Contains("MUITextTitle: Updating", shows[1]);
+			Assert.Contains("[ScreenTopMenu]", shows[2]);
+			Assert.Equal(4, Count(run.ServerOutput, "SyncAboutIt.php"));
+			// and it stays a free membership, after the log-in and after the return
+			Assert.Equal(2, Count(output, "Membership:Free"));
+			Assert.DoesNotContain("Membership:Standard", output);
+			Assert.DoesNotContain("standard", File.ReadAllText(run.ServerDataPath));
+		}
+	}
+
+	[Fact]
+	public void APremiumPlayerSeesTheNewDayOnTheFirstSyncOfADayAndTheRatingPromptWeekly()
+	{
+		using (GameRun run = new GameRun(PremiumPlayer(), null))
+		{
+			// logged in: a Q-score is open, so the rating prompt, not now; the next start shows nothing
+			string[] shows = Shows(run.Run(Commands(new string[] { "show", "click Dialog/Button1" }, "quit")));
+			Assert.Contains("MUITextTitle: Rate this app", shows[0]);
+			Assert.DoesNotContain("A new day", shows[0]);
+
+			// the next day: the first sync says the last one was before today
+			run.StopServer();
+			File.WriteAllText(run.ServerDataPath, Regex.Replace(File.ReadAllText(run.ServerDataPath),
+				@"""lastSyncDate"": ""[^""]*""", "\"lastSyncDate\": \"2015-03-01 00:00:00\""));
+			run.StartServer();
+			shows = Shows(run.Run("wait 3", "show", "click Dialog/Button1", "wait 4", "show", "quit"));
+			Assert.Contains("MUITextTitle: A new day", shows[0]);
+			Assert.Contains("[ScreenTopMenu]", shows[1]);
+			Assert.DoesNotContain("(Dialog)", shows[1]);
+			Assert.Equal(4, Count(run.ServerOutput, "SyncAboutIt.php"));
+
+			// a week on, the prompt again: Rate opens the store and it is never asked again
+			string prefs = File.ReadAllText(run.PlayerPrefsPath);
+			prefs = Regex.Replace(prefs, @"""NextRatingReminderDate_1"": ""[^""]*""", "\"NextRatingReminderDate_1\": \""
+				+ DateTime.Now.AddDays(-1).ToBinary().ToString(CultureInfo.InvariantCulture) + "\"");
+			File.WriteAllText(run.PlayerPrefsPath, prefs);
+			string output = run.Run("wait 3", "show", "click Dialog/Button2", "quit");
+			Assert.Contains("MUITextTitle: Rate this app", Shows(output)[0]);
+			Assert.Contains("OpenURL: market://", output);
+			Assert.Contains("\"HasRatedApp_1\": 1", File.ReadAllText(run.PlayerPrefsPath));
+		}
+	}
+
 	// --- data
 
 	// The server's settings: one competition, CP7, of two holes (Awareness 1, Attention 2).
@@ -143,29 +197,85 @@ public class CompetitionAndMembershipTests
 			+ " \"holes\": [ { \"gameID\": 2, \"gameHoleNumber\": 1 }, { \"gameID\": 1, \"gameHoleNumber\": 2 } ] } } }";
 	}
 
-	// The server's data file: ann (id 1) and count - 1 other players, each with Awareness holes; ann's own
-	// account fields (membership, last sync) as given.
-	static string Players(int count, string annFields)
+	// The server's settings: the stand-in's own miscSettings with this reminder frequency, and CP7 for members only
+	// (allowedMembershipLevels 2).
+	static string Settings(int reminderFrequency, int allowedMembershipLevels)
+	{
+		string competition = Competition("2099-12-31 23:59:59", allowedMembershipLevels);
+		return "{ \"miscSettings\": { \"frequencyOfSubscriptionReminder\": " + reminderFrequency + ", \"nonpremiumAwareness\": 1, \"npHolesAwareness\": 3 },"
+			+ competition.Substring(competition.IndexOf("\"competitions\""));
+	}
+
+	// A premium player (the test's own data file) with five Awareness holes, so its Q-score open.
+	static string PremiumPlayer()
+	{
+		return "{ \"accounts\": [ { \"playerID\": 1, \"username\": \"ann\", \"password\": \"secret\", \"email\": \"ann@example.com\","
+			+ " \"membershipLevel\": \"standard\" } ], \"holeProgress\": [ " + string.Join(", ", AwarenessRows(1, 70)) + " ] }";
+	}
+
+	// The server's data file: ann (id 1) and, if more, count - 1 other players, all with five Awareness holes.
+	static string Players(int count)
 	{
 		List<string> accounts = new List<string>();
 		List<string> rows = new List<string>();
 		for (int id = 1; id <= count; id++)
 		{
 			accounts.Add("{ \"playerID\": " + id + ", \"username\": \"" + (id == 1 ? "ann" : "p" + id) + "\", \"password\": \"secret\","
-				+ " \"email\": \"p" + id + "@example.com\", \"membershipLevel\": \"inactive\"" + (id == 1 && annFields != null ? ", " + annFields : "") + " }");
+				+ " \"email\": \"p" + id + "@example.com\", \"membershipLevel\": \"inactive\"" + " }");
 			if (count > 1)
 			{
-				for (int hole = 1; hole <= 5; hole++)
-				{
-					rows.Add("{ \"playerID\": " + id + ", \"courseID\": \"AW1\", \"holeNumber\": " + hole + ", \"gameID\": 2, \"gameHoleNumber\": " + hole
-						+ ", \"trophyCount\": 2, \"score\": " + (40 + 5 * id) + ", \"completed\": true }");
-				}
+				rows.AddRange(AwarenessRows(id, 40 + 5 * id));
 			}
 		}
 		return "{ \"accounts\": [ " + string.Join(", ", accounts) + " ], \"holeProgress\": [ " + string.Join(", ", rows) + " ] }";
 	}
 
+	// Holes 1 to 5 of the Awareness course completed with this score.
+	static List<string> AwarenessRows(int id, int score)
+	{
+		List<string> rows = new List<string>();
+		for (int hole = 1; hole <= 5; hole++)
+		{
+			rows.Add("{ \"playerID\": " + id + ", \"courseID\": \"AW1\", \"holeNumber\": " + hole + ", \"gameID\": 2, \"gameHoleNumber\": " + hole
+				+ ", \"trophyCount\": 2, \"score\": " + score + ", \"completed\": true }");
+		}
+		return rows;
+	}
+
+	// --- play
+
+	// The commands that place the flag of a look run's show where it was (see AwarenessTests), and submit it.
+	static string[] PlayTheFlag(string look)
+	{
+		Match flag = Regex.Match(look, @"DisplayFlag0 at (\d+),(\d+) size (\d+)x\d+: (Low|Medium|High)Wind(\w+)");
+		Assert.True(flag.Success, look);
+		int x = int.Parse(flag.Groups[1].Value);
+		int y = int.Parse(flag.Groups[2].Value);
+		string size = flag.Groups[3].Value == "100" ? "448 320" : flag.Groups[3].Value == "75" ? "568 320" : "688 320";
+		string wind = flag.Groups[4].Value == "Low" ? "448 200" : flag.Groups[4].Value == "Medium" ? "568 200" : "688 200";
+		string colour = flag.Groups[5].Value == "Red" ? "388 440" : flag.Groups[5].Value == "Blue" ? "508 440"
+			: flag.Groups[5].Value == "Yellow" ? "628 440" : "748 440";
+		// a new flag is placed as a large one, kept inside the play area
+		int placedX = Math.Min(Math.Max(x, 50), 1086);
+		int placedY = Math.Min(Math.Max(y, 170), 510);
+		return new string[] { "wait 4", "tap " + x + " " + y, "tap " + colour, "tap " + size, "tap " + wind, "tap 900 320",
+			placedX != x || placedY != y ? "drag " + placedX + " " + placedY + " " + x + " " + y : "wait 0", "click submitButton", "wait 12" };
+	}
+
 	// --- output
+
+	static string[] Then(string[] first, params string[] more)
+	{
+		string[] all = new string[first.Length + more.Length];
+		first.CopyTo(all, 0);
+		more.CopyTo(all, first.Length);
+		return all;
+	}
+
+	static int Count(string text, string part)
+	{
+		return text.Split(new string[] { part }, StringSplitOptions.None).Length - 1;
+	}
 
 	static string[] Commands(string[] first, params string[] more)
 	{
