@@ -166,7 +166,7 @@ public class AdaptabilityController : MonoBehaviour
 		}
 
 
-		private CardinalDirection _deviceUp = CardinalDirection.Invalid;
+		private CardinalDirection _deviceUp = CardinalDirection.North;
 		public CardinalDirection deviceUp { get { return _deviceUp; } }
 		/// <summary>
 		/// Rotates deviceUp one quarter turn clockwise and wraps past 3 back to 0, so the enum's

@@ -16,7 +16,7 @@ using Object = UnityEngine.Object;
 ///   drag X1 Y1 X2 Y2        down, moved, up
 ///   key CODE                a key press (a KeyCode name, e.g. Escape)
 ///   show                    "screens:", then the screens (front first) and the text of every active MUIText
-///                           under each
+///                           under each; then what each game camera shows (see ShowPicture)
 ///   quit                    ends
 /// </summary>
 public class Commands
@@ -182,6 +182,72 @@ public class Commands
 			foreach (string text in texts[owner])
 				Console.WriteLine("  " + text);
 		}
+		ShowPicture();
+	}
+
+	// What each enabled camera that is not the UI's shows, as a picture: a character for each cell of
+	// PICTURE_CELL screen pixels, the nearest active renderer in it (each counts as a one-sided quad: seen when
+	// its front faces the camera), a letter for each renderer's name; trimmed to what is drawn, then the key.
+	const int PICTURE_CELL = 28;
+
+	static void ShowPicture()
+	{
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+		{
+			if (!cam.enabled || cam.GetComponent<MUISystem>() != null)
+				continue;
+			Vector3 look = cam.transform.rotation * Vector3.forward;
+			List<Renderer> seen = new List<Renderer>();
+			foreach (Renderer r in Object.FindObjectsOfType<Renderer>())
+			{
+				if (r.enabled && r.GetComponentInParent<MUIBase>() == null && Vector3.Dot(r.transform.rotation * Vector3.forward, look) > 0f)
+					seen.Add(r);
+			}
+			// far first, so that the nearer is drawn over it
+			seen.Sort(delegate(Renderer a, Renderer b) { return cam.WorldToScreenPoint(b.transform.position).z.CompareTo(cam.WorldToScreenPoint(a.transform.position).z); });
+			char[,] cells = new char[Screen.height / PICTURE_CELL + 1, Screen.width / PICTURE_CELL + 1];
+			SortedDictionary<string, char> key = new SortedDictionary<string, char>();
+			foreach (Renderer r in seen)
+				key[r.name] = ' ';
+			List<string> names = new List<string>(key.Keys);
+			foreach (string name in names)
+				key[name] = Letter(name, key);
+			int top = int.MaxValue, bottom = -1, left = int.MaxValue, right = -1;
+			foreach (Renderer r in seen)
+			{
+				Vector3 p = cam.WorldToScreenPoint(r.transform.position);
+				if (p.z < cam.nearClipPlane || p.z > cam.farClipPlane || p.x < 0f || p.x >= Screen.width || p.y < 0f || p.y >= Screen.height)
+					continue;
+				int row = (Screen.height - 1 - (int)p.y) / PICTURE_CELL, col = (int)p.x / PICTURE_CELL;
+				cells[row, col] = key[r.name];
+				top = Math.Min(top, row); bottom = Math.Max(bottom, row); left = Math.Min(left, col); right = Math.Max(right, col);
+			}
+			if (bottom < 0)
+				continue;
+			Console.WriteLine("(" + cam.name + ")");
+			for (int row = top; row <= bottom; row++)
+			{
+				char[] line = new char[right - left + 1];
+				for (int col = left; col <= right; col++)
+					line[col - left] = cells[row, col] == '\0' ? ' ' : cells[row, col];
+				Console.WriteLine("  " + new string(line));
+			}
+			List<string> legend = new List<string>();
+			foreach (KeyValuePair<string, char> pair in key)
+				legend.Add(pair.Value + " " + pair.Key);
+			Console.WriteLine("  " + string.Join(", ", legend.ToArray()));
+		}
+	}
+
+	// The first letter of the name that no other name has taken.
+	static char Letter(string name, SortedDictionary<string, char> taken)
+	{
+		foreach (char c in name.ToUpperInvariant())
+		{
+			if (char.IsLetter(c) && !taken.ContainsValue(c))
+				return c;
+		}
+		return '?';
 	}
 
 	// The names from the root (or from below the owner) down to the object, joined by '/'.

@@ -16,7 +16,8 @@ using Object = UnityEngine.Object;
 ///     "ElementList": { "buttons": 3 },                                 an array of children by its length
 ///     "ScreenLoading": { "MentalKey": { "components": [ "Animation" ] } },   a field's child, filled the same way
 ///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } } }
-/// "components" adds engine or game components to the object; "children" adds objects that no field names.
+/// "components" adds engine or game components to the object; "children" adds objects that no field names;
+/// "parent" puts a field's child below another child (one made before it, by its path).
 /// </summary>
 public class Prefabs
 {
@@ -142,6 +143,11 @@ public class Prefabs
 			if (depth < MAX_DEPTH)
 				field.SetValue(component, Blank(go, field.Name, type, default(JsonElement), depth + 1));
 		}
+		else if (type == typeof(AnimationCurve))
+		{
+			// as Unity serializes a curve that nobody drew: empty
+			field.SetValue(component, new AnimationCurve());
+		}
 		else if (typeof(Object).IsAssignableFrom(type))
 		{
 			Object art = Placeholder(type);
@@ -219,7 +225,10 @@ public class Prefabs
 		}
 		else if (IsSceneObject(type) || type == typeof(Transform))
 		{
-			field.SetValue(component, Blank(go, field.Name, type, value, depth + 1));
+			// below the child that "parent" names (one made before it), else below the object
+			JsonElement parent;
+			GameObject under = value.ValueKind == JsonValueKind.Object && value.TryGetProperty("parent", out parent) ? go.transform.Find(parent.GetString()).gameObject : go;
+			field.SetValue(component, Blank(under, field.Name, type, value, depth + 1));
 		}
 		else
 		{
