@@ -9,8 +9,8 @@ set -e
 cd "$(dirname "$0")"
 root=$(pwd)
 
-dotnet build Game.csproj -nologo -v:q -clp:NoSummary >&2
-dotnet build stubs/server/Server.csproj -nologo -v:q -clp:NoSummary >&2
+dotnet build Game.csproj -nologo -v:q -clp:ErrorsOnly >&2
+dotnet build stubs/server/Server.csproj -nologo -v:q -clp:ErrorsOnly >&2
 
 port=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])')
 log=$(mktemp)

@@ -2040,7 +2040,7 @@ void ExitState() {
 					currentGameMode = GameMode.Training;
 				} else {
 					currentGameMode = GameMode.Freestyle;
-					currentGame = OBROVIOGameID.Meta;
+					currentGame = OBROVIOGameID.Invalid;
 				}
 			}
 			

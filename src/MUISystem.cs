@@ -73,6 +73,8 @@ public class MUISystem : MonoBehaviour
 		// With the UI camera off (behind the debug menu) the UI takes no input.
 		if (_instance != this || camera == null || !camera.enabled)
 			return;
+		// the device's back key (Escape): a back button, else a dialog closed or the menu's way back
+		AndroidBackButtonManager.instance.CheckInput();
 
 		Vector3 mousePosition = InputEx.mousePosition;
 		MUIInputBase over = FindInputAt(camera.ScreenToWorldPoint(mousePosition));

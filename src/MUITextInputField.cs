@@ -32,7 +32,7 @@ public class MUITextInputField : MUIInputBase
 	/// If null or empty, any character is allowed
 	/// </summary>
 	public string pattern = @"^$|^[a-zA-Z]+[a-zA-Z0-9\-\ ]*";
-	public string emailPattern = @"^$|^[a-zA-Z]+[a-zA-Z0-9\-\_\ \@\.]*";
+	public string emailPattern = @"^$|^[a-zA-Z]+[a-zA-Z0-9\-_\ \@\.]*";
 	/// <summary>
 	/// Next Text Input Field to focus on if tab is pressed
 	/// </summary>

@@ -43,7 +43,7 @@ public class ScreenSyncError : PoolScreen
 		ScreenStack.ChangeScreen<ScreenLoading>( true, true );
 		ScreenStack.DespawnPersistentScreen<ScreenSyncError>();
 		
-		StartCoroutine( Retry() );
+		GameManager.instance.StartCoroutine( Retry() );
 	}
 
 	IEnumerator Retry()

@@ -8,15 +8,16 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// The player's finger and eyes: one command a line, frames run after each so that the screen settles.
 ///   wait SECONDS            runs frames
-///   click NAME              a click on the active input element named NAME, or whose path ends with NAME
-///                           (e.g. ScreenWelcome/buttonLogin)
+///   click NAME [N]          a click on the active input element named NAME, or whose path ends with NAME
+///                           (e.g. ScreenWelcome/buttonLogin); N: the Nth of those with that name (from 1)
 ///   type NAME TEXT          text into a text field (a click on it, then the on-screen keyboard)
 ///   down X Y / up X Y       the pointer pressed or released at a screen position (pixels)
 ///   tap X Y                 down then up
 ///   drag X1 Y1 X2 Y2        down, moved, up
 ///   key CODE                a key press (a KeyCode name, e.g. Escape)
 ///   show                    "screens:", then the screens (front first) and the text of every active MUIText
-///                           under each; then what each game camera shows (see ShowPicture)
+///                           under each; "in view:", then what a tap can reach in the game's own views (see ShowInView);
+///                           then what each game camera shows (see ShowPicture)
 ///   quit                    ends
 /// </summary>
 public class Commands
@@ -55,7 +56,7 @@ public class Commands
 			Player.RunSeconds(Number(words[1]));
 			break;
 		case "click":
-			Click(words[1]);
+			Click(words[1], words.Length > 2 ? (int)Number(words[2]) : 1);
 			break;
 		case "type":
 			// the text is the rest of the line after the name
@@ -93,9 +94,9 @@ public class Commands
 
 	// --- the finger
 
-	static void Click(string name)
+	static void Click(string name, int nth)
 	{
-		MUIInputBase target = FindInput(name);
+		MUIInputBase target = FindInput(name, nth);
 		if (target == null)
 		{
 			Console.WriteLine("? no active input element " + name);
@@ -107,7 +108,7 @@ public class Commands
 
 	static void Type(string name, string text)
 	{
-		MUIInputBase target = FindInput(name);
+		MUIInputBase target = FindInput(name, 1);
 		if (!(target is MUITextInputField))
 		{
 			Console.WriteLine("? no active text field " + name);
@@ -133,13 +134,13 @@ public class Commands
 		Player.RunSeconds(SETTLE_SECONDS);
 	}
 
-	// The active input element named so, or whose hierarchy path ends with the name.
-	static MUIInputBase FindInput(string name)
+	// The nth active input element named so, or whose hierarchy path ends with the name.
+	static MUIInputBase FindInput(string name, int nth)
 	{
 		foreach (MUIInputBase input in Object.FindObjectsOfType<MUIInputBase>())
 		{
 			string path = PathOf(input.transform, null);
-			if (input.enabled && (path == name || path.EndsWith("/" + name)))
+			if (input.enabled && (path == name || path.EndsWith("/" + name)) && --nth == 0)
 				return input;
 		}
 		return null;
@@ -182,7 +183,54 @@ public class Commands
 			foreach (string text in texts[owner])
 				Console.WriteLine("  " + text);
 		}
+		ShowInView();
 		ShowPicture();
+	}
+
+	// The objects in the game's own views that a tap can reach (an enabled collider that is not a UI element's):
+	// name, screen position, size on screen and the sprite it shows.
+	static void ShowInView()
+	{
+		List<Camera> cameras = new List<Camera>();
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+		{
+			if (cam.enabled && cam.GetComponent<MUISystem>() == null)
+				cameras.Add(cam);
+		}
+		// the camera drawn last (highest depth) first
+		cameras.Sort(delegate(Camera a, Camera b) { return b.depth.CompareTo(a.depth); });
+
+		List<string> lines = new List<string>();
+		foreach (Collider col in Object.FindObjectsOfType<Collider>())
+		{
+			if (!col.enabled || col.GetComponentInParent<MUIBase>() != null)
+				continue;
+			foreach (Camera cam in cameras)
+			{
+				Vector3 centre = cam.WorldToScreenPoint(col.bounds.center);
+				if (centre.z < cam.nearClipPlane || centre.z > cam.farClipPlane
+					|| centre.x < 0f || centre.x > Screen.width || centre.y < 0f || centre.y > Screen.height)
+					continue;
+				Vector3 size = cam.WorldToScreenPoint(col.bounds.max) - cam.WorldToScreenPoint(col.bounds.min);
+				string line = "  " + col.name + " at " + Mathf.RoundToInt(centre.x) + "," + Mathf.RoundToInt(centre.y)
+					+ " size " + Mathf.RoundToInt(Mathf.Abs(size.x)) + "x" + Mathf.RoundToInt(Mathf.Abs(size.y));
+				foreach (SpriteRenderer sprite in col.GetComponentsInChildren<SpriteRenderer>())
+				{
+					if (sprite.sprite != null)
+					{
+						line += ": " + sprite.sprite.name;
+						break;
+					}
+				}
+				lines.Add(line);
+				break;
+			}
+		}
+		if (lines.Count == 0)
+			return;
+		Console.WriteLine("in view:");
+		foreach (string line in lines)
+			Console.WriteLine(line);
 	}
 
 	// What each enabled camera that is not the UI's shows, as a picture: a character for each cell of

@@ -14,10 +14,13 @@ using Object = UnityEngine.Object;
 /// material gets a blank placeholder. Resources/prefabs.json adds what a blank can't give:
 ///   { "ScreenPreloader": { "loadingStrings": [ "Loading..." ] },       values of fields (an id by name or number)
 ///     "ElementList": { "buttons": 3 },                                 an array of children by its length
+///     "ElementList": { "rows": { "length": 3, "children": { ... } } }   the same, each child filled from the object
 ///     "ScreenLoading": { "MentalKey": { "components": [ "Animation" ] } },   a field's child, filled the same way
-///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } } }
+///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } },
+///     "ElementRoutineHoleButton": { "iconLock": "IconLock" } }          art by name: a blank of the field's RequireType
 /// "components" adds engine or game components to the object; "children" adds objects that no field names;
-/// "parent" puts a field's child below another child (one made before it, by its path).
+/// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
+/// (each may give its "name" and its "parent", the path of a child already made); so may a field's child ("parent").
 /// </summary>
 public class Prefabs
 {
@@ -62,6 +65,10 @@ public class Prefabs
 
 		// The plain white texture and the grey that text fields draw their selection with.
 		AssetManager.AddAsset("UI_White_Opaque", ScriptableObject.CreateInstance(typeof(MUITextureAsset)));
+		// The material that GameScreenSnapshot shows its capture with.
+		Material snapshot = new Material();
+		snapshot.name = "Snapshot";
+		Player.AddResource("Snapshot", snapshot);
 		MUIColor grey = (MUIColor)ScriptableObject.CreateInstance(typeof(MUIColor));
 		grey.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		AssetManager.AddAsset("Color_Grey50", grey);
@@ -97,6 +104,10 @@ public class Prefabs
 						go.AddComponent(type);
 				}
 			}
+			if (json.TryGetProperty("active", out list))
+				go.SetActive(list.GetBoolean());
+			if (json.TryGetProperty("position", out list))
+				go.transform.localPosition = new Vector3(list[0].GetSingle(), list[1].GetSingle(), list[2].GetSingle());
 			if (json.TryGetProperty("children", out list))
 			{
 				foreach (JsonProperty child in list.EnumerateObject())
@@ -209,17 +220,35 @@ public class Prefabs
 	static void SetField(GameObject go, Component component, FieldInfo field, JsonElement value, int depth)
 	{
 		Type type = field.FieldType;
-		if (type.IsArray && value.ValueKind == JsonValueKind.Number)
+		JsonElement length = default(JsonElement);
+		bool each = value.ValueKind == JsonValueKind.Object && value.TryGetProperty("length", out length);
+		if (type.IsArray && (value.ValueKind == JsonValueKind.Number || each))
 		{
-			// an array of that length: children named after the field and their index
+			// an array of that length: children named after the field and their index, each filled from
+			// the object that gives the length
 			Type element = type.GetElementType();
-			Array array = Array.CreateInstance(element, value.GetInt32());
+			Array array = Array.CreateInstance(element, each ? length.GetInt32() : value.GetInt32());
 			for (int i = 0; i < array.Length; i++)
 			{
 				if (IsSceneObject(element))
-					array.SetValue(Blank(go, field.Name + i, element, default(JsonElement), depth + 1), i);
+					array.SetValue(Blank(go, field.Name + i, element, each ? value : default(JsonElement), depth + 1), i);
 				else if (!element.IsValueType && element != typeof(string) && !typeof(Object).IsAssignableFrom(element))
 					array.SetValue(Activator.CreateInstance(element, true), i);
+			}
+			field.SetValue(component, array);
+		}
+		else if (type.IsArray && value.ValueKind == JsonValueKind.Array && IsSceneObject(type.GetElementType()))
+		{
+			// an array of children, each filled from its object ("name" and "parent", a child's path, if given)
+			Array array = Array.CreateInstance(type.GetElementType(), value.GetArrayLength());
+			int i = 0;
+			foreach (JsonElement item in value.EnumerateArray())
+			{
+				JsonElement name, parent;
+				GameObject under = item.TryGetProperty("parent", out parent) ? go.transform.Find(parent.GetString()).gameObject : go;
+				string childName = item.TryGetProperty("name", out name) ? name.GetString() : field.Name + i;
+				array.SetValue(Blank(under, childName, type.GetElementType(), item, depth + 1), i);
+				i++;
 			}
 			field.SetValue(component, array);
 		}
@@ -233,6 +262,11 @@ public class Prefabs
 		else
 		{
 			field.SetValue(component, Value(value, type));
+			// art that a reference names: a blank of the type the field requires
+			RequireType require = (RequireType)Attribute.GetCustomAttribute(field, typeof(RequireType));
+			if (type == typeof(AssetManagerRef) && value.ValueKind == JsonValueKind.String && require != null && typeof(ScriptableObject).IsAssignableFrom(require.type)
+				&& AssetManager.GetAsset<Object>(value.GetString(), false) == null)
+				AssetManager.AddAsset(value.GetString(), ScriptableObject.CreateInstance(require.type));
 		}
 	}
 

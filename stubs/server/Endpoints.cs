@@ -418,17 +418,17 @@ public class Endpoints
 		return player;
 	}
 
-	// { course: { hole: row } }: the five courses up to the first hole not yet completed, and every hole
-	// of each competition.
+	// { course: { hole: row } }: every hole of the five courses (the game locks each hole whose previous
+	// one has no trophy, and reads a row for each of its 18 buttons), and every hole of each competition.
 	JsonObject CourseData(int pid)
 	{
 		JsonObject courses = new JsonObject();
 		for (int game = 1; game <= 5; game++)
 		{
 			JsonObject holes = new JsonObject();
-			foreach (JsonObject row in CourseRows(pid, game))
+			for (int hole = 1; hole <= HOLES_PER_COURSE; hole++)
 			{
-				holes[Int(row["holeNumber"]).ToString(INV)] = row;
+				holes[hole.ToString(INV)] = HoleRow(COURSE_IDS[game], hole, game, hole, FindRow(pid, COURSE_IDS[game], hole));
 			}
 			courses[COURSE_IDS[game]] = holes;
 		}
