@@ -248,9 +248,13 @@ public class Commands
 			List<Renderer> seen = new List<Renderer>();
 			foreach (Renderer r in Object.FindObjectsOfType<Renderer>())
 			{
-				if (r.enabled && r.GetComponentInParent<MUIBase>() == null && Vector3.Dot(r.transform.rotation * Vector3.forward, look) > 0f)
+				Vector3 p = cam.WorldToScreenPoint(r.transform.position);
+				if (r.enabled && r.GetComponentInParent<MUIBase>() == null && Vector3.Dot(r.transform.rotation * Vector3.forward, look) > 0f
+					&& p.z >= cam.nearClipPlane && p.z <= cam.farClipPlane && p.x >= 0f && p.x < Screen.width && p.y >= 0f && p.y < Screen.height)
 					seen.Add(r);
 			}
+			if (seen.Count == 0)
+				continue;
 			// far first, so that the nearer is drawn over it
 			seen.Sort(delegate(Renderer a, Renderer b) { return cam.WorldToScreenPoint(b.transform.position).z.CompareTo(cam.WorldToScreenPoint(a.transform.position).z); });
 			char[,] cells = new char[Screen.height / PICTURE_CELL + 1, Screen.width / PICTURE_CELL + 1];
@@ -264,14 +268,10 @@ public class Commands
 			foreach (Renderer r in seen)
 			{
 				Vector3 p = cam.WorldToScreenPoint(r.transform.position);
-				if (p.z < cam.nearClipPlane || p.z > cam.farClipPlane || p.x < 0f || p.x >= Screen.width || p.y < 0f || p.y >= Screen.height)
-					continue;
 				int row = (Screen.height - 1 - (int)p.y) / PICTURE_CELL, col = (int)p.x / PICTURE_CELL;
 				cells[row, col] = key[r.name];
 				top = Math.Min(top, row); bottom = Math.Max(bottom, row); left = Math.Min(left, col); right = Math.Max(right, col);
 			}
-			if (bottom < 0)
-				continue;
 			Console.WriteLine("(" + cam.name + ")");
 			for (int row = top; row <= bottom; row++)
 			{
