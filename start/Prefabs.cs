@@ -20,7 +20,7 @@ using Object = UnityEngine.Object;
 ///     "ElementRoutineHoleButton": { "iconLock": "IconLock" } }          art by name: a blank of the field's RequireType
 /// "components" adds engine or game components to the object; "children" adds objects that no field names;
 /// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
-/// (each may give its "name" and its "parent", the path of a child already made).
+/// (each may give its "name" and its "parent", the path of a child already made); so may a field's child ("parent").
 /// </summary>
 public class Prefabs
 {
@@ -154,6 +154,11 @@ public class Prefabs
 			if (depth < MAX_DEPTH)
 				field.SetValue(component, Blank(go, field.Name, type, default(JsonElement), depth + 1));
 		}
+		else if (type == typeof(AnimationCurve))
+		{
+			// as Unity serializes a curve that nobody drew: empty
+			field.SetValue(component, new AnimationCurve());
+		}
 		else if (typeof(Object).IsAssignableFrom(type))
 		{
 			Object art = Placeholder(type);
@@ -249,7 +254,10 @@ public class Prefabs
 		}
 		else if (IsSceneObject(type) || type == typeof(Transform))
 		{
-			field.SetValue(component, Blank(go, field.Name, type, value, depth + 1));
+			// below the child that "parent" names (one made before it), else below the object
+			JsonElement parent;
+			GameObject under = value.ValueKind == JsonValueKind.Object && value.TryGetProperty("parent", out parent) ? go.transform.Find(parent.GetString()).gameObject : go;
+			field.SetValue(component, Blank(under, field.Name, type, value, depth + 1));
 		}
 		else
 		{
