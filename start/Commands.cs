@@ -16,7 +16,7 @@ using Object = UnityEngine.Object;
 ///   drag X1 Y1 X2 Y2        down, moved, up
 ///   key CODE                a key press (a KeyCode name, e.g. Escape)
 ///   show                    "screens:", then the screens (front first) and the text of every active MUIText
-///                           under each
+///                           under each; "in view:", then what a tap can reach in the game's own views (see ShowInView)
 ///   quit                    ends
 /// </summary>
 public class Commands
@@ -182,6 +182,54 @@ public class Commands
 			foreach (string text in texts[owner])
 				Console.WriteLine("  " + text);
 		}
+		ShowInView();
+	}
+
+	// The objects in the game's own views that a tap can reach (an enabled collider that is not a UI element's, on a
+	// layer that the camera draws):
+	// name, screen position, size on screen and the sprite it shows.
+	static void ShowInView()
+	{
+		List<Camera> cameras = new List<Camera>();
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+		{
+			if (cam.enabled && cam.GetComponent<MUISystem>() == null)
+				cameras.Add(cam);
+		}
+		// the camera drawn last (highest depth) first
+		cameras.Sort(delegate(Camera a, Camera b) { return b.depth.CompareTo(a.depth); });
+
+		List<string> lines = new List<string>();
+		foreach (Collider col in Object.FindObjectsOfType<Collider>())
+		{
+			if (!col.enabled || col.GetComponentInParent<MUIBase>() != null)
+				continue;
+			foreach (Camera cam in cameras)
+			{
+				Vector3 centre = cam.WorldToScreenPoint(col.bounds.center);
+				if ((cam.cullingMask & (1 << col.gameObject.layer)) == 0 || centre.z < cam.nearClipPlane || centre.z > cam.farClipPlane
+					|| centre.x < 0f || centre.x > Screen.width || centre.y < 0f || centre.y > Screen.height)
+					continue;
+				Vector3 size = cam.WorldToScreenPoint(col.bounds.max) - cam.WorldToScreenPoint(col.bounds.min);
+				string line = "  " + col.name + " at " + Mathf.RoundToInt(centre.x) + "," + Mathf.RoundToInt(centre.y)
+					+ " size " + Mathf.RoundToInt(Mathf.Abs(size.x)) + "x" + Mathf.RoundToInt(Mathf.Abs(size.y));
+				foreach (SpriteRenderer sprite in col.GetComponentsInChildren<SpriteRenderer>())
+				{
+					if (sprite.sprite != null)
+					{
+						line += ": " + sprite.sprite.name;
+						break;
+					}
+				}
+				lines.Add(line);
+				break;
+			}
+		}
+		if (lines.Count == 0)
+			return;
+		Console.WriteLine("in view:");
+		foreach (string line in lines)
+			Console.WriteLine(line);
 	}
 
 	// The names from the root (or from below the owner) down to the object, joined by '/'.

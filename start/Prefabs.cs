@@ -16,7 +16,9 @@ using Object = UnityEngine.Object;
 ///     "ElementList": { "buttons": 3 },                                 an array of children by its length
 ///     "ScreenLoading": { "MentalKey": { "components": [ "Animation" ] } },   a field's child, filled the same way
 ///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } } }
-/// "components" adds engine or game components to the object; "children" adds objects that no field names.
+/// "components" adds engine or game components to the object; "children" adds objects that no field names;
+/// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
+/// (each may give its "name" and its "parent", the path of a child already made).
 /// </summary>
 public class Prefabs
 {
@@ -61,6 +63,10 @@ public class Prefabs
 
 		// The plain white texture and the grey that text fields draw their selection with.
 		AssetManager.AddAsset("UI_White_Opaque", ScriptableObject.CreateInstance(typeof(MUITextureAsset)));
+		// The material that GameScreenSnapshot shows its capture with.
+		Material snapshot = new Material();
+		snapshot.name = "Snapshot";
+		Player.AddResource("Snapshot", snapshot);
 		MUIColor grey = (MUIColor)ScriptableObject.CreateInstance(typeof(MUIColor));
 		grey.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		AssetManager.AddAsset("Color_Grey50", grey);
@@ -96,6 +102,10 @@ public class Prefabs
 						go.AddComponent(type);
 				}
 			}
+			if (json.TryGetProperty("active", out list))
+				go.SetActive(list.GetBoolean());
+			if (json.TryGetProperty("position", out list))
+				go.transform.localPosition = new Vector3(list[0].GetSingle(), list[1].GetSingle(), list[2].GetSingle());
 			if (json.TryGetProperty("children", out list))
 			{
 				foreach (JsonProperty child in list.EnumerateObject())
@@ -214,6 +224,21 @@ public class Prefabs
 					array.SetValue(Blank(go, field.Name + i, element, default(JsonElement), depth + 1), i);
 				else if (!element.IsValueType && element != typeof(string) && !typeof(Object).IsAssignableFrom(element))
 					array.SetValue(Activator.CreateInstance(element, true), i);
+			}
+			field.SetValue(component, array);
+		}
+		else if (type.IsArray && value.ValueKind == JsonValueKind.Array && IsSceneObject(type.GetElementType()))
+		{
+			// an array of children, each filled from its object ("name" and "parent", a child's path, if given)
+			Array array = Array.CreateInstance(type.GetElementType(), value.GetArrayLength());
+			int i = 0;
+			foreach (JsonElement item in value.EnumerateArray())
+			{
+				JsonElement name, parent;
+				GameObject under = item.TryGetProperty("parent", out parent) ? go.transform.Find(parent.GetString()).gameObject : go;
+				string childName = item.TryGetProperty("name", out name) ? name.GetString() : field.Name + i;
+				array.SetValue(Blank(under, childName, type.GetElementType(), item, depth + 1), i);
+				i++;
 			}
 			field.SetValue(component, array);
 		}
