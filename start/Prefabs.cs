@@ -192,6 +192,8 @@ public class Prefabs
 		GameObject child = new GameObject(name);
 		// a child of an asset is an asset too, so its components are not woken
 		child.transform.parent = parent.transform;
+		// at its parent's place, wherever a "position" has put the parent
+		child.transform.localPosition = Vector3.zero;
 		return child;
 	}
 

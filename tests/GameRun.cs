@@ -25,9 +25,18 @@ public class GameRun : IDisposable
 	string configuration;
 	Process server;
 	int port;
+	bool ownSettings;
 	StringBuilder serverOutput = new StringBuilder();
 
-	public GameRun()
+	public GameRun() : this(null, null)
+	{
+	}
+
+	/// <summary>
+	/// The same, with the server's data file and its settings file (the stand-in's own when null) written
+	/// before the server starts.
+	/// </summary>
+	public GameRun(string serverData, string serverSettings)
 	{
 		// tests/bin/<configuration>/net10.0/ -> the repository's root and the configuration built
 		DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -38,6 +47,16 @@ public class GameRun : IDisposable
 		Directory.CreateDirectory(Folder);
 		PlayerPrefsPath = Path.Combine(Folder, "playerprefs.json");
 		ServerDataPath = Path.Combine(Folder, "server-data.json");
+		if (serverData != null)
+			File.WriteAllText(ServerDataPath, serverData);
+		if (serverSettings != null)
+			File.WriteAllText(Path.Combine(Folder, "server-settings.json"), serverSettings);
+		ownSettings = serverSettings != null;
+
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
 		StartServer();
 	}
 
@@ -55,6 +74,17 @@ public class GameRun : IDisposable
 	/// </summary>
 	public string Run(string scene, string[] commands)
 	{
+		return Run(scene, commands, null);
+	}
+
+	/// <summary>
+	/// A command PAUSE in the commands: the game runs the commands before it, then the action runs (e.g.
+	/// StartServer while the game waits on a screen), then the game goes on with the rest.
+	/// </summary>
+	public const string PAUSE = "-- pause --";
+
+	public string Run(string scene, string[] commands, Action atPause)
+	{
 		ProcessStartInfo info = Dotnet(Path.Combine(root, "bin", configuration, "net10.0", "Game.dll"), scene);
 		info.RedirectStandardInput = true;
 		info.Environment["GAME_SERVER"] = "http://127.0.0.1:" + port;
@@ -69,7 +99,18 @@ public class GameRun : IDisposable
 			game.BeginOutputReadLine();
 			game.BeginErrorReadLine();
 			foreach (string command in commands)
+			{
 				game.StandardInput.WriteLine(command);
+				if (command == PAUSE)
+				{
+					// the game echoes the line as an unknown command once it has run the ones before it
+					game.StandardInput.Flush();
+					Stopwatch waited = Stopwatch.StartNew();
+					while (!Output(output).Contains("? unknown command: " + PAUSE) && waited.ElapsedMilliseconds < TIMEOUT_MS)
+						Thread.Sleep(50);
+					atPause();
+				}
+			}
 			game.StandardInput.Close();
 			if (!game.WaitForExit(TIMEOUT_MS))
 			{
@@ -79,8 +120,7 @@ public class GameRun : IDisposable
 			game.WaitForExit();
 			ExitCode = game.ExitCode;
 		}
-		lock (output)
-			return output.ToString();
+		return Output(output);
 	}
 
 	/// <summary>
@@ -100,6 +140,18 @@ public class GameRun : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// Stops the server stand-in, as if it went down; StartServer brings it back on the same port with its data
+	/// file (which a test may change in between).
+	/// </summary>
+	public void StopServer()
+	{
+		server.Kill(true);
+		server.WaitForExit();
+		server.Dispose();
+		server = null;
+	}
+
 	public void Dispose()
 	{
 		if (server != null && !server.HasExited)
@@ -117,16 +169,12 @@ public class GameRun : IDisposable
 
 	// ---
 
-	void StartServer()
+	public void StartServer()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-
 		ManualResetEvent listening = new ManualResetEvent(false);
 		ProcessStartInfo info = Dotnet(Path.Combine(root, "stubs", "server", "bin", configuration, "net10.0", "Server.dll"),
-			"--port " + port + " --data \"" + ServerDataPath + "\"");
+			"--port " + port + " --data \"" + ServerDataPath + "\""
+			+ (ownSettings ? " --settings \"" + Path.Combine(Folder, "server-settings.json") + "\"" : ""));
 		server = Process.Start(info);
 		server.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e)
 		{
@@ -150,6 +198,12 @@ public class GameRun : IDisposable
 		info.RedirectStandardOutput = true;
 		info.RedirectStandardError = true;
 		return info;
+	}
+
+	static string Output(StringBuilder sb)
+	{
+		lock (sb)
+			return sb.ToString();
 	}
 
 	static void Append(StringBuilder sb, string line)
