@@ -8,8 +8,8 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// The player's finger and eyes: one command a line, frames run after each so that the screen settles.
 ///   wait SECONDS            runs frames
-///   click NAME              a click on the active input element named NAME, or whose path ends with NAME
-///                           (e.g. ScreenWelcome/buttonLogin)
+///   click NAME [N]          a click on the active input element named NAME, or whose path ends with NAME
+///                           (e.g. ScreenWelcome/buttonLogin); N: the Nth of those with that name (from 1)
 ///   type NAME TEXT          text into a text field (a click on it, then the on-screen keyboard)
 ///   down X Y / up X Y       the pointer pressed or released at a screen position (pixels)
 ///   tap X Y                 down then up
@@ -55,7 +55,7 @@ public class Commands
 			Player.RunSeconds(Number(words[1]));
 			break;
 		case "click":
-			Click(words[1]);
+			Click(words[1], words.Length > 2 ? (int)Number(words[2]) : 1);
 			break;
 		case "type":
 			// the text is the rest of the line after the name
@@ -93,9 +93,9 @@ public class Commands
 
 	// --- the finger
 
-	static void Click(string name)
+	static void Click(string name, int nth)
 	{
-		MUIInputBase target = FindInput(name);
+		MUIInputBase target = FindInput(name, nth);
 		if (target == null)
 		{
 			Console.WriteLine("? no active input element " + name);
@@ -107,7 +107,7 @@ public class Commands
 
 	static void Type(string name, string text)
 	{
-		MUIInputBase target = FindInput(name);
+		MUIInputBase target = FindInput(name, 1);
 		if (!(target is MUITextInputField))
 		{
 			Console.WriteLine("? no active text field " + name);
@@ -133,13 +133,13 @@ public class Commands
 		Player.RunSeconds(SETTLE_SECONDS);
 	}
 
-	// The active input element named so, or whose hierarchy path ends with the name.
-	static MUIInputBase FindInput(string name)
+	// The nth active input element named so, or whose hierarchy path ends with the name.
+	static MUIInputBase FindInput(string name, int nth)
 	{
 		foreach (MUIInputBase input in Object.FindObjectsOfType<MUIInputBase>())
 		{
 			string path = PathOf(input.transform, null);
-			if (input.enabled && (path == name || path.EndsWith("/" + name)))
+			if (input.enabled && (path == name || path.EndsWith("/" + name)) && --nth == 0)
 				return input;
 		}
 		return null;

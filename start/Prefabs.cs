@@ -14,8 +14,10 @@ using Object = UnityEngine.Object;
 /// material gets a blank placeholder. Resources/prefabs.json adds what a blank can't give:
 ///   { "ScreenPreloader": { "loadingStrings": [ "Loading..." ] },       values of fields (an id by name or number)
 ///     "ElementList": { "buttons": 3 },                                 an array of children by its length
+///     "ElementList": { "rows": { "length": 3, "children": { ... } } }   the same, each child filled from the object
 ///     "ScreenLoading": { "MentalKey": { "components": [ "Animation" ] } },   a field's child, filled the same way
-///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } } }
+///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } },
+///     "ElementRoutineHoleButton": { "iconLock": "IconLock" } }          art by name: a blank of the field's RequireType
 /// "components" adds engine or game components to the object; "children" adds objects that no field names;
 /// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
 /// (each may give its "name" and its "parent", the path of a child already made).
@@ -215,15 +217,18 @@ public class Prefabs
 	static void SetField(GameObject go, Component component, FieldInfo field, JsonElement value, int depth)
 	{
 		Type type = field.FieldType;
-		if (type.IsArray && value.ValueKind == JsonValueKind.Number)
+		JsonElement length = default(JsonElement);
+		bool each = value.ValueKind == JsonValueKind.Object && value.TryGetProperty("length", out length);
+		if (type.IsArray && (value.ValueKind == JsonValueKind.Number || each))
 		{
-			// an array of that length: children named after the field and their index
+			// an array of that length: children named after the field and their index, each filled from
+			// the object that gives the length
 			Type element = type.GetElementType();
-			Array array = Array.CreateInstance(element, value.GetInt32());
+			Array array = Array.CreateInstance(element, each ? length.GetInt32() : value.GetInt32());
 			for (int i = 0; i < array.Length; i++)
 			{
 				if (IsSceneObject(element))
-					array.SetValue(Blank(go, field.Name + i, element, default(JsonElement), depth + 1), i);
+					array.SetValue(Blank(go, field.Name + i, element, each ? value : default(JsonElement), depth + 1), i);
 				else if (!element.IsValueType && element != typeof(string) && !typeof(Object).IsAssignableFrom(element))
 					array.SetValue(Activator.CreateInstance(element, true), i);
 			}
@@ -251,6 +256,11 @@ public class Prefabs
 		else
 		{
 			field.SetValue(component, Value(value, type));
+			// art that a reference names: a blank of the type the field requires
+			RequireType require = (RequireType)Attribute.GetCustomAttribute(field, typeof(RequireType));
+			if (type == typeof(AssetManagerRef) && value.ValueKind == JsonValueKind.String && require != null && typeof(ScriptableObject).IsAssignableFrom(require.type)
+				&& AssetManager.GetAsset<Object>(value.GetString(), false) == null)
+				AssetManager.AddAsset(value.GetString(), ScriptableObject.CreateInstance(require.type));
 		}
 	}
 
