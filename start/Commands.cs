@@ -9,7 +9,8 @@ using Object = UnityEngine.Object;
 /// The player's finger and eyes: one command a line, frames run after each so that the screen settles.
 ///   wait SECONDS            runs frames
 ///   click NAME [N]          a click on the active input element named NAME, or whose path ends with NAME
-///                           (e.g. ScreenWelcome/buttonLogin); N: the Nth of those with that name (from 1)
+///                           (e.g. ScreenWelcome/buttonLogin); N: the Nth of those with that name (from 1);
+///                           else the OnGUI button (GUI.Button, GUILayout.Button) whose label is the rest of the line
 ///   type NAME TEXT          text into a text field (a click on it, then the on-screen keyboard)
 ///   down X Y / up X Y       the pointer pressed or released at a screen position (pixels)
 ///   tap X Y                 down then up
@@ -55,7 +56,11 @@ public class Commands
 			Player.RunSeconds(Number(words[1]));
 			break;
 		case "click":
-			Click(words[1], words.Length > 2 ? (int)Number(words[2]) : 1);
+			int nth;
+			if (words.Length > 2 && !int.TryParse(words[2], out nth))
+				Click(line.Substring(words[0].Length).Trim(), 1);
+			else
+				Click(words[1], words.Length > 2 ? (int)Number(words[2]) : 1);
 			break;
 		case "type":
 			// the text is the rest of the line after the name
@@ -98,11 +103,31 @@ public class Commands
 		MUIInputBase target = FindInput(name, nth);
 		if (target == null)
 		{
-			Console.WriteLine("? no active input element " + name);
+			if (!ClickGui(name))
+				Console.WriteLine("? no active input element " + name);
+			return;
+		}
+		// with the UI camera off (the debug menu's "Disable MUI Camera") MUISystem takes no input
+		MUISystem system = Object.FindObjectOfType<MUISystem>();
+		if (system != null && system.camera != null && !system.camera.enabled)
+		{
+			Console.WriteLine("? the UI camera is off: no input reaches " + name);
 			return;
 		}
 		target.DoEvent(MUIEvent.Click);
 		Player.RunSeconds(SETTLE_SECONDS);
+	}
+
+	// A press of the OnGUI button with that label in the next frame's OnGUI pass; false if none took it.
+	static bool ClickGui(string label)
+	{
+		Player.GuiPressed = null;
+		Player.ClickGui(label);
+		Player.Frame();
+		if (Player.GuiPressed != label)
+			return false;
+		Player.RunSeconds(SETTLE_SECONDS);
+		return true;
 	}
 
 	static void Type(string name, string text)

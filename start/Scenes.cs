@@ -22,6 +22,10 @@ public class Scenes
 		Player.RegisterScene("Course_9Hole_Synchronicity", SynchronicityScene.Build);
 		Player.RegisterScene("Course_9Hole_Intention", IntentionScene.Build);
 		Player.RegisterScene("Course_9Hole_Adaptability", AdaptabilityScene.Build);
+
+		// The tools' scenes, booted by the start's argument.
+		Player.RegisterScene("Examples", ToolScenes.Examples);
+		Player.RegisterScene("TestSync", ToolScenes.TestSync);
 	}
 
 	// --- the scenes
@@ -39,6 +43,7 @@ public class Scenes
 		if (Object.FindObjectOfType<GameManager>() == null)
 			new GameObject("GameManager").AddComponent<GameManager>();
 		UICamera();
+		new GameObject("DebugMenuSpawner").AddComponent<DebugMenuSpawner>();
 	}
 
 	// Between two scenes: the screens and the loading camera come with SceneTransitioner.

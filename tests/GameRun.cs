@@ -20,6 +20,10 @@ public class GameRun : IDisposable
 	public readonly string Folder;
 	public readonly string PlayerPrefsPath;
 	public readonly string ServerDataPath;
+	/// <summary>
+	/// The Resources folder that the game reads: the repository's, unless a test points it at a copy.
+	/// </summary>
+	public string ResourcesPath;
 
 	string root;
 	string configuration;
@@ -41,6 +45,7 @@ public class GameRun : IDisposable
 		DirectoryInfo bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
 		configuration = bin.Parent.Name;
 		root = bin.Parent.Parent.Parent.Parent.FullName;
+		ResourcesPath = Path.Combine(root, "Resources");
 
 		Folder = Path.Combine(Path.GetTempPath(), "gamerun-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Folder);
@@ -71,7 +76,7 @@ public class GameRun : IDisposable
 		info.RedirectStandardInput = true;
 		info.Environment["GAME_SERVER"] = "http://127.0.0.1:" + port;
 		info.Environment["GAME_PLAYERPREFS"] = PlayerPrefsPath;
-		info.Environment["GAME_RESOURCES"] = Path.Combine(root, "Resources");
+		info.Environment["GAME_RESOURCES"] = ResourcesPath;
 
 		StringBuilder output = new StringBuilder();
 		using (Process game = Process.Start(info))

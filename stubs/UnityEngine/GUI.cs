@@ -14,6 +14,7 @@ namespace UnityEngine
 			if (Player.GuiClick == null || Player.GuiClick != text)
 				return false;
 			Player.GuiClick = null;
+			Player.GuiPressed = text;
 			return true;
 		}
 	}

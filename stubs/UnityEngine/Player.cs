@@ -57,6 +57,9 @@ namespace UnityEngine
 			GuiClick = label;
 		}
 
+		// The label of the GUI button that the last press reached (set by GUI.Button/GUILayout.Button).
+		public static string GuiPressed;
+
 		// The builder of a scene, run when the code loads a level of that name; the level's index is the order of registering.
 		public static void RegisterScene(string name, Action build)
 		{
