@@ -61,6 +61,11 @@ public class Prefabs
 		Fill(transitioner, sceneTransitioner, default(JsonElement), 0);
 		Player.AddResource("SceneTransitioner", transitioner);
 
+		// DebugDialog.DoDialog spawns the dialog "DebugDialog", of unlocalized texts.
+		GameObject debugDialog = Player.MakeAsset(new GameObject("DebugDialog"));
+		Fill(debugDialog, debugDialog.AddComponent<DialogElementUnlocalized>(), default(JsonElement), 0);
+		AssetManager.AddAsset("DebugDialog", debugDialog);
+
 		// The plain white texture and the grey that text fields draw their selection with.
 		AssetManager.AddAsset("UI_White_Opaque", ScriptableObject.CreateInstance(typeof(MUITextureAsset)));
 		MUIColor grey = (MUIColor)ScriptableObject.CreateInstance(typeof(MUIColor));

@@ -118,7 +118,8 @@ namespace UnityEngine
 		public byte[] bytes { get { return m_Bytes; } }
 	}
 
-	// Fills an object's serialized fields (public or [SerializeField]) from a JSON object; engine object references stay null.
+	// Fills an object's serialized fields (public or [SerializeField]) from a JSON object; engine object references stay null,
+	// except a ScriptableObject that the file holds inside it: { "class": "<its class>", <its fields> }.
 	internal static class JsonFill
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -149,7 +150,20 @@ namespace UnityEngine
 		{
 			result = null;
 			if (typeof(Object).IsAssignableFrom(type))
+			{
+				JsonElement className;
+				if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("class", out className))
+				{
+					Type inner = FindClass(className.GetString());
+					if (inner != null && typeof(ScriptableObject).IsAssignableFrom(inner) && type.IsAssignableFrom(inner))
+					{
+						ScriptableObject so = ScriptableObject.New(inner);
+						Fill(so, json);
+						result = so;
+					}
+				}
 				return true;
+			}
 			if (json.ValueKind == JsonValueKind.Null)
 			{
 				if (type.IsValueType)
@@ -225,6 +239,17 @@ namespace UnityEngine
 				return true;
 			}
 			return false;
+		}
+
+		static Type FindClass(string name)
+		{
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type type = assembly.GetType(name);
+				if (type != null)
+					return type;
+			}
+			return null;
 		}
 	}
 }

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// The debug and example tools (issue 17), run as the start command runs them: the debug menu in a debug build
+/// (and none in the shipped release build), the UI examples' scene and the server test buttons' scene.
+/// </summary>
+public class DebugAndExamplesTests
+{
+	[Fact]
+	public void ADebugBuildHasTheDebugMenuAndTheReleaseBuildNone()
+	{
+		using (GameRun run = new GameRun())
+		{
+			string release = run.Run("show", "quit");
+			Assert.Contains("[ScreenWelcome]", release);
+			Assert.DoesNotContain("Debug Menu", release);
+
+			DebugBuild(run);
+			string output = run.Run(
+				"show",
+				"click DebugMenuButton/button",
+				"show",
+				"click DebugMenuOneButtonElement/button 2",
+				"click ScreenWelcome/buttonLogin",
+				"quit");
+			string[] shows = output.Split("screens:\n");
+			Assert.Equal(3, shows.Length);
+
+			// the button once preseeding is done, then the menu with the build's data and its two buttons
+			Assert.Contains("DebugMenuButton/DebugText: Debug Menu", shows[1]);
+			Assert.DoesNotContain("Build Mode", shows[1]);
+			Assert.Contains("DebugMenuInfoElement/text: Unknown  0 / Build Mode debug / PlayerIO Build Mode dev / "
+				+ "Use Development Server False / Source Version  / Build Version 20150429 / Language: English / Quality Level: 0", shows[2]);
+			Assert.Contains("DebugMenuOneButtonElement/text: Disable Debug Menu", shows[2]);
+			Assert.Contains("DebugMenuOneButtonElement/text: Disable MUI Camera", shows[2]);
+			// with the UI camera off the screens take no input
+			Assert.Contains("? the UI camera is off: no input reaches ScreenWelcome/buttonLogin", output);
+
+			// the menu's button disappears when disabled
+			output = run.Run("click DebugMenuButton/button", "click DebugMenuOneButtonElement/button 1", "show", "quit");
+			Assert.Contains("[ScreenWelcome]", output);
+			Assert.DoesNotContain("Debug Menu", output);
+		}
+	}
+
+	[Fact]
+	public void TheExamplesOpenEachScreenTheDialogsAndTheSkins()
+	{
+		using (GameRun run = new GameRun())
+		{
+			DebugBuild(run);
+			List<string> commands = new List<string> { "show", "click buttonOptionsDemo", "click buttonFullScreen", "click buttonLock",
+				"show", "click ScreenExampleOptions/buttonBack", "click buttonLoginDemo", "type textInputFieldUsername golfer",
+				"click ScreenExampleLogin/buttonLogin", "click ScreenExampleLogin/buttonBack" };
+			string[] demos = { "buttonAnchorDemo", "Anchor", "buttonMouseOverDemo", "MouseOver", "buttonListDemo", "List", "pieDemo", "Pie",
+				"pagedListDemo", "PagedList" };
+			for (int i = 0; i < demos.Length; i += 2)
+				commands.AddRange(new string[] { "click " + demos[i], "show", "click ScreenExample" + demos[i + 1] + "/buttonBack" });
+			commands.AddRange(new string[] { "click SkinA", "click SkinB", "click DebugDialogDemo", "show",
+				"click DebugDialog/Button1", "click DialogDemo", "show", "quit" });
+			string output = run.Run("Examples", commands.ToArray());
+			string[] shows = output.Split("screens:\n");
+			Assert.Equal(10, shows.Length);
+
+			Assert.Contains("[ScreenExampleMain]", shows[1]);
+			Assert.Contains("[ScreenExampleOptions]", shows[2]);
+			Assert.Contains("Full Screen False", output);
+			Assert.Contains("Locked button clicked", output);
+			Assert.Contains("Username: golfer", output);
+			Assert.Contains("[ScreenExampleAnchor]", shows[3]);
+			Assert.Contains("[ScreenExampleMouseOver]", shows[4]);
+			Assert.Contains("[ScreenExampleList]", shows[5]);
+			Assert.Contains("[ScreenExamplePie]", shows[6]);
+			Assert.Contains("[ScreenExamplePagedList]", shows[7]);
+
+			// the skins' asset folders load; the debug dialog and the example dialog show their texts
+			Assert.DoesNotContain("couldn't find asset ExampleSkin", output);
+			Assert.DoesNotContain("amr.obj == null", output);
+			Assert.Contains("Title: Test Title", shows[8]);
+			Assert.Contains("Message: Test Message", shows[8]);
+			Assert.Contains("MUITextTitle: Example", shows[9]);
+			Assert.Contains("MUITextMessage: This is an example dialog.", shows[9]);
+			Assert.DoesNotContain("Exception", output);
+		}
+	}
+
+	[Fact]
+	public void TheSyncTestButtonsReachTheServerAndLogItsReplies()
+	{
+		using (GameRun run = new GameRun())
+		{
+			string output = run.Run("TestSync", new string[] {
+				"click Authenticate",
+				"click Sync",
+				"click Send Game Data",
+				"click Leaderboard Data",
+				"click Riddle That",
+				"quit" });
+
+			Assert.Contains("POST /ancillary/SyncAboutIt.php username=unittest", run.ServerOutput);
+			Assert.Contains("POST /ancillary/SyncAboutIt.php playerID=50", run.ServerOutput);
+			Assert.Contains("POST /ancillary/WriteGameData.php playerID=50", run.ServerOutput);
+			Assert.Contains("POST /ancillary/GetLeaderboards.php playerID=3", run.ServerOutput);
+
+			// the replies, base64-decoded where the button decodes them
+			Assert.Contains("{\"success\":false,\"playerData\":{\"errorString\":\"Invalid username or password.\"}}", output);
+			Assert.Contains("{\"success\":false,\"playerData\":{\"errorString\":\"Unknown player.\"}}", output);
+			Assert.Contains("\"leaderboardEntries\"", output);
+			Assert.Contains("? no active input element Riddle That", output);
+		}
+	}
+
+	// Points the run at a copy of Resources/ whose GeneratedBuildData is a debug build's.
+	static void DebugBuild(GameRun run)
+	{
+		string copy = Path.Combine(run.Folder, "Resources");
+		Directory.CreateDirectory(copy);
+		foreach (string file in Directory.GetFiles(run.ResourcesPath))
+			File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
+		string data = Path.Combine(copy, "GeneratedBuildData.json");
+		File.WriteAllText(data, File.ReadAllText(data).Replace("\"release\"", "\"debug\""));
+		run.ResourcesPath = copy;
+	}
+}
