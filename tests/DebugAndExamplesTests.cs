@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using OBROVIO.Common;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The debug and example tools (issue 17), run as the start command runs them: the debug menu in a debug build
-/// (and none in the shipped release build), the UI examples' scene and the server test buttons' scene.
+/// (and none in the shipped release build), the UI examples' scene, the server test buttons' scene and a share.
+/// In the data tests' collection, since the share reads JsonManager's texts in this process.
 /// </summary>
+[Collection(DataAndPoolCollection.Name)]
 public class DebugAndExamplesTests
 {
 	[Fact]
@@ -111,6 +115,34 @@ public class DebugAndExamplesTests
 			Assert.Contains("\"leaderboardEntries\"", output);
 			Assert.Contains("? no active input element Riddle That", output);
 		}
+	}
+
+	// Share (issue 17): no game can be finished in this branch yet, so the path from the hole-complete screen's
+	// Facebook and Twitter buttons is taken from their callback's call on.
+	[Fact]
+	public void ASharePostsTheScoreGameAndHoleAndReportsTheTweetPosted()
+	{
+		List<string> log = new List<string>();
+		int tweetsPosted = 0;
+		OBROVIOSocialManager.TweetPostSucceeded posted = delegate { tweetsPosted++; };
+		Application.RegisterLogCallback(delegate(string line, string stack, LogType type) { log.Add(line); });
+		OBROVIOSocialManager.instance.onTweetPostSucceeded += posted;
+		try
+		{
+			OBROVIOSocialManager.instance.TriggerSocialAction(OBROVIOSocialManager.SocialActionType.ShareFacebook, OBROVIOGameID.Awareness, 3, 87.5f);
+			OBROVIOSocialManager.instance.TriggerSocialAction(OBROVIOSocialManager.SocialActionType.ShareTwitter, OBROVIOGameID.Synchronicity, 1, 100f);
+			Player.Frame();
+		}
+		finally
+		{
+			OBROVIOSocialManager.instance.onTweetPostSucceeded -= posted;
+			Application.RegisterLogCallback(null);
+		}
+
+		Assert.Contains("FacebookAndroid.showDialog: feed", log);
+		Assert.Contains(log, line => line.Contains("description: I scored 87.5 in Awareness on hole 3!"));
+		Assert.Contains("TwitterAndroid.postStatusUpdate: I scored 100.0 in Synchronicity on hole 1! http://brainsport.example", log);
+		Assert.Equal(1, tweetsPosted);
 	}
 
 	// Points the run at a copy of Resources/ whose GeneratedBuildData is a debug build's.
