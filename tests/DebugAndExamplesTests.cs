@@ -117,32 +117,27 @@ public class DebugAndExamplesTests
 		}
 	}
 
-	// Share (issue 17): no game can be finished in this branch yet, so the path from the hole-complete screen's
-	// Facebook and Twitter buttons is taken from their callback's call on.
+	// Share (issue 17): a Synchronicity hole left untapped, then the hole-complete screen's Facebook and Twitter buttons.
 	[Fact]
-	public void ASharePostsTheScoreGameAndHoleAndReportsTheTweetPosted()
+	public void ASharePostsTheScoreGameAndHoleAndShowsTheTweetPosted()
 	{
-		List<string> log = new List<string>();
-		int tweetsPosted = 0;
-		OBROVIOSocialManager.TweetPostSucceeded posted = delegate { tweetsPosted++; };
-		Application.RegisterLogCallback(delegate(string line, string stack, LogType type) { log.Add(line); });
-		OBROVIOSocialManager.instance.onTweetPostSucceeded += posted;
-		try
+		using (GameRun run = new GameRun("{ \"accounts\": [ { \"playerID\": 1, \"username\": \"sam\", \"password\": \"pw\", \"email\": \"s@example.com\" } ] }", null))
 		{
-			OBROVIOSocialManager.instance.TriggerSocialAction(OBROVIOSocialManager.SocialActionType.ShareFacebook, OBROVIOGameID.Awareness, 3, 87.5f);
-			OBROVIOSocialManager.instance.TriggerSocialAction(OBROVIOSocialManager.SocialActionType.ShareTwitter, OBROVIOGameID.Synchronicity, 1, 100f);
-			Player.Frame();
-		}
-		finally
-		{
-			OBROVIOSocialManager.instance.onTweetPostSucceeded -= posted;
-			Application.RegisterLogCallback(null);
-		}
+			string output = run.Run("click ScreenWelcome/buttonLogin", "type inputUsername sam", "type inputPassword pw",
+				"click ScreenAuthentication/buttonLogin", "wait 3", "click ButtonFreestyle", "click buttonSynchronicity",
+				"click ElementHoleButton/holeButton", "wait 3", "click ButtonStart", "wait 40",
+				"click fbShare", "click twShare", "show", "wait 4", "show", "quit");
+			string[] shows = output.Split("screens:\n");
+			Assert.Equal(3, shows.Length);
 
-		Assert.Contains("FacebookAndroid.showDialog: feed", log);
-		Assert.Contains(log, line => line.Contains("description: I scored 87.5 in Awareness on hole 3!"));
-		Assert.Contains("TwitterAndroid.postStatusUpdate: I scored 100.0 in Synchronicity on hole 1! http://brainsport.example", log);
-		Assert.Equal(1, tweetsPosted);
+			Assert.Contains("FacebookAndroid.showDialog: feed", output);
+			Assert.Contains("description: I scored 0.0 in Synchronicity on hole 1! }", output);
+			Assert.Contains("TwitterAndroid.postStatusUpdate: I scored 0.0 in Synchronicity on hole 1! http://brainsport.example", output);
+			// the post reported done: the TweetPosted response shows, then hides after 3 s
+			Assert.Contains("[ScreenHoleComplete]", shows[1]);
+			Assert.Contains("androidSuccessfulTweetText/text: Your tweet was posted.", shows[1]);
+			Assert.DoesNotContain("androidSuccessfulTweetText", shows[2]);
+		}
 	}
 
 	// Points the run at a copy of Resources/ whose GeneratedBuildData is a debug build's.
