@@ -21,7 +21,7 @@ public class MenuTests
 	[Fact]
 	public void TheTopMenuShowsThePlayerTodaysTrainingDoneAndAddressWeaknessLocked()
 	{
-		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, TrainedToday(5)), null))
+		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, TrainedToday(1, 2, 3, 4, 5)), null))
 		{
 			string[] shows = Shows(run.Run(Commands("show", "click ButtonTraining", "show", "click ContinueButton",
 				"click ButtonAddressWeakness", "show", "key Escape", "wait 1", "click ButtonStatistics", "show")));
@@ -52,6 +52,26 @@ public class MenuTests
 			Assert.Equal(1, Count(shows[0], "ElementRoutineHoleButton/holeLabel"));
 			Assert.Contains("gameNameText: Adaptability\n  ElementRoutineHoleButton/holeLabel: Hole 3", shows[0]);
 			Assert.Contains("[ScreenInGameMenu]", shows[1]);
+		}
+	}
+
+	[Fact]
+	public void FinishingTheLastGameOfTodaysTrainingGivesTheReward()
+	{
+		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, TrainedToday(1, 2, 4, 5)), null))
+		{
+			// Synchronicity, the one game not trained today (the server's summary), left untapped to its end
+			string[] shows = Shows(run.Run(Commands("click holeButton 3", "wait 3", "click ButtonStart", "wait 40", "show",
+				"click buttonMenu", "wait 3", "show", "click ContinueButton", "wait 1", "show")));
+
+			Assert.Contains("[ScreenHoleCompleteSynchronicity]", shows[0]);
+			Assert.Contains("[ScreenTraining]", shows[1]);
+			Assert.Contains("[ScreenCongratulations]\n  GratsText: Well done! You have finished your session for today.\n  XPText: +100 XP", shows[1]);
+			Assert.DoesNotContain("[ScreenCongratulations]", shows[2]);
+
+			// the hole's training record and the reward given, kept for the next start
+			Assert.Contains("\"dtr1_Synchronicity\": \"" + DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " 00:00:00_1_1\"",
+				File.ReadAllText(run.PlayerPrefsPath));
 		}
 	}
 
@@ -168,15 +188,15 @@ public class MenuTests
 		rows.Add(Row("AD1", 5, 1, 80, 2));
 		rows.Add(Row("AD1", 5, 2, 80, 2));
 
-		return ServerData(membership, string.Join(", ", rows), TrainedToday(4));
+		return ServerData(membership, string.Join(", ", rows), TrainedToday(1, 2, 3, 4));
 	}
 
-	// Games 1 to count uploaded today in Training mode, 30 XP each.
-	static string TrainedToday(int count)
+	// These games uploaded today in Training mode, 30 XP each.
+	static string TrainedToday(params int[] ids)
 	{
 		List<string> games = new List<string>();
 		string today = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-		for (int game = 1; game <= count; game++)
+		foreach (int game in ids)
 		{
 			games.Add("{ \"playerID\": 1, \"received\": \"" + today + "\", \"record\": { \"gameID\": " + game
 				+ ", \"gameMode\": 0, \"holeNumber\": 1, \"score\": 50, \"trophyCount\": 1, \"experience\": 30 } }");
