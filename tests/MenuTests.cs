@@ -129,6 +129,40 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void FinishingTheThirdAddressWeaknessHoleGivesTheRewardAndResetsTheHoles()
+	{
+		// Intention the weakest game, Synchronicity the next: the third hole is Synchronicity's hole 2
+		using (GameRun run = new GameRun(TrainedPlayer("inactive", Row("IN1", 4, 3, 5, 2)), null))
+		{
+			// the game saves the three holes at the sync after a hole is left
+			run.Run(Commands("click ButtonAddressWeakness", "click holeButton 1", "wait 3", "click ButtonMainMenu", "wait 3"));
+
+			// the first two done today, as the game marks a hole played
+			JsonObject prefs = JsonNode.Parse(File.ReadAllText(run.PlayerPrefsPath)).AsObject();
+			foreach (string key in new string[] { "aw11", "aw21" })
+			{
+				string record = ((string)prefs["strings"][key]).Replace("0001-01-01", DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+				prefs["strings"][key] = record.Substring(0, record.Length - 1) + "1";
+			}
+			File.WriteAllText(run.PlayerPrefsPath, prefs.ToJsonString());
+
+			// the third, left untapped to its end
+			string[] shows = Shows(run.Run("wait 3", "click ButtonAddressWeakness", "show", "click holeButton 3", "wait 3",
+				"click ButtonStart", "wait 40", "show", "click buttonMenu", "wait 3", "show", "click ContinueButton", "wait 1", "show"));
+
+			Assert.Equal(1, Count(shows[0], "holeLabel"));
+			Assert.Contains("gameNameText: Synchronicity\n  ElementRoutineHoleButton/holeLabel: Hole 2", shows[0]);
+			Assert.Contains("[ScreenHoleCompleteSynchronicity]", shows[1]);
+			Assert.Contains("[ScreenCongratulations]\n  GratsText: Well done! You have finished your session for today.\n  XPText: +100 XP", shows[2]);
+			Assert.DoesNotContain("[ScreenCongratulations]", shows[3]);
+
+			// the records reset: three holes to play again, chosen from the new scores
+			Assert.Contains("[ScreenAddressWeakness]", shows[3]);
+			Assert.Equal(3, Count(shows[3], "holeLabel"));
+		}
+	}
+
+	[Fact]
 	public void StatisticsShowTheSyncedExperienceAndQScores()
 	{
 		using (GameRun run = new GameRun(TrainedPlayer("standard"), null))
@@ -172,7 +206,7 @@ public class MenuTests
 
 	// The trained player: Attention and Awareness nine holes each, Synchronicity three, Intention one with
 	// trophies and one without, Adaptability two; four games trained today, 30 XP each.
-	static string TrainedPlayer(string membership)
+	static string TrainedPlayer(string membership, params string[] more)
 	{
 		List<string> rows = new List<string>();
 		for (int hole = 1; hole <= 9; hole++)
@@ -187,6 +221,7 @@ public class MenuTests
 		rows.Add(Row("IN1", 4, 2, 65, 0));
 		rows.Add(Row("AD1", 5, 1, 80, 2));
 		rows.Add(Row("AD1", 5, 2, 80, 2));
+		rows.AddRange(more);
 
 		return ServerData(membership, string.Join(", ", rows), TrainedToday(1, 2, 3, 4));
 	}
