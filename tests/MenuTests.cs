@@ -205,7 +205,7 @@ public class MenuTests
 	// --- data
 
 	// The trained player: Attention and Awareness nine holes each, Synchronicity three, Intention one with
-	// trophies and one without, Adaptability two; four games trained today, 30 XP each.
+	// trophies and one without, Adaptability two, and any more rows; four games trained today, 30 XP each.
 	static string TrainedPlayer(string membership, params string[] more)
 	{
 		List<string> rows = new List<string>();
