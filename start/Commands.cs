@@ -9,14 +9,16 @@ using Object = UnityEngine.Object;
 /// The player's finger and eyes: one command a line, frames run after each so that the screen settles.
 ///   wait SECONDS            runs frames
 ///   click NAME [N]          a click on the active input element named NAME, or whose path ends with NAME
-///                           (e.g. ScreenWelcome/buttonLogin); N: the Nth of those with that name (from 1)
+///                           (e.g. ScreenWelcome/buttonLogin); N: the Nth of those with that name (from 1);
+///                           else the OnGUI button (GUI.Button, GUILayout.Button) whose label is the rest of the line
 ///   type NAME TEXT          text into a text field (a click on it, then the on-screen keyboard)
 ///   down X Y / up X Y       the pointer pressed or released at a screen position (pixels)
 ///   tap X Y                 down then up
 ///   drag X1 Y1 X2 Y2        down, moved, up
 ///   key CODE                a key press (a KeyCode name, e.g. Escape)
 ///   show                    "screens:", then the screens (front first) and the text of every active MUIText
-///                           under each; "in view:", then what a tap can reach in the game's own views (see ShowInView)
+///                           under each; "in view:", then what a tap can reach in the game's own views (see ShowInView);
+///                           then what each game camera shows (see ShowPicture)
 ///   quit                    ends
 /// </summary>
 public class Commands
@@ -55,7 +57,11 @@ public class Commands
 			Player.RunSeconds(Number(words[1]));
 			break;
 		case "click":
-			Click(words[1], words.Length > 2 ? (int)Number(words[2]) : 1);
+			int nth;
+			if (words.Length > 2 && !int.TryParse(words[2], out nth))
+				Click(line.Substring(words[0].Length).Trim(), 1);
+			else
+				Click(words[1], words.Length > 2 ? (int)Number(words[2]) : 1);
 			break;
 		case "type":
 			// the text is the rest of the line after the name
@@ -98,11 +104,31 @@ public class Commands
 		MUIInputBase target = FindInput(name, nth);
 		if (target == null)
 		{
-			Console.WriteLine("? no active input element " + name);
+			if (!ClickGui(name))
+				Console.WriteLine("? no active input element " + name);
+			return;
+		}
+		// with the UI camera off (the debug menu's "Disable MUI Camera") MUISystem takes no input
+		MUISystem system = Object.FindObjectOfType<MUISystem>();
+		if (system != null && system.camera != null && !system.camera.enabled)
+		{
+			Console.WriteLine("? the UI camera is off: no input reaches " + name);
 			return;
 		}
 		target.DoEvent(MUIEvent.Click);
 		Player.RunSeconds(SETTLE_SECONDS);
+	}
+
+	// A press of the OnGUI button with that label in the next frame's OnGUI pass; false if none took it.
+	static bool ClickGui(string label)
+	{
+		Player.GuiPressed = null;
+		Player.ClickGui(label);
+		Player.Frame();
+		if (Player.GuiPressed != label)
+			return false;
+		Player.RunSeconds(SETTLE_SECONDS);
+		return true;
 	}
 
 	static void Type(string name, string text)
@@ -183,9 +209,11 @@ public class Commands
 				Console.WriteLine("  " + text);
 		}
 		ShowInView();
+		ShowPicture();
 	}
 
-	// The objects in the game's own views that a tap can reach (an enabled collider that is not a UI element's):
+	// The objects in the game's own views that a tap can reach (an enabled collider that is not a UI element's, on a
+	// layer that the camera draws):
 	// name, screen position, size on screen and the sprite it shows.
 	static void ShowInView()
 	{
@@ -206,7 +234,7 @@ public class Commands
 			foreach (Camera cam in cameras)
 			{
 				Vector3 centre = cam.WorldToScreenPoint(col.bounds.center);
-				if (centre.z < cam.nearClipPlane || centre.z > cam.farClipPlane
+				if ((cam.cullingMask & (1 << col.gameObject.layer)) == 0 || centre.z < cam.nearClipPlane || centre.z > cam.farClipPlane
 					|| centre.x < 0f || centre.x > Screen.width || centre.y < 0f || centre.y > Screen.height)
 					continue;
 				Vector3 size = cam.WorldToScreenPoint(col.bounds.max) - cam.WorldToScreenPoint(col.bounds.min);
@@ -229,6 +257,71 @@ public class Commands
 		Console.WriteLine("in view:");
 		foreach (string line in lines)
 			Console.WriteLine(line);
+	}
+
+	// What each enabled camera that is not the UI's shows, as a picture: a character for each cell of
+	// PICTURE_CELL screen pixels, the nearest active renderer in it (each counts as a one-sided quad: seen when
+	// its front faces the camera), a letter for each renderer's name; trimmed to what is drawn, then the key.
+	const int PICTURE_CELL = 28;
+
+	static void ShowPicture()
+	{
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+		{
+			if (!cam.enabled || cam.GetComponent<MUISystem>() != null)
+				continue;
+			Vector3 look = cam.transform.rotation * Vector3.forward;
+			List<Renderer> seen = new List<Renderer>();
+			foreach (Renderer r in Object.FindObjectsOfType<Renderer>())
+			{
+				Vector3 p = cam.WorldToScreenPoint(r.transform.position);
+				if (r.enabled && r.GetComponentInParent<MUIBase>() == null && Vector3.Dot(r.transform.rotation * Vector3.forward, look) > 0f
+					&& p.z >= cam.nearClipPlane && p.z <= cam.farClipPlane && p.x >= 0f && p.x < Screen.width && p.y >= 0f && p.y < Screen.height)
+					seen.Add(r);
+			}
+			if (seen.Count == 0)
+				continue;
+			// far first, so that the nearer is drawn over it
+			seen.Sort(delegate(Renderer a, Renderer b) { return cam.WorldToScreenPoint(b.transform.position).z.CompareTo(cam.WorldToScreenPoint(a.transform.position).z); });
+			char[,] cells = new char[Screen.height / PICTURE_CELL + 1, Screen.width / PICTURE_CELL + 1];
+			SortedDictionary<string, char> key = new SortedDictionary<string, char>();
+			foreach (Renderer r in seen)
+				key[r.name] = ' ';
+			List<string> names = new List<string>(key.Keys);
+			foreach (string name in names)
+				key[name] = Letter(name, key);
+			int top = int.MaxValue, bottom = -1, left = int.MaxValue, right = -1;
+			foreach (Renderer r in seen)
+			{
+				Vector3 p = cam.WorldToScreenPoint(r.transform.position);
+				int row = (Screen.height - 1 - (int)p.y) / PICTURE_CELL, col = (int)p.x / PICTURE_CELL;
+				cells[row, col] = key[r.name];
+				top = Math.Min(top, row); bottom = Math.Max(bottom, row); left = Math.Min(left, col); right = Math.Max(right, col);
+			}
+			Console.WriteLine("(" + cam.name + ")");
+			for (int row = top; row <= bottom; row++)
+			{
+				char[] line = new char[right - left + 1];
+				for (int col = left; col <= right; col++)
+					line[col - left] = cells[row, col] == '\0' ? ' ' : cells[row, col];
+				Console.WriteLine("  " + new string(line));
+			}
+			List<string> legend = new List<string>();
+			foreach (KeyValuePair<string, char> pair in key)
+				legend.Add(pair.Value + " " + pair.Key);
+			Console.WriteLine("  " + string.Join(", ", legend.ToArray()));
+		}
+	}
+
+	// The first letter of the name that no other name has taken.
+	static char Letter(string name, SortedDictionary<string, char> taken)
+	{
+		foreach (char c in name.ToUpperInvariant())
+		{
+			if (char.IsLetter(c) && !taken.ContainsValue(c))
+				return c;
+		}
+		return '?';
 	}
 
 	// The names from the root (or from below the owner) down to the object, joined by '/'.

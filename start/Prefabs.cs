@@ -20,7 +20,7 @@ using Object = UnityEngine.Object;
 ///     "ElementRoutineHoleButton": { "iconLock": "IconLock" } }          art by name: a blank of the field's RequireType
 /// "components" adds engine or game components to the object; "children" adds objects that no field names;
 /// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
-/// (each may give its "name" and its "parent", the path of a child already made).
+/// (each may give its "name" and its "parent", the path of a child already made); so may a field's child ("parent").
 /// </summary>
 public class Prefabs
 {
@@ -62,6 +62,11 @@ public class Prefabs
 		Component sceneTransitioner = transitioner.AddComponent<SceneTransitioner>();
 		Fill(transitioner, sceneTransitioner, default(JsonElement), 0);
 		Player.AddResource("SceneTransitioner", transitioner);
+
+		// DebugDialog.DoDialog spawns the dialog "DebugDialog", of unlocalized texts.
+		GameObject debugDialog = Player.MakeAsset(new GameObject("DebugDialog"));
+		Fill(debugDialog, debugDialog.AddComponent<DialogElementUnlocalized>(), default(JsonElement), 0);
+		AssetManager.AddAsset("DebugDialog", debugDialog);
 
 		// The plain white texture and the grey that text fields draw their selection with.
 		AssetManager.AddAsset("UI_White_Opaque", ScriptableObject.CreateInstance(typeof(MUITextureAsset)));
@@ -154,6 +159,11 @@ public class Prefabs
 			if (depth < MAX_DEPTH)
 				field.SetValue(component, Blank(go, field.Name, type, default(JsonElement), depth + 1));
 		}
+		else if (type == typeof(AnimationCurve))
+		{
+			// as Unity serializes a curve that nobody drew: empty
+			field.SetValue(component, new AnimationCurve());
+		}
 		else if (typeof(Object).IsAssignableFrom(type))
 		{
 			Object art = Placeholder(type);
@@ -194,6 +204,8 @@ public class Prefabs
 		GameObject child = new GameObject(name);
 		// a child of an asset is an asset too, so its components are not woken
 		child.transform.parent = parent.transform;
+		// at its parent's place, wherever a "position" has put the parent
+		child.transform.localPosition = Vector3.zero;
 		return child;
 	}
 
@@ -249,7 +261,10 @@ public class Prefabs
 		}
 		else if (IsSceneObject(type) || type == typeof(Transform))
 		{
-			field.SetValue(component, Blank(go, field.Name, type, value, depth + 1));
+			// below the child that "parent" names (one made before it), else below the object
+			JsonElement parent;
+			GameObject under = value.ValueKind == JsonValueKind.Object && value.TryGetProperty("parent", out parent) ? go.transform.Find(parent.GetString()).gameObject : go;
+			field.SetValue(component, Blank(under, field.Name, type, value, depth + 1));
 		}
 		else
 		{

@@ -21,7 +21,7 @@ public class MenuTests
 	[Fact]
 	public void TheTopMenuShowsThePlayerTodaysTrainingDoneAndAddressWeaknessLocked()
 	{
-		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, TrainedToday(5)), null))
+		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, TrainedToday(1, 2, 3, 4, 5)), null))
 		{
 			string[] shows = Shows(run.Run(Commands("show", "click ButtonTraining", "show", "click ContinueButton",
 				"click ButtonAddressWeakness", "show", "key Escape", "wait 1", "click ButtonStatistics", "show")));
@@ -52,6 +52,26 @@ public class MenuTests
 			Assert.Equal(1, Count(shows[0], "ElementRoutineHoleButton/holeLabel"));
 			Assert.Contains("gameNameText: Adaptability\n  ElementRoutineHoleButton/holeLabel: Hole 3", shows[0]);
 			Assert.Contains("[ScreenInGameMenu]", shows[1]);
+		}
+	}
+
+	[Fact]
+	public void FinishingTheLastGameOfTodaysTrainingGivesTheReward()
+	{
+		using (GameRun run = new GameRun(ServerData("inactive", string.Empty, TrainedToday(1, 2, 4, 5)), null))
+		{
+			// Synchronicity, the one game not trained today (the server's summary), left untapped to its end
+			string[] shows = Shows(run.Run(Commands("click holeButton 3", "wait 3", "click ButtonStart", "wait 40", "show",
+				"click buttonMenu", "wait 3", "show", "click ContinueButton", "wait 1", "show")));
+
+			Assert.Contains("[ScreenHoleCompleteSynchronicity]", shows[0]);
+			Assert.Contains("[ScreenTraining]", shows[1]);
+			Assert.Contains("[ScreenCongratulations]\n  GratsText: Well done! You have finished your session for today.\n  XPText: +100 XP", shows[1]);
+			Assert.DoesNotContain("[ScreenCongratulations]", shows[2]);
+
+			// the hole's training record and the reward given, kept for the next start
+			Assert.Contains("\"dtr1_Synchronicity\": \"" + DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " 00:00:00_1_1\"",
+				File.ReadAllText(run.PlayerPrefsPath));
 		}
 	}
 
@@ -109,6 +129,40 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void FinishingTheThirdAddressWeaknessHoleGivesTheRewardAndResetsTheHoles()
+	{
+		// Intention the weakest game, Synchronicity the next: the third hole is Synchronicity's hole 2
+		using (GameRun run = new GameRun(TrainedPlayer("inactive", Row("IN1", 4, 3, 5, 2)), null))
+		{
+			// the game saves the three holes at the sync after a hole is left
+			run.Run(Commands("click ButtonAddressWeakness", "click holeButton 1", "wait 3", "click ButtonMainMenu", "wait 3"));
+
+			// the first two done today, as the game marks a hole played
+			JsonObject prefs = JsonNode.Parse(File.ReadAllText(run.PlayerPrefsPath)).AsObject();
+			foreach (string key in new string[] { "aw11", "aw21" })
+			{
+				string record = ((string)prefs["strings"][key]).Replace("0001-01-01", DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+				prefs["strings"][key] = record.Substring(0, record.Length - 1) + "1";
+			}
+			File.WriteAllText(run.PlayerPrefsPath, prefs.ToJsonString());
+
+			// the third, left untapped to its end
+			string[] shows = Shows(run.Run("wait 3", "click ButtonAddressWeakness", "show", "click holeButton 3", "wait 3",
+				"click ButtonStart", "wait 40", "show", "click buttonMenu", "wait 3", "show", "click ContinueButton", "wait 1", "show"));
+
+			Assert.Equal(1, Count(shows[0], "holeLabel"));
+			Assert.Contains("gameNameText: Synchronicity\n  ElementRoutineHoleButton/holeLabel: Hole 2", shows[0]);
+			Assert.Contains("[ScreenHoleCompleteSynchronicity]", shows[1]);
+			Assert.Contains("[ScreenCongratulations]\n  GratsText: Well done! You have finished your session for today.\n  XPText: +100 XP", shows[2]);
+			Assert.DoesNotContain("[ScreenCongratulations]", shows[3]);
+
+			// the records reset: three holes to play again, chosen from the new scores
+			Assert.Contains("[ScreenAddressWeakness]", shows[3]);
+			Assert.Equal(3, Count(shows[3], "holeLabel"));
+		}
+	}
+
+	[Fact]
 	public void StatisticsShowTheSyncedExperienceAndQScores()
 	{
 		using (GameRun run = new GameRun(TrainedPlayer("standard"), null))
@@ -151,8 +205,8 @@ public class MenuTests
 	// --- data
 
 	// The trained player: Attention and Awareness nine holes each, Synchronicity three, Intention one with
-	// trophies and one without, Adaptability two; four games trained today, 30 XP each.
-	static string TrainedPlayer(string membership)
+	// trophies and one without, Adaptability two, and any more rows; four games trained today, 30 XP each.
+	static string TrainedPlayer(string membership, params string[] more)
 	{
 		List<string> rows = new List<string>();
 		for (int hole = 1; hole <= 9; hole++)
@@ -167,16 +221,17 @@ public class MenuTests
 		rows.Add(Row("IN1", 4, 2, 65, 0));
 		rows.Add(Row("AD1", 5, 1, 80, 2));
 		rows.Add(Row("AD1", 5, 2, 80, 2));
+		rows.AddRange(more);
 
-		return ServerData(membership, string.Join(", ", rows), TrainedToday(4));
+		return ServerData(membership, string.Join(", ", rows), TrainedToday(1, 2, 3, 4));
 	}
 
-	// Games 1 to count uploaded today in Training mode, 30 XP each.
-	static string TrainedToday(int count)
+	// These games uploaded today in Training mode, 30 XP each.
+	static string TrainedToday(params int[] ids)
 	{
 		List<string> games = new List<string>();
 		string today = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-		for (int game = 1; game <= count; game++)
+		foreach (int game in ids)
 		{
 			games.Add("{ \"playerID\": 1, \"received\": \"" + today + "\", \"record\": { \"gameID\": " + game
 				+ ", \"gameMode\": 0, \"holeNumber\": 1, \"score\": 50, \"trophyCount\": 1, \"experience\": 30 } }");
