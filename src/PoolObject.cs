@@ -78,8 +78,9 @@ public class PoolObject : MonoBehaviour
 
 	/// <summary>
 	/// Runs OnDespawn, then deactivates the object, keeps it for the next spawn of its asset and calls
-	/// DespawnCallback. With a transition, that second part waits for the next frame, and for a transitionIn
-	/// that is still playing to end; without, it is done at once. Does nothing if the object is not spawned.
+	/// DespawnCallback. With a transition, if the object has a transitionIn, that second part waits for the next
+	/// frame, and for the transitionIn to end if it is still playing; otherwise it is done at once (a screen that
+	/// changes to the next one finds it spawned). Does nothing if the object is not spawned.
 	/// </summary>
 	public void Despawn(bool transition = true)
 	{

@@ -17,7 +17,8 @@ using Object = UnityEngine.Object;
 ///     "ElementList": { "rows": { "length": 3, "children": { ... } } }   the same, each child filled from the object
 ///     "ScreenLoading": { "MentalKey": { "components": [ "Animation" ] } },   a field's child, filled the same way
 ///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } },
-///     "ElementRoutineHoleButton": { "iconLock": "IconLock" } }          art by name: a blank of the field's RequireType
+///     "ElementRoutineHoleButton": { "iconLock": "IconLock" },           art by name: a blank of the field's RequireType
+///     "Dialog": { "transitionIn": "DialogIn" } }                       a clip by name: a blank clip of that name
 /// "components" adds engine or game components to the object; "children" adds objects that no field names;
 /// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
 /// (each may give its "name" and its "parent", the path of a child already made); so may a field's child ("parent").
@@ -296,6 +297,13 @@ public class Prefabs
 			return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString(), true) : Enum.ToObject(type, json.GetInt64());
 		if (type.IsPrimitive)
 			return Convert.ChangeType(json.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
+		// a clip by name (a transition to wait for): a blank clip of that name
+		if (type == typeof(AnimationClip))
+		{
+			AnimationClip clip = new AnimationClip();
+			clip.name = json.GetString();
+			return clip;
+		}
 		// a reference by id or by name (ManagedEntryRef, AssetManagerRef ...), through its own conversion
 		object from = json.ValueKind == JsonValueKind.Number ? (object)json.GetInt32() : json.GetString();
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Static))

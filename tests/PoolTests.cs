@@ -55,7 +55,7 @@ public class PoolTests
 	[Fact]
 	public void DespawnDeactivatesTheCopyRunsTheHooksAndInvalidatesTheRef()
 	{
-		AddPrefab("PoolTests.Despawn");
+		AddPrefab("PoolTests.Despawn").GetComponent<CountingPoolObject>().transitionIn = new AnimationClip();
 		PoolRef pr = PoolObject.Spawn("PoolTests.Despawn");
 		CountingPoolObject po = pr.GetPoolObject<CountingPoolObject>();
 		int callbacks = 0;
@@ -67,7 +67,8 @@ public class PoolTests
 		Assert.Null(pr.gameObject);
 		Assert.Null(pr.GetPoolObject<CountingPoolObject>());
 		Assert.Equal(1, po.despawns);
-		// with the transition (the default) the rest waits for the next frame, as DialogManager needs
+		// with the transition (the default) of a copy that has one (a dialog) the rest waits for the next frame,
+		// as DialogManager needs
 		Assert.Equal(0, callbacks);
 		Player.Frame();
 		Assert.False(po.gameObject.activeSelf);
@@ -77,6 +78,14 @@ public class PoolTests
 		pr.Despawn();
 		Assert.Equal(1, po.despawns);
 		Assert.Equal(1, callbacks);
+
+		// without a transitionIn (a screen) it is all done at once: ScreenHowToAdaptability looks for the screen
+		// it changes to right after
+		AddPrefab("PoolTests.DespawnAtOnce");
+		PoolRef screen = PoolObject.Spawn("PoolTests.DespawnAtOnce");
+		screen.GetPoolObject<CountingPoolObject>().DespawnCallback = delegate { callbacks++; };
+		screen.Despawn();
+		Assert.Equal(2, callbacks);
 	}
 
 	[Fact]
