@@ -5,8 +5,9 @@ using Xunit;
 
 /// <summary>
 /// An Adaptability hole (issue 15), played as a player plays it: from the main menu to hole 1 of the Adaptability
-/// course, Start, the legend, Continue, and the ball rolling through the maze (see the map in show) while the
-/// arrow keys choose its turns, to the hole-complete screen. Hole 1's maze: from the tee the ball rolls north to a
+/// course (How To Play and its Legend first, the HUD's pause back to the in-game menu), Start, the legend,
+/// Continue, and the ball rolling through the maze (see the map in show) while the arrow keys choose its turns, to
+/// the hole-complete screen. Hole 1's maze: from the tee the ball rolls north to a
 /// junction; east lies the bonus (+5) and the way to the hole, north the sand (-1) and a dead end (-2).
 /// </summary>
 public class AdaptabilityTests
@@ -21,12 +22,15 @@ public class AdaptabilityTests
 			// Replay: east at once (a right arrow as the ball leaves the tee)
 			string output = run.Run("click ScreenWelcome/buttonLogin", "type inputUsername ada", "type inputPassword pw",
 				"click ScreenAuthentication/buttonLogin", "wait 3", "click ButtonFreestyle", "click buttonAdaptability",
-				"click ElementHoleButton/holeButton", "wait 2", "click ButtonStart", "show",
+				"click ElementHoleButton/holeButton", "wait 2", "click ButtonHowToPlay", "click LegendButton", "click pauseButton",
+				"click ButtonStart", "show",
 				"click ButtonContinue", "wait 11", "key RightArrow", "wait 14", "show",
 				"click buttonReplay", "wait 3", "click ButtonStart", "click ButtonContinue", "key RightArrow", "wait 12", "show");
 			string[] shows = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
 			Assert.Equal(4, shows.Length);
 			Assert.DoesNotContain("Exception", output);
+			// How To Play, its Legend, and the HUD's pause back to the in-game menu: every click reached its button
+			Assert.DoesNotContain("\n? ", output);
 
 			// hole 1 shows the legend over the maze, the ball on the tee
 			Assert.Contains("[ScreenAdaptabilityLegend]", shows[1]);

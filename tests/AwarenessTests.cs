@@ -61,7 +61,7 @@ public class AwarenessTests
 				"click submitButton",
 				"wait 12",
 				"show",
-				"click navButtonsNoNext/buttonMenu",
+				"click navButtonsAll/buttonMenu",
 				"wait 4",
 				"quit"));
 			string[] shows = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
@@ -81,6 +81,8 @@ public class AwarenessTests
 			Assert.Contains("text_FlagSizeScore: 100", shows[5]);
 			Assert.Contains("text_WindSpeedScore: 100", shows[5]);
 			Assert.Contains("Awareness:01:TrophyCount:4", output);
+			// hole 2 opens with this first completion: Next is offered at once
+			Assert.Contains("navButtonsAll/buttonNext/label: Next", shows[5]);
 			// nothing fails from the start of the hole to its end
 			int first = output.IndexOf("screens:\n");
 			Assert.DoesNotContain("Exception", output.Substring(first, output.LastIndexOf("screens:\n") - first));
