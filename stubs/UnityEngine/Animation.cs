@@ -8,7 +8,6 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		float m_Length;
-		public WrapMode wrapMode;
 
 		public AnimationClip()
 		{
@@ -59,9 +58,6 @@ namespace UnityEngine
 			{
 				if (m_Playing == null)
 					return false;
-				WrapMode mode = m_Playing.wrapMode;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever)
-					return true;
 				return Time.time - m_Start < m_Playing.length;
 			}
 		}

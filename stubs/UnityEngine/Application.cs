@@ -7,7 +7,6 @@ namespace UnityEngine
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
 		internal static LogCallback s_LogCallback;
-		internal static string s_LoadedLevelName = "";
 		static int s_TargetFrameRate = -1;
 
 		public static bool isPlaying { get { return true; } }
@@ -15,7 +14,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static string absoluteURL { get { return ""; } }
-		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
 		public static int targetFrameRate
 		{
@@ -57,11 +55,5 @@ namespace UnityEngine
 			s_LogCallback = handler;
 		}
 
-		internal static void Reset()
-		{
-			s_LogCallback = null;
-			s_LoadedLevelName = "";
-			s_TargetFrameRate = -1;
-		}
 	}
 }

@@ -55,12 +55,5 @@ namespace UnityEngine
 			return 0f;
 		}
 
-		internal static void Reset()
-		{
-			s_MousePosition = Vector3.zero;
-			s_MouseDown = false;
-			s_MouseChangedFrame = -1;
-			s_KeyFrames.Clear();
-		}
 	}
 }

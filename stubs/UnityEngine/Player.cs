@@ -183,33 +183,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Forgets every object, scene, asset and time, as at a fresh start (for tests that run the game more than once).
-		public static void Reset()
-		{
-			foreach (GameObject go in s_Objects.ToArray())
-			{
-				if (go.transform.m_Parent == null)
-					DestroyNow(go);
-			}
-			s_Objects.Clear();
-			s_Behaviours.Clear();
-			s_PendingDestroy.Clear();
-			s_Coroutines.Clear();
-			s_Invokes.Clear();
-			s_Resources.Clear();
-			s_Scenes.Clear();
-			s_SceneOrder.Clear();
-			s_PendingLoads.Clear();
-			GuiClick = null;
-			Time.Reset();
-			Input.Reset();
-			Application.Reset();
-			PlayerPrefs.Reset();
-			TouchScreenKeyboard.s_Last = null;
-			AudioListener.pause = false;
-			Random.seed = 0;
-		}
-
 		static bool Runs(MonoBehaviour mb)
 		{
 			return mb.enabled && !mb.IsDestroyed() && mb.m_GameObject.m_LiveActive;
@@ -509,7 +482,6 @@ namespace UnityEngine
 						if (go.transform.m_Parent == null && !go.m_IsAsset && !go.m_DontDestroyOnLoad && !go.m_Destroyed)
 							DestroyNow(go);
 					}
-					Application.s_LoadedLevelName = load.name;
 				}
 				try
 				{

@@ -140,25 +140,11 @@ namespace UnityEngine
 			Write();
 		}
 
-		public static void DeleteAll()
-		{
-			Store store = Prefs;
-			store.ints.Clear();
-			store.floats.Clear();
-			store.strings.Clear();
-			Write();
-		}
-
 		public static void Save()
 		{
 			if (Prefs != null)
 				Write();
 		}
 
-		internal static void Reset()
-		{
-			s_Store = null;
-			s_Path = null;
-		}
 	}
 }

@@ -30,15 +30,6 @@ namespace UnityEngine
 			AudioSettings.s_DspTime += step;
 		}
 
-		internal static void Reset()
-		{
-			s_Time = 0f;
-			s_DeltaTime = 0f;
-			s_RealTime = 0f;
-			s_FrameCount = 0;
-			s_TimeScale = 1f;
-			AudioSettings.s_DspTime = 0.0;
-		}
 	}
 
 	public sealed class AudioSettings
