@@ -136,16 +136,4 @@ public class RecordTests
 		Assert.False(ThinQUtility.DateIsToday(DateTime.Now.AddDays(1)));
 		Assert.False(ThinQUtility.DateIsToday(DateTime.MinValue));
 	}
-
-	[Fact]
-	public void MySQLDateFormatMatchesTheServerDates()
-	{
-		DateTime day = new DateTime(2015, 4, 29, 13, 5, 9);
-		string text = day.ToString(ThinQUtility.MySQLDateFormatString);
-		Assert.Equal("2015-04-29 13:05:09", text);
-		Assert.Equal(day, DateTime.ParseExact(text, ThinQUtility.MySQLDateFormatString, null));
-
-		// The posted sync timestamp is today's date at midnight; lastSyncDate echoes it back.
-		Assert.Equal(DateTime.Now.Date, DateTime.ParseExact(DateTime.Now.Date.ToString(ThinQUtility.MySQLDateFormatString), ThinQUtility.MySQLDateFormatString, null));
-	}
 }

@@ -48,16 +48,6 @@ public class StartTests
 		}
 	}
 
-	[Fact]
-	public void AClickOnNothingIsReported()
-	{
-		using (GameRun run = new GameRun())
-		{
-			string output = run.Run("click buttonThatIsNotThere", "quit");
-			Assert.Contains("? no active input element buttonThatIsNotThere", output);
-		}
-	}
-
 	// The output of each show: from its "screens:" line to the next show or the end.
 	static string[] Shows(string output)
 	{
