@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -41,15 +40,15 @@ public class AdaptabilityScene
 		GameObject mazeObject = new GameObject("AdaptabilityMaze");
 		AdaptabilityMazeManager mazeManager = mazeObject.AddComponent<AdaptabilityMazeManager>();
 		mazeManager.SetGridSize(GRID_WIDTH, GRID_HEIGHT);
-		mazeManager.mazeParent = Child(mazeObject, "Tiles");
+		mazeManager.mazeParent = Scenes.Child(mazeObject, "Tiles");
 		int width = GRID_WIDTH * 2 + 1;
 		int height = GRID_HEIGHT * 2 + 1;
 		for (int x = 0; x < width; x++)
 		{
-			GameObject column = Child(mazeManager.mazeParent, "Column" + x);
+			GameObject column = Scenes.Child(mazeManager.mazeParent, "Column" + x);
 			for (int y = 0; y < height; y++)
 			{
-				GameObject tile = Child(column, "Tile" + x + "_" + y);
+				GameObject tile = Scenes.Child(column, "Tile" + x + "_" + y);
 				tile.transform.position = new Vector3((x - width / 2) * TILE_SPACING, 0f, (y - height / 2) * TILE_SPACING);
 				AdaptabilityTile component;
 				if (x % 2 == 1 && y % 2 == 1)
@@ -68,19 +67,19 @@ public class AdaptabilityScene
 		GameObject controllerObject = new GameObject("AdaptabilityController");
 		controllerObject.transform.position = new Vector3(0f, 10f, 0f);
 		AdaptabilityController controller = controllerObject.AddComponent<AdaptabilityController>();
-		GameObject ballParent = Child(controllerObject, "BallAnimationParent");
+		GameObject ballParent = Scenes.Child(controllerObject, "BallAnimationParent");
 		ballParent.AddComponent<Animation>().AddClip(Clip(1f), "BallIntoWater");
-		GameObject ball = Child(ballParent, "GolfBall");
+		GameObject ball = Scenes.Child(ballParent, "GolfBall");
 		ball.AddComponent<Animation>();
 		GameObject mapBall = Quad(ball, "MapBall", true);
 		controller.ballAnimationParent = ballParent.transform;
 		controller.GolfBallTransform = ball.transform;
-		controller.ballArrow = Child(controllerObject, "BallArrow");
-		controller.sandEffect = Child(controllerObject, "SandEffect").AddComponent<ParticleSystem>();
-		controller.waterEffect = Child(controllerObject, "WaterEffect").AddComponent<ParticleSystem>();
-		GameObject wind = Child(controllerObject, "WindParent");
+		controller.ballArrow = Scenes.Child(controllerObject, "BallArrow");
+		controller.sandEffect = Scenes.Child(controllerObject, "SandEffect").AddComponent<ParticleSystem>();
+		controller.waterEffect = Scenes.Child(controllerObject, "WaterEffect").AddComponent<ParticleSystem>();
+		GameObject wind = Scenes.Child(controllerObject, "WindParent");
 		controller.windParent = wind.transform;
-		controller.windEffect = Child(wind, "WindEffect").AddComponent<ParticleSystem>();
+		controller.windEffect = Scenes.Child(wind, "WindEffect").AddComponent<ParticleSystem>();
 		controller.windEffect.duration = 1f;
 		wind.SetActive(false);
 		// speeds as the scene sets them: slower on rough and green, turns at once, a turn-around in a quarter second
@@ -96,12 +95,12 @@ public class AdaptabilityScene
 		GameObject mapObject = new GameObject("AdaptabilityMapManager");
 		AdaptabilityMapManager mapManager = mapObject.AddComponent<AdaptabilityMapManager>();
 		mapManager.MapCamera = mapCamera;
-		Set(mapManager, "MapBall", mapBall);
+		Scenes.Set(mapManager, "MapBall", mapBall);
 		GameObject miniMapObject = new GameObject("AdaptabilityMiniMapManager");
 		AdaptabilityMiniMapManager miniMapManager = miniMapObject.AddComponent<AdaptabilityMiniMapManager>();
 		miniMapManager.MinimapCamera = mapCamera;
-		Set(miniMapManager, "ZoomCam", zoomCamera);
-		Set(miniMapManager, "MinimapBall", mapBall);
+		Scenes.Set(miniMapManager, "ZoomCam", zoomCamera);
+		Scenes.Set(miniMapManager, "MinimapBall", mapBall);
 
 		// --- the sounds: each effect a PoolSoundEntry named after it, groups of their effects
 		GameObject soundObject = new GameObject("AdaptabilitySoundControl");
@@ -197,28 +196,28 @@ public class AdaptabilityScene
 		floor.HoleParent = Quad(tile, "HoleParent", false);
 		floor.Rough = Quad(tile, "Rough", false);
 		floor.SandParent = Quad(tile, "SandParent", false);
-		floor.SandNone = Child(floor.SandParent, "SandNone");
-		floor.SandSingle = Child(floor.SandParent, "SandSingle");
-		floor.SandCorner = Child(floor.SandParent, "SandCorner");
-		floor.SandStraight = Child(floor.SandParent, "SandStraight");
-		floor.SandTriple = Child(floor.SandParent, "SandTriple");
-		floor.SandAll = Child(floor.SandParent, "SandAll");
+		floor.SandNone = Scenes.Child(floor.SandParent, "SandNone");
+		floor.SandSingle = Scenes.Child(floor.SandParent, "SandSingle");
+		floor.SandCorner = Scenes.Child(floor.SandParent, "SandCorner");
+		floor.SandStraight = Scenes.Child(floor.SandParent, "SandStraight");
+		floor.SandTriple = Scenes.Child(floor.SandParent, "SandTriple");
+		floor.SandAll = Scenes.Child(floor.SandParent, "SandAll");
 		floor.TeeBoxParent = Quad(tile, "TeeBoxParent", false);
-		floor.TeeBoxDirection = Child(floor.TeeBoxParent, "TeeBoxDirection");
+		floor.TeeBoxDirection = Scenes.Child(floor.TeeBoxParent, "TeeBoxDirection");
 		floor.WaterParent = Quad(tile, "WaterParent", false);
-		floor.WaterNone = Child(floor.WaterParent, "WaterNone");
-		floor.WaterSingle = Child(floor.WaterParent, "WaterSingle");
-		floor.WaterCorner = Child(floor.WaterParent, "WaterCorner");
-		floor.WaterStraight = Child(floor.WaterParent, "WaterStraight");
-		floor.WaterTriple = Child(floor.WaterParent, "WaterTriple");
-		floor.WaterAll = Child(floor.WaterParent, "WaterAll");
-		floor.Sprinkler = Child(tile, "Sprinkler");
+		floor.WaterNone = Scenes.Child(floor.WaterParent, "WaterNone");
+		floor.WaterSingle = Scenes.Child(floor.WaterParent, "WaterSingle");
+		floor.WaterCorner = Scenes.Child(floor.WaterParent, "WaterCorner");
+		floor.WaterStraight = Scenes.Child(floor.WaterParent, "WaterStraight");
+		floor.WaterTriple = Scenes.Child(floor.WaterParent, "WaterTriple");
+		floor.WaterAll = Scenes.Child(floor.WaterParent, "WaterAll");
+		floor.Sprinkler = Scenes.Child(tile, "Sprinkler");
 		floor.Sprinkler.AddComponent<Animation>();
 		floor.Sprinkler.SetActive(false);
 		floor.Bonus = Quad(tile, "Bonus", false);
 		floor.Bonus.transform.localPosition = new Vector3(0f, 1f, 0f);
 		floor.Bonus.AddComponent<Animation>();
-		floor.BonusText = Child(floor.Bonus, "BonusText").AddComponent<TextMesh>();
+		floor.BonusText = Scenes.Child(floor.Bonus, "BonusText").AddComponent<TextMesh>();
 		return floor;
 	}
 
@@ -226,7 +225,7 @@ public class AdaptabilityScene
 	static AdaptabilityWallTile WallTile(GameObject tile)
 	{
 		AdaptabilityWallTile wall = tile.AddComponent<AdaptabilityWallTile>();
-		wall.WallParent = Child(tile, "WallParent").transform;
+		wall.WallParent = Scenes.Child(tile, "WallParent").transform;
 		EdgeTop(wall.WallParent.gameObject);
 		return wall;
 	}
@@ -234,14 +233,14 @@ public class AdaptabilityScene
 	static AdaptabilityWallSpacerTile SpacerTile(GameObject tile)
 	{
 		AdaptabilityWallSpacerTile spacer = tile.AddComponent<AdaptabilityWallSpacerTile>();
-		spacer.SpacerParent = Child(tile, "SpacerParent").transform;
+		spacer.SpacerParent = Scenes.Child(tile, "SpacerParent").transform;
 		EdgeTop(spacer.SpacerParent.gameObject);
 		return spacer;
 	}
 
 	static void EdgeTop(GameObject parent)
 	{
-		GameObject top = Child(parent, "EdgeTop");
+		GameObject top = Scenes.Child(parent, "EdgeTop");
 		top.transform.localPosition = new Vector3(0f, 5f, 0f);
 		top.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
 		top.AddComponent<MeshRenderer>();
@@ -252,7 +251,7 @@ public class AdaptabilityScene
 	// A flat piece facing up (as the map camera sees it).
 	static GameObject Quad(GameObject parent, string name, bool active)
 	{
-		GameObject quad = Child(parent, name);
+		GameObject quad = Scenes.Child(parent, name);
 		quad.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
 		quad.AddComponent<MeshRenderer>();
 		quad.SetActive(active);
@@ -272,18 +271,5 @@ public class AdaptabilityScene
 		for (int i = 0; i < values.Length; i++)
 			keys[i] = new Keyframe(values.Length == 1 ? 0f : (float)i / (values.Length - 1), values[i]);
 		return new AnimationCurve(keys);
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		child.transform.localPosition = Vector3.zero;
-		return child;
 	}
 }

@@ -57,9 +57,9 @@ public class AttentionScene
 		engine.myManager = manager;
 		engine.mySoundControl = soundControl;
 		engine.AttentionCamera = camera;
-		engine.worldEdgeLeftBottom = Child(engineObject, "worldEdgeLeftBottom").transform;
+		engine.worldEdgeLeftBottom = Scenes.Child(engineObject, "worldEdgeLeftBottom").transform;
 		engine.worldEdgeLeftBottom.position = camera.ScreenToWorldPoint(Vector3.zero);
-		engine.worldEdgeRightTop = Child(engineObject, "worldEdgeRightTop").transform;
+		engine.worldEdgeRightTop = Scenes.Child(engineObject, "worldEdgeRightTop").transform;
 		engine.worldEdgeRightTop.position = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height));
 		engine.lightningBoltArray = FeedbackObjects(engineObject, "LightningBolt");
 		engine.textFeedbackArray = FeedbackObjects(engineObject, "MatchScore");
@@ -71,7 +71,7 @@ public class AttentionScene
 		manager.mySoundControl = soundControl;
 		manager.gameCam = gameCam;
 		manager.PuttBall = puttBall;
-		manager.FeedbackText = Child(managerObject, "FeedbackText");
+		manager.FeedbackText = Scenes.Child(managerObject, "FeedbackText");
 		manager.FeedbackText.AddComponent<TextMesh>();
 		manager.FeedbackText.AddComponent<Animation>();
 		manager.FeedbackText.SetActive(false);
@@ -87,7 +87,7 @@ public class AttentionScene
 	// A belt, a child of the engine: its pieces are made from the piece prefab when it starts.
 	static AttentionConveyor Conveyor(GameObject engine, int index)
 	{
-		GameObject go = Child(engine, "Conveyor" + index);
+		GameObject go = Scenes.Child(engine, "Conveyor" + index);
 		AttentionConveyor conveyor = go.AddComponent<AttentionConveyor>();
 		conveyor.ConveyorPiecePrefab = PiecePrefab();
 		conveyor.PieceSize = PIECE_SIZE;
@@ -107,17 +107,17 @@ public class AttentionScene
 		piecePrefab.AddComponent<SpriteRenderer>();
 		piecePrefab.AddComponent<BoxCollider>();
 		AttentionDisplayPiece piece = piecePrefab.AddComponent<AttentionDisplayPiece>();
-		piece.LightningChild = Child(piecePrefab, "LightningChild");
+		piece.LightningChild = Scenes.Child(piecePrefab, "LightningChild");
 		piece.LightningChild.AddComponent<Animation>();
-		piece.PieceHighlight = Child(piecePrefab, "PieceHighlight");
+		piece.PieceHighlight = Scenes.Child(piecePrefab, "PieceHighlight");
 		piece.PieceHighlight.AddComponent<SpriteRenderer>();
-		piece.highlightSprite = Sprite("Highlight");
-		piece.missedHighlightSprite = Sprite("MissedHighlight");
+		piece.highlightSprite = Scenes.Sprite("Highlight");
+		piece.missedHighlightSprite = Scenes.Sprite("MissedHighlight");
 		List<Sprite> balls = new List<Sprite>();
 		foreach (string colour in new string[] { "White", "Pink", "Yellow", "Orange" })
 		{
 			for (int n = 0; n < 10; n++)
-				balls.Add(Sprite(colour + "Ball_" + n));
+				balls.Add(Scenes.Sprite(colour + "Ball_" + n));
 		}
 		piece.GolfBallSprites = balls.ToArray();
 		return piecePrefab;
@@ -128,26 +128,12 @@ public class AttentionScene
 		List<GameObject> list = new List<GameObject>();
 		for (int i = 0; i < FEEDBACK_OBJECTS; i++)
 		{
-			GameObject go = Child(parent, name + i);
+			GameObject go = Scenes.Child(parent, name + i);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<Animation>();
 			go.SetActive(false);
 			list.Add(go);
 		}
 		return list;
-	}
-
-	static Sprite Sprite(string name)
-	{
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -64,21 +62,21 @@ public class AwarenessScene
 		GameObject wheel = new GameObject("FlagEditUI");
 		wheel.transform.position = new Vector3(0f, 0f, HIDDEN_Z);
 		FlagEditUI flagEditUI = wheel.AddComponent<FlagEditUI>();
-		flagEditUI.backgroundSpriteRenderer = Child(wheel, "Background").AddComponent<SpriteRenderer>();
-		flagEditUI.backgroundSprite = Sprite("Wheel");
-		flagEditUI.backgroundSpriteColor = Sprite("WheelColor");
-		flagEditUI.backgroundSpriteSize = Sprite("WheelSize");
-		flagEditUI.backgroundSpriteWind = Sprite("WheelWind");
+		flagEditUI.backgroundSpriteRenderer = Scenes.Child(wheel, "Background").AddComponent<SpriteRenderer>();
+		flagEditUI.backgroundSprite = Scenes.Sprite("Wheel");
+		flagEditUI.backgroundSpriteColor = Scenes.Sprite("WheelColor");
+		flagEditUI.backgroundSpriteSize = Scenes.Sprite("WheelSize");
+		flagEditUI.backgroundSpriteWind = Scenes.Sprite("WheelWind");
 		foreach (string highlight in new string[] { "Highlight_Blue", "Highlight_Checkered", "Highlight_Red", "Highlight_Yellow",
 			"Highlight_Size_Large", "Highlight_Size_Med", "Highlight_Size_Small", "Highlight_Wind_High", "Highlight_Wind_Med", "Highlight_Wind_Low" })
 		{
-			Set(flagEditUI, highlight, Child(wheel, highlight));
+			Scenes.Set(flagEditUI, highlight, Scenes.Child(wheel, highlight));
 		}
-		Set(flagEditUI, "flagPreviewSpriteRenderer", Child(wheel, "FlagPreview").AddComponent<SpriteRenderer>());
-		Set(flagEditUI, "flagPreviewSprites", FlagSprites(true));
+		Scenes.Set(flagEditUI, "flagPreviewSpriteRenderer", Scenes.Child(wheel, "FlagPreview").AddComponent<SpriteRenderer>());
+		Scenes.Set(flagEditUI, "flagPreviewSprites", FlagSprites(true));
 		for (int i = 0; i < WHEEL_BUTTONS.Length; i++)
 		{
-			GameObject button = Child(wheel, WHEEL_BUTTONS[i]);
+			GameObject button = Scenes.Child(wheel, WHEEL_BUTTONS[i]);
 			button.tag = ThinQUISettings.AwarenessFlagEditTagName;
 			// in front of the flags when the wheel is shown
 			button.transform.localPosition = new Vector3(WHEEL_PLACES[i].x, WHEEL_PLACES[i].y, -10f);
@@ -92,15 +90,15 @@ public class AwarenessScene
 		GameObject[] movingObjects = new GameObject[3];
 		for (int i = 0; i < movingObjects.Length; i++)
 		{
-			movingObjects[i] = Child(distractions, "MovingObject" + i);
+			movingObjects[i] = Scenes.Child(distractions, "MovingObject" + i);
 			movingObjects[i].AddComponent<Animation>();
 			movingObjects[i].AddComponent<MovingDistraction>();
 		}
-		Set(distracTRON, "MovingObjects", movingObjects);
-		Set(distracTRON, "PhotographerMarkers", Markers(distractions, "PhotographerMarker", HOLES));
-		GameObject photographer = Animated(Child(distractions, "Photographer"), "PhotographerDistraction");
+		Scenes.Set(distracTRON, "MovingObjects", movingObjects);
+		Scenes.Set(distracTRON, "PhotographerMarkers", Markers(distractions, "PhotographerMarker", HOLES));
+		GameObject photographer = Animated(Scenes.Child(distractions, "Photographer"), "PhotographerDistraction");
 		photographer.SetActive(false);
-		Set(distracTRON, "PhotographerDistraction", photographer);
+		Scenes.Set(distracTRON, "PhotographerDistraction", photographer);
 
 		// --- the engine
 		GameObject engineObject = new GameObject("AwarenessEngine");
@@ -112,32 +110,32 @@ public class AwarenessScene
 		// large, medium, small, as the wheel numbers them
 		engine.FlagSizes = new Vector2[] { new Vector2(100f, 100f), new Vector2(75f, 75f), new Vector2(50f, 50f) };
 		for (int i = 0; i < engine.FlagScores.Length; i++)
-			engine.FlagScores[i] = Child(engineObject, "FlagScore" + i);
+			engine.FlagScores[i] = Scenes.Child(engineObject, "FlagScore" + i);
 		engine.playableAreaLeftTransform = new GameObject("PlayableAreaLeft").transform;
 		engine.playableAreaRightTransform = new GameObject("PlayableAreaRight").transform;
-		Set(engine, "orthoCamera", orthoCamera);
+		Scenes.Set(engine, "orthoCamera", orthoCamera);
 
 		// --- the game manager and the course view
 		GameObject managerObject = new GameObject("AwarenessGameManager");
 		AwarenessGameManager manager = managerObject.AddComponent<AwarenessGameManager>();
-		Set(manager, "mySoundControl", soundControl);
+		Scenes.Set(manager, "mySoundControl", soundControl);
 		GameObject gameCam = Animated(new GameObject("GameCamRig"), "GameCam");
 		gameCam.AddComponent<Camera>();
-		Set(manager, "gameCam", gameCam);
-		Set(manager, "DriveAnim", Animated(new GameObject("DriveRig"), "DriveAnim"));
-		Set(manager, "DriveAnimBall", Ball("DriveAnimBall"));
-		Set(manager, "LandAnim", Animated(new GameObject("LandRig"), "LandAnim"));
-		Set(manager, "LandAnimBall", Ball("LandAnimBall"));
-		Set(manager, "ChipShotAnim", Animated(new GameObject("ChipShotRig"), "ChipShotAnim"));
-		Set(manager, "ChipShotAnimBall", Ball("ChipShotAnimBall"));
-		Set(manager, "ShankAnim", Animated(new GameObject("ShankRig"), "ShankAnim"));
+		Scenes.Set(manager, "gameCam", gameCam);
+		Scenes.Set(manager, "DriveAnim", Animated(new GameObject("DriveRig"), "DriveAnim"));
+		Scenes.Set(manager, "DriveAnimBall", Ball("DriveAnimBall"));
+		Scenes.Set(manager, "LandAnim", Animated(new GameObject("LandRig"), "LandAnim"));
+		Scenes.Set(manager, "LandAnimBall", Ball("LandAnimBall"));
+		Scenes.Set(manager, "ChipShotAnim", Animated(new GameObject("ChipShotRig"), "ChipShotAnim"));
+		Scenes.Set(manager, "ChipShotAnimBall", Ball("ChipShotAnimBall"));
+		Scenes.Set(manager, "ShankAnim", Animated(new GameObject("ShankRig"), "ShankAnim"));
 		manager.terrainObjects = new GameObject[] { terrain };
 		GameObject markers = new GameObject("Markers");
-		Set(manager, "StateMarkers", Markers(markers, "StateMarker", STATE_MARKERS));
-		Set(manager, "TrainingMarker", Child(markers, "TrainingMarker").transform);
-		Set(manager, "DriveMarkers", Markers(markers, "DriveMarker", STATE_MARKERS));
-		Set(manager, "LandingMarkers", Markers(markers, "LandingMarker", STATE_MARKERS));
-		Set(manager, "CourseHolePars", new int[HOLES]);
+		Scenes.Set(manager, "StateMarkers", Markers(markers, "StateMarker", STATE_MARKERS));
+		Scenes.Set(manager, "TrainingMarker", Scenes.Child(markers, "TrainingMarker").transform);
+		Scenes.Set(manager, "DriveMarkers", Markers(markers, "DriveMarker", STATE_MARKERS));
+		Scenes.Set(manager, "LandingMarkers", Markers(markers, "LandingMarker", STATE_MARKERS));
+		Scenes.Set(manager, "CourseHolePars", new int[HOLES]);
 	}
 
 	// --- parts
@@ -149,16 +147,16 @@ public class AwarenessScene
 		go.transform.position = new Vector3(-1000f, -1000f, HIDDEN_Z);
 		go.AddComponent<BoxCollider>().enabled = false;
 		DisplayFlag flag = go.AddComponent<DisplayFlag>();
-		flag.flagSprite = Child(go, "flagSprite");
+		flag.flagSprite = Scenes.Child(go, "flagSprite");
 		flag.flagSprite.AddComponent<SpriteRenderer>();
-		GameObject highlight = Child(go, "Highlight");
+		GameObject highlight = Scenes.Child(go, "Highlight");
 		highlight.AddComponent<SpriteRenderer>();
-		Set(flag, "Highlight", highlight);
-		flag.tutorialCircle = Child(go, "tutorialCircle");
+		Scenes.Set(flag, "Highlight", highlight);
+		flag.tutorialCircle = Scenes.Child(go, "tutorialCircle");
 		flag.flagSprites = FlagSprites(false);
-		flag.lowWindHighlight = Sprite("LowWindHighlight");
-		flag.mediumWindHighlight = Sprite("MediumWindHighlight");
-		flag.highWindHighlight = Sprite("HighWindHighlight");
+		flag.lowWindHighlight = Scenes.Sprite("LowWindHighlight");
+		flag.mediumWindHighlight = Scenes.Sprite("MediumWindHighlight");
+		flag.highWindHighlight = Scenes.Sprite("HighWindHighlight");
 		return go;
 	}
 
@@ -171,12 +169,12 @@ public class AwarenessScene
 		foreach (string wind in WINDS)
 		{
 			foreach (string colour in colours)
-				sprites[n++] = Sprite(wind + "Wind" + colour);
+				sprites[n++] = Scenes.Sprite(wind + "Wind" + colour);
 		}
 		if (!preview)
 		{
 			foreach (string decoy in DECOYS)
-				sprites[n++] = Sprite(decoy);
+				sprites[n++] = Scenes.Sprite(decoy);
 		}
 		return sprites;
 	}
@@ -184,7 +182,7 @@ public class AwarenessScene
 	// An animated object below a rig that the code moves by the object's parent.
 	static GameObject Animated(GameObject rig, string name)
 	{
-		GameObject go = Child(rig, name);
+		GameObject go = Scenes.Child(rig, name);
 		go.AddComponent<Animation>();
 		return go;
 	}
@@ -200,7 +198,7 @@ public class AwarenessScene
 	{
 		Transform[] markers = new Transform[count];
 		for (int i = 0; i < count; i++)
-			markers[i] = Child(parent, name + (i + 1)).transform;
+			markers[i] = Scenes.Child(parent, name + (i + 1)).transform;
 		return markers;
 	}
 
@@ -213,29 +211,5 @@ public class AwarenessScene
 			clips[i].name = "GameSound" + i;
 		}
 		return clips;
-	}
-
-	static Sprite Sprite(string name)
-	{
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		child.transform.localPosition = Vector3.zero;
-		return child;
-	}
-
-	// A serialized field that the class keeps private, as the scene would fill it.
-	static void Set(object target, string field, object value)
-	{
-		FieldInfo info = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		if (info == null)
-			throw new ArgumentException(target.GetType() + " has no field " + field);
-		info.SetValue(target, value);
 	}
 }

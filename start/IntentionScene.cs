@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -23,9 +22,9 @@ public class IntentionScene
 	{
 		GameObject managerObject = new GameObject("IntentionManager");
 		IntentionManager manager = managerObject.AddComponent<IntentionManager>();
-		manager.riskLevelLowSprite = Sprite("LowRisk");
-		manager.riskLevelMediumSprite = Sprite("MediumRisk");
-		manager.riskLevelHighSprite = Sprite("HighRisk");
+		manager.riskLevelLowSprite = Scenes.Sprite("LowRisk");
+		manager.riskLevelMediumSprite = Scenes.Sprite("MediumRisk");
+		manager.riskLevelHighSprite = Scenes.Sprite("HighRisk");
 
 		GameObject cameraObject = new GameObject("IntentionCamera");
 		cameraObject.transform.position = new Vector3(0f, 0f, -10f);
@@ -42,7 +41,7 @@ public class IntentionScene
 			belt.transform.parent = conveyorObject.transform;
 			// BringInConveyors slides each belt in with its animation
 			belt.AddComponent<Animation>();
-			Set(conveyor, BELTS[b], belt);
+			Scenes.Set(conveyor, BELTS[b], belt);
 			for (int p = 1; p <= PIECES_PER_BELT; p++)
 			{
 				GameObject piece = new GameObject(PIECE_PREFIXES[b] + "piece" + p);
@@ -52,7 +51,7 @@ public class IntentionScene
 				piece.AddComponent<MeshFilter>();
 				piece.AddComponent<BoxCollider>();
 				piece.AddComponent<RiskPiece>();
-				Set(conveyor, piece.name, piece);
+				Scenes.Set(conveyor, piece.name, piece);
 			}
 		}
 		manager.conveyor = conveyor;
@@ -79,18 +78,5 @@ public class IntentionScene
 
 		// the screens' camera (the in-game menu, the HUD, the risk choice)
 		new GameObject("UICamera").AddComponent<MUISystem>();
-	}
-
-	// A serialized field of the conveyor, as the scene would hold it.
-	static void Set(IntentionConveyor conveyor, string field, GameObject value)
-	{
-		typeof(IntentionConveyor).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conveyor, value);
-	}
-
-	static Sprite Sprite(string name)
-	{
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
 	}
 }

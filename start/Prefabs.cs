@@ -120,7 +120,7 @@ public class Prefabs
 				{
 					JsonElement typeName;
 					Type type = child.Value.TryGetProperty("component", out typeName) ? FindType(typeName.GetString()) : null;
-					GameObject childObject = Child(go, child.Name);
+					GameObject childObject = Scenes.Child(go, child.Name);
 					Component childComponent = type != null ? childObject.AddComponent(type) : null;
 					Fill(childObject, childComponent, child.Value, depth + 1);
 				}
@@ -184,7 +184,7 @@ public class Prefabs
 	// A child named after the field, carrying the field's type, filled in its turn.
 	static object Blank(GameObject parent, string name, Type type, JsonElement json, int depth)
 	{
-		GameObject child = Child(parent, name);
+		GameObject child = Scenes.Child(parent, name);
 		if (type == typeof(GameObject))
 		{
 			Fill(child, null, json, depth);
@@ -198,16 +198,6 @@ public class Prefabs
 		Component component = child.AddComponent(type);
 		Fill(child, component, json, depth);
 		return component;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		// a child of an asset is an asset too, so its components are not woken
-		child.transform.parent = parent.transform;
-		// at its parent's place, wherever a "position" has put the parent
-		child.transform.localPosition = Vector3.zero;
-		return child;
 	}
 
 	// Art: a blank object where the code needs one; none for other assets (styles, fonts), whose absence the

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -61,5 +62,33 @@ public class Scenes
 	{
 		// MUISystem makes its own orthographic camera
 		new GameObject("UICamera").AddComponent<MUISystem>();
+	}
+
+	// --- parts that the scene builders and the prefabs share
+
+	// A child at its parent's place (a child of an asset is an asset too, so its components are not woken).
+	internal static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		child.transform.localPosition = Vector3.zero;
+		return child;
+	}
+
+	// A blank sprite of that name: missing art.
+	internal static Sprite Sprite(string name)
+	{
+		Sprite sprite = new Sprite();
+		sprite.name = name;
+		return sprite;
+	}
+
+	// A serialized field that the class keeps private, as the scene would fill it.
+	internal static void Set(object target, string field, object value)
+	{
+		FieldInfo info = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		if (info == null)
+			throw new System.ArgumentException(target.GetType() + " has no field " + field);
+		info.SetValue(target, value);
 	}
 }

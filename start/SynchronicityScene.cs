@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -47,26 +45,26 @@ public class SynchronicityScene
 		// --- the course view
 		GameObject terrain = new GameObject("Terrain");
 		GameObject camRig = new GameObject("GameCamRig");
-		GameObject gameCam = Child(camRig, "GameCam");
+		GameObject gameCam = Scenes.Child(camRig, "GameCam");
 		gameCam.AddComponent<Camera>();
 		gameCam.AddComponent<Animation>();
 		GameObject camHome = new GameObject("GameCamHomePos");
 		camHome.transform.position = new Vector3(0f, 2f, -10f);
 
-		GameObject driveAnim = Child(new GameObject("Drive"), "DriveAnim");
+		GameObject driveAnim = Scenes.Child(new GameObject("Drive"), "DriveAnim");
 		driveAnim.AddComponent<Animation>();
-		GameObject driveBall = Child(driveAnim, "DriveAnimBall");
+		GameObject driveBall = Scenes.Child(driveAnim, "DriveAnimBall");
 		driveBall.SetActive(false);
-		GameObject landAnim = Child(new GameObject("Land"), "LandAnim");
+		GameObject landAnim = Scenes.Child(new GameObject("Land"), "LandAnim");
 		landAnim.AddComponent<Animation>();
-		GameObject landBall = Child(landAnim, "LandAnimBall");
+		GameObject landBall = Scenes.Child(landAnim, "LandAnimBall");
 		landBall.SetActive(false);
 
 		GameObject markers = new GameObject("LandingMarkers");
 		Transform[] landingMarkers = new Transform[LANDING_MARKERS];
 		for (int i = 0; i < LANDING_MARKERS; i++)
 		{
-			landingMarkers[i] = Child(markers, "LandingMarker" + i).transform;
+			landingMarkers[i] = Scenes.Child(markers, "LandingMarker" + i).transform;
 			landingMarkers[i].localPosition = new Vector3(0f, 0f, 100f + 10f * i);
 		}
 
@@ -75,34 +73,34 @@ public class SynchronicityScene
 		engineObject.AddComponent<AudioSource>();
 		SynchronicityGameEngine engine = engineObject.AddComponent<SynchronicityGameEngine>();
 		engine.distractionsManager = distractions;
-		GameObject ticks = Child(engineObject, "Ticks");
+		GameObject ticks = Scenes.Child(engineObject, "Ticks");
 		engine.TickIndicators = new Transform[TICK_INDICATORS];
 		for (int i = 0; i < TICK_INDICATORS; i++)
 			engine.TickIndicators[i] = TickIndicator(ticks, "Tick_" + i);
-		engine.timelineEndLeft = Child(ticks, "TimelineEndLeft").transform;
+		engine.timelineEndLeft = Scenes.Child(ticks, "TimelineEndLeft").transform;
 		engine.timelineEndLeft.localPosition = new Vector3(-TIMELINE_END, 0f, 0f);
-		engine.timelineEndRight = Child(ticks, "TimelineEndRight").transform;
+		engine.timelineEndRight = Scenes.Child(ticks, "TimelineEndRight").transform;
 		engine.timelineEndRight.localPosition = new Vector3(TIMELINE_END, 0f, 0f);
 		engine.accurateColor = Color.green;
 		engine.closeColor = Color.yellow;
 		engine.mediumColor = new Color(1f, 0.5f, 0f, 1f);
 		engine.failColor = Color.red;
-		engine.pulseBar = Child(engineObject, "PulseBar").AddComponent<Animation>();
-		Set(engine, "timeLine", Child(engineObject, "TimeLine"));
+		engine.pulseBar = Scenes.Child(engineObject, "PulseBar").AddComponent<Animation>();
+		Scenes.Set(engine, "timeLine", Scenes.Child(engineObject, "TimeLine"));
 
-		GameObject stepsObject = Child(engineObject, "GolfSteps");
+		GameObject stepsObject = Scenes.Child(engineObject, "GolfSteps");
 		SynchronicityGolfStepHandler golfStepHandler = stepsObject.AddComponent<SynchronicityGolfStepHandler>();
 		golfStepHandler.golfSteps = new SpriteRenderer[GOLF_STEPS];
 		for (int i = 0; i < GOLF_STEPS; i++)
 		{
-			golfStepHandler.golfSteps[i] = Child(stepsObject, "GolfStep" + (i + 1)).AddComponent<SpriteRenderer>();
-			golfStepHandler.golfSteps[i].sprite = Sprite("GolfStep" + (i + 1));
+			golfStepHandler.golfSteps[i] = Scenes.Child(stepsObject, "GolfStep" + (i + 1)).AddComponent<SpriteRenderer>();
+			golfStepHandler.golfSteps[i].sprite = Scenes.Sprite("GolfStep" + (i + 1));
 		}
-		golfStepHandler.largeGolfStep = Child(stepsObject, "LargeGolfStep").AddComponent<SpriteRenderer>();
+		golfStepHandler.largeGolfStep = Scenes.Child(stepsObject, "LargeGolfStep").AddComponent<SpriteRenderer>();
 		golfStepHandler.preStepColor = Color.grey;
 		golfStepHandler.currentStepColor = Color.white;
 		golfStepHandler.postStepColor = Color.grey;
-		Set(engine, "golfStepHandler", golfStepHandler);
+		Scenes.Set(engine, "golfStepHandler", golfStepHandler);
 
 		// --- the game manager
 		GameObject managerObject = new GameObject("SynchronicityGameManager");
@@ -123,18 +121,18 @@ public class SynchronicityScene
 	// One tick indicator: the tick's sprite, the tap's mark and the three streak particles.
 	static Transform TickIndicator(GameObject parent, string name)
 	{
-		GameObject indicator = Child(parent, name);
+		GameObject indicator = Scenes.Child(parent, name);
 		SynchronicityTickDisplay display = indicator.AddComponent<SynchronicityTickDisplay>();
-		Set(display, "tickRenderer", Child(indicator, "Tick").AddComponent<SpriteRenderer>());
-		Set(display, "tapRenderer", Child(indicator, "Tap").AddComponent<SpriteRenderer>());
+		Scenes.Set(display, "tickRenderer", Scenes.Child(indicator, "Tick").AddComponent<SpriteRenderer>());
+		Scenes.Set(display, "tapRenderer", Scenes.Child(indicator, "Tap").AddComponent<SpriteRenderer>());
 		foreach (string particle in new string[] { "particleHigh", "particleMed", "particleLow" })
 		{
-			GameObject particleObject = Child(indicator, particle);
+			GameObject particleObject = Scenes.Child(indicator, particle);
 			particleObject.AddComponent<Renderer>();
-			Set(display, particle, particleObject.AddComponent<ParticleSystem>());
+			Scenes.Set(display, particle, particleObject.AddComponent<ParticleSystem>());
 		}
-		Set(display, "tickSprite", Sprite("Tick"));
-		Set(display, "lastTickSprite", Sprite("LastTick"));
+		Scenes.Set(display, "tickSprite", Scenes.Sprite("Tick"));
+		Scenes.Set(display, "lastTickSprite", Scenes.Sprite("LastTick"));
 		return indicator.transform;
 	}
 
@@ -156,29 +154,5 @@ public class SynchronicityScene
 			lists[i].NumberOfDistractions = hole <= 3 ? 0 : 1 + (hole - 1) / 6;
 		}
 		return lists;
-	}
-
-	static Sprite Sprite(string name)
-	{
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		child.transform.localPosition = Vector3.zero;
-		return child;
-	}
-
-	// A serialized field that the class keeps private, as the scene would fill it.
-	static void Set(object target, string field, object value)
-	{
-		FieldInfo info = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		if (info == null)
-			throw new ArgumentException(target.GetType() + " has no field " + field);
-		info.SetValue(target, value);
 	}
 }
