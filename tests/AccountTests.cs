@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The account and sync jobs (issue 8), run as the start command runs them, through the game's own screens:
@@ -185,19 +186,5 @@ public class AccountTests
 		if (remembered)
 			File.WriteAllText(run.PlayerPrefsPath, "{ \"ints\": { \"currentAuthenticatedUser\": 1 } }");
 		return run;
-	}
-
-	// The output of each show: from its "screens:" line to the next show or the end.
-	static string[] Shows(string output)
-	{
-		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
-		string[] shows = new string[parts.Length - 1];
-		Array.Copy(parts, 1, shows, 0, shows.Length);
-		return shows;
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split(new string[] { part }, StringSplitOptions.None).Length - 1;
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// An Awareness hole (issue 11), played as a player plays it: from the main menu to hole 1 of the Awareness
@@ -116,13 +117,5 @@ public class AwarenessTests
 			case "Btn_WSpeed_High": return "688 200";
 		}
 		return "900 320";
-	}
-
-	static string[] Then(string[] first, params string[] more)
-	{
-		string[] all = new string[first.Length + more.Length];
-		first.CopyTo(all, 0);
-		more.CopyTo(all, first.Length);
-		return all;
 	}
 }

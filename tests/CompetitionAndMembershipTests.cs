@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// Competition, Q leaderboards, membership and the daily popups (issue 10), run as the start command runs them:
@@ -264,35 +265,15 @@ public class CompetitionAndMembershipTests
 
 	// --- output
 
-	static string[] Then(string[] first, params string[] more)
-	{
-		string[] all = new string[first.Length + more.Length];
-		first.CopyTo(all, 0);
-		more.CopyTo(all, first.Length);
-		return all;
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split(new string[] { part }, StringSplitOptions.None).Length - 1;
-	}
-
 	static string[] Commands(string[] first, params string[] more)
 	{
-		string[] all = new string[LOG_IN.Length + first.Length + more.Length];
-		LOG_IN.CopyTo(all, 0);
-		first.CopyTo(all, LOG_IN.Length);
-		more.CopyTo(all, LOG_IN.Length + first.Length);
-		return all;
+		return Then(Then(LOG_IN, first), more);
 	}
 
 	// The output of each show: from its "screens:" line to the next show or the end.
 	static string[] Shows(string output)
 	{
 		Assert.DoesNotContain("Exception", output);
-		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
-		string[] shows = new string[parts.Length - 1];
-		Array.Copy(parts, 1, shows, 0, shows.Length);
-		return shows;
+		return GameRun.Shows(output);
 	}
 }

@@ -218,4 +218,33 @@ public class GameRun : IDisposable
 		lock (sb)
 			sb.Append(line).Append('\n');
 	}
+
+	// --- reading and writing the commands and the output
+
+	/// <summary>
+	/// The output of each show: from its "screens:" line to the next show or the end.
+	/// </summary>
+	public static string[] Shows(string output)
+	{
+		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
+		string[] shows = new string[parts.Length - 1];
+		Array.Copy(parts, 1, shows, 0, shows.Length);
+		return shows;
+	}
+
+	public static int Count(string text, string part)
+	{
+		return text.Split(new string[] { part }, StringSplitOptions.None).Length - 1;
+	}
+
+	/// <summary>
+	/// The first commands, then more.
+	/// </summary>
+	public static string[] Then(string[] first, params string[] more)
+	{
+		string[] all = new string[first.Length + more.Length];
+		first.CopyTo(all, 0);
+		more.CopyTo(all, first.Length);
+		return all;
+	}
 }

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The menus after a sync (issue 9), run as the start command runs them: the player logs in through the
@@ -258,24 +259,13 @@ public class MenuTests
 
 	static string[] Commands(params string[] commands)
 	{
-		string[] all = new string[LOG_IN.Length + commands.Length];
-		LOG_IN.CopyTo(all, 0);
-		commands.CopyTo(all, LOG_IN.Length);
-		return all;
+		return Then(LOG_IN, commands);
 	}
 
 	// The output of each show: from its "screens:" line to the next show or the end.
 	static string[] Shows(string output)
 	{
 		Assert.DoesNotContain("Exception", output);
-		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
-		string[] shows = new string[parts.Length - 1];
-		Array.Copy(parts, 1, shows, 0, shows.Length);
-		return shows;
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split(new string[] { part }, StringSplitOptions.None).Length - 1;
+		return GameRun.Shows(output);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The program's start (issue 7), run as the start command runs it: a new player passes the preloader and sees
@@ -46,14 +47,5 @@ public class StartTests
 			Assert.Equal(0, run.ExitCode);
 			Assert.DoesNotContain("Exception", output);
 		}
-	}
-
-	// The output of each show: from its "screens:" line to the next show or the end.
-	static string[] Shows(string output)
-	{
-		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
-		string[] shows = new string[parts.Length - 1];
-		Array.Copy(parts, 1, shows, 0, shows.Length);
-		return shows;
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The new player's walkthrough (issue 16), from the welcome screen with a new PlayerPrefs file and a fresh server:
@@ -62,29 +63,5 @@ public class WalkthroughTests
 			Assert.Contains("[ScreenWalkthroughCongratulations]", Shows(output)[0]);
 			Assert.DoesNotContain("Walkthrough:QHandicap", output);
 		}
-	}
-
-	// --- helpers
-
-	static string[] Then(string[] first, params string[] rest)
-	{
-		string[] all = new string[first.Length + rest.Length];
-		first.CopyTo(all, 0);
-		rest.CopyTo(all, first.Length);
-		return all;
-	}
-
-	// The output of each show: from its "screens:" line to the next show or the end.
-	static string[] Shows(string output)
-	{
-		string[] parts = output.Split(new string[] { "screens:\n" }, StringSplitOptions.None);
-		string[] shows = new string[parts.Length - 1];
-		Array.Copy(parts, 1, shows, 0, shows.Length);
-		return shows;
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split(new string[] { part }, StringSplitOptions.None).Length - 1;
 	}
 }
