@@ -267,7 +267,7 @@ public static class JsonManager
 
 	// --- JSON to objects
 
-	static object Read(JsonElement json, Type type)
+	internal static object Read(JsonElement json, Type type)
 	{
 		if (json.ValueKind == JsonValueKind.Null || typeof(Object).IsAssignableFrom(type))
 		{

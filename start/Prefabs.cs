@@ -268,40 +268,17 @@ public class Prefabs
 		}
 	}
 
+	// A plain value or a reference read as the data files are (JsonManager), but for a clip by name (a transition
+	// to wait for): a blank clip of that name.
 	static object Value(JsonElement json, Type type)
 	{
-		if (type.IsArray)
-		{
-			Type element = type.GetElementType();
-			Array array = Array.CreateInstance(element, json.GetArrayLength());
-			int i = 0;
-			foreach (JsonElement item in json.EnumerateArray())
-				array.SetValue(Value(item, element), i++);
-			return array;
-		}
-		if (type == typeof(string))
-			return json.GetString();
-		if (type == typeof(bool))
-			return json.GetBoolean();
-		if (type.IsEnum)
-			return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString(), true) : Enum.ToObject(type, json.GetInt64());
-		if (type.IsPrimitive)
-			return Convert.ChangeType(json.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
-		// a clip by name (a transition to wait for): a blank clip of that name
 		if (type == typeof(AnimationClip))
 		{
 			AnimationClip clip = new AnimationClip();
 			clip.name = json.GetString();
 			return clip;
 		}
-		// a reference by id or by name (ManagedEntryRef, AssetManagerRef ...), through its own conversion
-		object from = json.ValueKind == JsonValueKind.Number ? (object)json.GetInt32() : json.GetString();
-		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Static))
-		{
-			if (m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType == from.GetType())
-				return m.Invoke(null, new object[] { from });
-		}
-		throw new FormatException("can't set a " + type + " from " + json.GetRawText());
+		return JsonManager.Read(json, type);
 	}
 
 	static Type FindType(string name)
