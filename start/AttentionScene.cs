@@ -25,9 +25,7 @@ public class AttentionScene
 		GameObject soundControlObject = new GameObject("SoundControl");
 		soundControlObject.AddComponent<AudioSource>();
 		SoundControl soundControl = soundControlObject.AddComponent<SoundControl>();
-		soundControl.GameSounds = new AudioClip[SOUNDS];
-		for (int i = 0; i < SOUNDS; i++)
-			soundControl.GameSounds[i] = new AudioClip();
+		soundControl.GameSounds = Scenes.Clips(SOUNDS, 0f);
 
 		// the green: the camera that zooms to the ball and the ball that the putt animations move
 		GameObject gameCam = new GameObject("GameCamera");

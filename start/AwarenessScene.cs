@@ -39,7 +39,7 @@ public class AwarenessScene
 		GameObject sound = new GameObject("SoundControl");
 		sound.AddComponent<AudioSource>();
 		SoundControl soundControl = sound.AddComponent<SoundControl>();
-		soundControl.GameSounds = Clips(50);
+		soundControl.GameSounds = Scenes.Clips(50, 0f);
 
 		// --- terrain
 		GameObject terrain = new GameObject("Terrain");
@@ -200,16 +200,5 @@ public class AwarenessScene
 		for (int i = 0; i < count; i++)
 			markers[i] = Scenes.Child(parent, name + (i + 1)).transform;
 		return markers;
-	}
-
-	static AudioClip[] Clips(int count)
-	{
-		AudioClip[] clips = new AudioClip[count];
-		for (int i = 0; i < count; i++)
-		{
-			clips[i] = new AudioClip();
-			clips[i].name = "GameSound" + i;
-		}
-		return clips;
 	}
 }

@@ -75,6 +75,19 @@ public class Scenes
 		return child;
 	}
 
+	// Blank sounds for a SoundControl: placeholder clips of that length (0: they end at once).
+	internal static AudioClip[] Clips(int count, float length)
+	{
+		AudioClip[] clips = new AudioClip[count];
+		for (int i = 0; i < count; i++)
+		{
+			clips[i] = new AudioClip();
+			clips[i].name = "GameSound" + i;
+			clips[i].length = length;
+		}
+		return clips;
+	}
+
 	// A blank sprite of that name: missing art.
 	internal static Sprite Sprite(string name)
 	{

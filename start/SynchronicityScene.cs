@@ -29,13 +29,7 @@ public class SynchronicityScene
 		GameObject soundObject = new GameObject("SoundControl");
 		soundObject.AddComponent<AudioSource>();
 		SoundControl soundControl = soundObject.AddComponent<SoundControl>();
-		soundControl.GameSounds = new AudioClip[SOUNDS];
-		for (int i = 0; i < SOUNDS; i++)
-		{
-			soundControl.GameSounds[i] = new AudioClip();
-			soundControl.GameSounds[i].name = "GameSound" + i;
-			soundControl.GameSounds[i].length = SOUND_LENGTH;
-		}
+		soundControl.GameSounds = Scenes.Clips(SOUNDS, SOUND_LENGTH);
 
 		GameObject distractionsObject = new GameObject("SynchronicityDistractions");
 		SynchronicityDistractions distractions = distractionsObject.AddComponent<SynchronicityDistractions>();
