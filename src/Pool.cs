@@ -8,9 +8,9 @@ using Object = UnityEngine.Object;
 /// the GameObject that AssetManager has under the asset name (the copy is named after the asset); it places the
 /// copy, lets the spawn's data entry fill it, activates it and runs OnSpawn. Despawn runs OnDespawn, deactivates
 /// the copy, keeps it for the next spawn of that name and calls its DespawnCallback; with a transition (the
-/// default) of a copy that has one (a transitionIn: the dialogs) this finishing part waits for the next frame,
-/// and for the transitionIn to end; a copy without one (most screens) finishes at once. Each spawn of a copy has
-/// a new number, so that a PoolRef to an earlier spawn of it is no longer valid.
+/// default) of a copy that has one (a transitionIn: the dialogs; a transitionOut, which it plays) this finishing
+/// part waits for the next frame, and for the transition to end; a copy without one (most screens) finishes at
+/// once. Each spawn of a copy has a new number, so that a PoolRef to an earlier spawn of it is no longer valid.
 /// </summary>
 public class Pool
 {
@@ -208,8 +208,12 @@ public class Pool
 		}
 		po.spawned = false;
 		po.OnDespawn();
-		if (transition && po.transitionIn != null && po.gameObject.activeInHierarchy)
+		if (transition && (po.transitionIn != null || po.transitionOut != null) && po.gameObject.activeInHierarchy)
 		{
+			if (po.transitionOut != null && po.animation != null)
+			{
+				po.animation.Play(po.transitionOut.name);
+			}
 			po.despawning = true;
 			po.StartCoroutine(po.FinishDespawnAfterTransition());
 			return;

@@ -20,6 +20,11 @@ public class PoolObject : MonoBehaviour
 	public AnimationClip transitionIn;
 
 	/// <summary>
+	/// Played by the object's Animation when it despawns with a transition; the despawn finishes once it ends.
+	/// </summary>
+	public AnimationClip transitionOut;
+
+	/// <summary>
 	/// Called once when the next despawn has finished, then cleared.
 	/// </summary>
 	[NonSerialized]
@@ -78,9 +83,10 @@ public class PoolObject : MonoBehaviour
 
 	/// <summary>
 	/// Runs OnDespawn, then deactivates the object, keeps it for the next spawn of its asset and calls
-	/// DespawnCallback. With a transition, if the object has a transitionIn, that second part waits for the next
-	/// frame, and for the transitionIn to end if it is still playing; otherwise it is done at once (a screen that
-	/// changes to the next one finds it spawned). Does nothing if the object is not spawned.
+	/// DespawnCallback. With a transition, if the object has a transitionIn or a transitionOut (which it plays),
+	/// that second part waits for the next frame, and for the transition to end if it is still playing; otherwise
+	/// it is done at once (a screen that changes to the next one finds it spawned). Does nothing if the object is
+	/// not spawned.
 	/// </summary>
 	public void Despawn(bool transition = true)
 	{
@@ -89,7 +95,7 @@ public class PoolObject : MonoBehaviour
 
 	internal bool TransitionPlaying()
 	{
-		return transitionIn != null && animation != null && animation.isPlaying;
+		return (transitionIn != null || transitionOut != null) && animation != null && animation.isPlaying;
 	}
 
 	// --- hooks

@@ -43,7 +43,7 @@ public class ScreenSyncError : PoolScreen
 		ScreenStack.ChangeScreen<ScreenLoading>( true, true );
 		ScreenStack.DespawnPersistentScreen<ScreenSyncError>();
 		
-		GameManager.instance.StartCoroutine( Retry() );
+		StartCoroutine( Retry() );
 	}
 
 	IEnumerator Retry()

@@ -5,7 +5,7 @@ using ObneTix.MiniJSON;
 /// <summary>
 /// The result of one played hole, as the game managers fill it at the end of a game. Its base64
 /// form is what waits in PlayerPrefs ("SGS_&lt;pid&gt;_&lt;n&gt;") and is posted to the server as
-/// gameData. The newer files call it ObroVioGameScoreRecord; it is one class.
+/// gameData.
 /// </summary>
 public class ThinQGameScoreRecord
 {

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shared helpers for scores, dates, game ids and tiled textures. The newer files call it
-/// ObroVioUtility; it is one class.
+/// Shared helpers for scores, dates, game ids and tiled textures.
 /// </summary>
 public static class ThinQUtility
 {

@@ -19,6 +19,7 @@ using Object = UnityEngine.Object;
 ///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } },
 ///     "ElementRoutineHoleButton": { "iconLock": "IconLock" },           art by name: a blank of the field's RequireType
 ///     "Dialog": { "transitionIn": "DialogIn" } }                       a clip by name: a blank clip of that name
+///     "ScreenSyncError": { "transitionOut": { "name": "Out", "length": 0.3 } }   one that lasts, in the object's Animation
 /// "components" adds engine or game components to the object; "children" adds objects that no field names;
 /// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
 /// (each may give its "name" and its "parent", the path of a child already made); so may a field's child ("parent").
@@ -259,7 +260,10 @@ public class Prefabs
 		}
 		else
 		{
-			field.SetValue(component, Value(value, type));
+			object set = Value(value, type);
+			field.SetValue(component, set);
+			if (set is AnimationClip && go.GetComponent<Animation>() != null)
+				go.GetComponent<Animation>().AddClip((AnimationClip)set, ((AnimationClip)set).name);
 			// art that a reference names: a blank of the type the field requires
 			RequireType require = (RequireType)Attribute.GetCustomAttribute(field, typeof(RequireType));
 			if (type == typeof(AssetManagerRef) && value.ValueKind == JsonValueKind.String && require != null && typeof(ScriptableObject).IsAssignableFrom(require.type)
@@ -269,13 +273,16 @@ public class Prefabs
 	}
 
 	// A plain value or a reference read as the data files are (JsonManager), but for a clip by name (a transition
-	// to wait for): a blank clip of that name.
+	// to wait for): a blank clip of that name, and of a length if given.
 	static object Value(JsonElement json, Type type)
 	{
 		if (type == typeof(AnimationClip))
 		{
 			AnimationClip clip = new AnimationClip();
-			clip.name = json.GetString();
+			bool timed = json.ValueKind == JsonValueKind.Object;
+			clip.name = timed ? json.GetProperty("name").GetString() : json.GetString();
+			if (timed)
+				clip.length = json.GetProperty("length").GetSingle();
 			return clip;
 		}
 		return JsonManager.Read(json, type);

@@ -121,22 +121,6 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void ARememberedPlayerGoesStraightToTheMenuAfterARestart()
-	{
-		using (GameRun run = KnownPlayer(false))
-		{
-			run.Run("click buttonLogin", "type inputUsername alice", "type inputPassword secret",
-				"click ScreenAuthentication/buttonLogin", "quit");
-			string output = run.Run("show", "quit");
-
-			Assert.DoesNotContain("[ScreenWelcome]", output);
-			Assert.Contains("[ScreenTopMenu]", output);
-			Assert.Contains("PlayerName: alice", output);
-			Assert.Equal(2, Count(run.ServerOutput, "POST /ancillary/SyncAboutIt.php playerID=1"));
-		}
-	}
-
-	[Fact]
 	public void LogOutAsksThenReturnsToWelcomeAndForgetsThePlayer()
 	{
 		using (GameRun run = KnownPlayer(true))

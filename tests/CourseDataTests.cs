@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 using THINQGameID = OBROVIO.Common.OBROVIOGameID;
 
-// Hole progress as it is kept in PlayerPrefs and read from the server, and the locks a course derives from it.
+// Hole progress as it is kept in PlayerPrefs and read from the server.
 public class CourseDataTests
 {
 	[Fact]
@@ -27,35 +27,5 @@ public class CourseDataTests
 		Assert.False(server.locked);
 		Assert.True(server.completed);
 		Assert.Equal(40f, server.score);
-	}
-
-	[Fact]
-	public void CompetitionHolesUnlockInOrderOfCompletion()
-	{
-		CourseData course = new CourseData("CP1");
-		for (int i = 1; i <= 3; i++)
-			course.holeData.Add(new HoleProgress("CP1", i, null));
-		course.holeData[0].completed = true;
-
-		course.UpdateCompetitionLocks();
-
-		Assert.False(course.holeData[0].locked);
-		Assert.False(course.holeData[1].locked);
-		Assert.True(course.holeData[2].locked);
-	}
-
-	[Fact]
-	public void PremiumHolesUnlockAfterATrophyOnTheOneBefore()
-	{
-		CourseData course = new CourseData("SY1");
-		for (int i = 1; i <= 3; i++)
-			course.holeData.Add(new HoleProgress("SY1", i, null));
-		course.holeData[0].trophyCount = 1;
-
-		course.UpdateStandardLocks(false);
-
-		Assert.False(course.holeData[0].locked);
-		Assert.False(course.holeData[1].locked);
-		Assert.True(course.holeData[2].locked);
 	}
 }

@@ -8,9 +8,7 @@ using Xunit;
 /// <summary>
 /// The debug and example tools (issue 17), run as the start command runs them: the debug menu in a debug build
 /// (and none in the shipped release build), the UI examples' scene, the server test buttons' scene and a share.
-/// In the data tests' collection, since the share reads JsonManager's texts in this process.
 /// </summary>
-[Collection(DataAndPoolCollection.Name)]
 public class DebugAndExamplesTests
 {
 	[Fact]
@@ -92,16 +90,18 @@ public class DebugAndExamplesTests
 	}
 
 	[Fact]
-	public void TheSyncTestButtonsReachTheServerAndLogItsReplies()
+	public void TheSyncTestButtonsReachTheServerAndRiddleThisUploadsAHoleOfEachGame()
 	{
-		using (GameRun run = new GameRun())
+		// player 50, whom the buttons name, known to the server
+		using (GameRun run = new GameRun("{ \"accounts\": [ { \"playerID\": 50, \"username\": \"unittest\", \"password\": \"pw\" } ] }", null))
 		{
-			string output = run.Run("TestSync", new string[] {
+			run.Run("TestSync", new string[] {
 				"click Authenticate",
 				"click Sync",
 				"click Send Game Data",
 				"click Leaderboard Data",
-				"click Riddle That",
+				"click Riddle THIS",
+				"wait 5",
 				"quit" });
 
 			Assert.Contains("POST /ancillary/SyncAboutIt.php username=unittest", run.ServerOutput);
@@ -109,11 +109,10 @@ public class DebugAndExamplesTests
 			Assert.Contains("POST /ancillary/WriteGameData.php playerID=50", run.ServerOutput);
 			Assert.Contains("POST /ancillary/GetLeaderboards.php playerID=3", run.ServerOutput);
 
-			// the replies, base64-decoded where the button decodes them
-			Assert.Contains("{\"success\":false,\"playerData\":{\"errorString\":\"Invalid username or password.\"}}", output);
-			Assert.Contains("{\"success\":false,\"playerData\":{\"errorString\":\"Unknown player.\"}}", output);
-			Assert.Contains("\"leaderboardEntries\"", output);
-			Assert.Contains("? no active input element Riddle That", output);
+			// Send Game Data's one record, then holes 1 to 5 of each of the five games, one after another
+			string data = File.ReadAllText(run.ServerDataPath);
+			Assert.Equal(26, GameRun.Count(data, "\"received\""));
+			Assert.Matches("\"courseID\": \"AD1\",\\s+\"gameID\": 5,\\s+\"gameMode\": \\d+,\\s+\"holeNumber\": 5,", data);
 		}
 	}
 

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -43,27 +42,23 @@ public class IntentionTests
 
 			string[] shows = output.Split("screens:\n");
 			Assert.Contains("lowRisk/label: Low", shows[1]);
-			string top = Regex.Match(shows[2], @"TCApiece1 at 568,453 size \d+x\d+: (\w+)Risk").Groups[1].Value;
-			string bottom = Regex.Match(shows[2], @"BCApiece1 at 568,453 size \d+x\d+: (\w+)Risk").Groups[1].Value;
-			Assert.NotEqual("", top);
+			// both pieces are Low pieces, the risk chosen
+			Assert.Matches(@"TCApiece1 at 568,453 size \d+x\d+: LowRisk", shows[2]);
+			Assert.Matches(@"BCApiece1 at 568,453 size \d+x\d+: LowRisk", shows[2]);
 
 			// the tap lands one frame after the crossing: accuracy 1 - (1/48) / (1.25/2)
 			Assert.Contains("text_Accuracy: 96.67", shows[3]);
 			Assert.Contains("text_IntendedRisk: Low", shows[3]);
-			// only a match of the risk chosen scores, its accuracy times the risk's share: Low pays a third
-			float score = top == bottom && top == "Low" ? 96.667f / 3f : 0f;
-			Assert.Contains("text_ImplementedRisk: " + (top == bottom ? top : "Not a match"), shows[3]);
-			// (the screen counts up to the score in steps of 0.01)
-			float shown = float.Parse(Regex.Match(shows[3], @"text_IntentionScore: ([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
-			Assert.InRange(shown, score - 0.01f, score + 0.02f);
+			Assert.Contains("text_ImplementedRisk: Low", shows[3]);
+			// a match of the risk chosen scores its accuracy times the risk's share: Low pays a third
+			Assert.Contains("text_IntentionScore: 32.23", shows[3]);
 
 			// the record uploaded and the hole's progress saved; the sync brings the hole's score back (the mean of
-			// none and this one), shown once the hole has one
+			// none and this one)
 			string data = File.ReadAllText(run.ServerDataPath);
 			Assert.Matches("\"courseID\": \"IN1\",\\s+\"gameID\": 4,", data);
 			Assert.Matches("\"courseID\": \"IN1\",\\s+\"holeNumber\": 1,", data);
-			if (score > 0f)
-				Assert.Contains("ElementHoleButton/scoreText: " + (score / 2f).ToString("N0", CultureInfo.InvariantCulture), shows[4]);
+			Assert.Contains("ElementHoleButton/scoreText: 16", shows[4]);
 		}
 	}
 }

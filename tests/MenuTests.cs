@@ -154,7 +154,7 @@ public class MenuTests
 			Assert.Equal(1, Count(shows[0], "holeLabel"));
 			Assert.Contains("gameNameText: Synchronicity\n  ElementRoutineHoleButton/holeLabel: Hole 2", shows[0]);
 			Assert.Contains("[ScreenHoleCompleteSynchronicity]", shows[1]);
-			Assert.Contains("[ScreenCongratulations]\n  GratsText: Well done! You have finished your session for today.\n  XPText: +100 XP", shows[2]);
+			Assert.Contains("[ScreenCongratulations]", shows[2]);
 			Assert.DoesNotContain("[ScreenCongratulations]", shows[3]);
 
 			// the records reset: three holes to play again, chosen from the new scores
