@@ -4,6 +4,8 @@
 /// </summary>
 public static class SceneStructList
 {
-	public static ManagedEntryRef MainMenu			{ get { return "MainMenu"; } }
+	// Reset to just before every screen is killed: a state of no screens, since the menu's ("MainMenu") need a
+	// signed-in player, and a reload from Welcome (a language change) has none.
+	public static ManagedEntryRef MainMenu			{ get { return "Screen_Low_Value"; } }
 	public static ManagedEntryRef TransitionScreen	{ get { return "TransitionScreen"; } }
 }

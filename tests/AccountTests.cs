@@ -158,6 +158,21 @@ public class AccountTests
 		}
 	}
 
+	[Fact]
+	public void ALanguageChangeFromWelcomeReloadsToWelcomeInThatLanguage()
+	{
+		using (GameRun run = new GameRun())
+		{
+			string[] shows = Shows(run.Run("click ButtonLanguageBar", "click ButtonSpanish", "show", "click Dialog/Button1", "wait 3",
+				"key Escape", "show", "quit"));
+
+			Assert.Contains("MUITextTitle: Actualizando", shows[0]);
+			// no player to sync: back to Welcome, whose exit dialog speaks Spanish
+			Assert.Contains("[ScreenWelcome]\n  buttonLogin/label: Log in\n  buttonWalkthrough/label: New player\n  TextParent/textWelcome: Welcome\n"
+				+ "(Dialog)\n  MUITextButton1: Cancelar\n  MUITextButton2: Salir\n  MUITextTitle: ¿Salir del juego?", shows[1]);
+		}
+	}
+
 	// --- helpers
 
 	// A run whose server knows alice (password "secret", player 1); remembered: the game's PlayerPrefs hold her too.
