@@ -90,6 +90,17 @@ public class CompetitionAndMembershipTests
 			string locked = Shows(run.Run("wait 3", "click ButtonCompetition", "wait 1", "click PlayNowButton", "show"))[0];
 			Assert.Contains("MUITextTitle: Members only", locked);
 			Assert.DoesNotContain("[ScreenCompetitionTerms]", finished + locked);
+
+			// one that ends while the top menu is open: the countdown goes with its parent once it reaches zero (the
+			// menu looks at the clock in whole seconds, and only while they are within a second after the end)
+			DateTime end = DateTime.UtcNow.AddSeconds(6);
+			end = end.AddTicks(-(end.Ticks % TimeSpan.TicksPerSecond));
+			File.WriteAllText(Path.Combine(run.Folder, "server-settings.json"), Competition(end.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), 3));
+			run.StopServer();
+			run.StartServer();
+			string ended = Shows(run.Run(null, new string[] { "wait 3", PAUSE, "wait 1", "show" },
+				delegate { System.Threading.Thread.Sleep(end.AddSeconds(0.1) - DateTime.UtcNow); }))[0];
+			Assert.DoesNotContain("TextTimeRemaining", ended);
 		}
 	}
 

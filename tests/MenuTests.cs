@@ -169,7 +169,7 @@ public class MenuTests
 		using (GameRun run = new GameRun(TrainedPlayer("standard"), null))
 		{
 			string[] shows = Shows(run.Run(Commands("click ButtonStatistics", "click MyQScoresButton", "wait 2", "show",
-				"click SynchronicityDialogButton", "show", "key Escape", "wait 1", "click ButtonBack",
+				"click AttentionDialogButton", "show", "click SynchronicityDialogButton", "show", "key Escape", "wait 1", "click ButtonBack",
 				"click ButtonFreestyle", "click buttonAttention", "click ButtonQScore", "show")));
 
 			Assert.Contains("[ScreenStatistics]", shows[0]);
@@ -178,13 +178,15 @@ public class MenuTests
 			Assert.Contains("AttentionQScore: 90.00", shows[0]);
 			Assert.Equal(3, Count(shows[0], "Lock/label: Locked"));
 			Assert.Contains("QHandicapText: 6.2", shows[0]);
-			Assert.Contains("MUITextTitle: Q-Score locked", shows[1]);
+			// an unlocked game's info button is under its lock, which is hidden
+			Assert.DoesNotContain("Q-Score locked", shows[1]);
+			Assert.Contains("MUITextTitle: Q-Score locked", shows[2]);
 
 			// the components of the Attention Q-score, one row a hole
-			Assert.Contains("[ScreenQScoreDialog]", shows[2]);
-			Assert.Contains("title: Attention Q-Score", shows[2]);
-			Assert.Contains("scoresArray19/hole: 1\n  scoresArray19/score: 90", shows[2]);
-			Assert.Equal(9, Count(shows[2], "/hole: "));
+			Assert.Contains("[ScreenQScoreDialog]", shows[3]);
+			Assert.Contains("title: Attention Q-Score", shows[3]);
+			Assert.Contains("scoresArray19/hole: 1\n  scoresArray19/score: 90", shows[3]);
+			Assert.Equal(9, Count(shows[3], "/hole: "));
 		}
 	}
 

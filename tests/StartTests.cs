@@ -29,7 +29,8 @@ public class StartTests
 			// past the preloader: the Welcome screen and the persistent menu, with their texts
 			Assert.DoesNotContain("[ScreenPreloader]", shows[0]);
 			Assert.Contains("[ScreenWelcome]", shows[0]);
-			Assert.Contains("[ScreenPersistentMenuItems]", shows[0]);
+			// of the persistent menu only the language bar, which has no text
+			Assert.Contains("[ScreenPersistentMenuItems]\n[ScreenWelcome]", shows[0]);
 			Assert.Contains("buttonLogin/label: Log in", shows[0]);
 			Assert.Contains("buttonWalkthrough/label: New player", shows[0]);
 
