@@ -182,10 +182,12 @@ public class Prefabs
 		return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract);
 	}
 
-	// A child named after the field, carrying the field's type, filled in its turn.
+	// A child named after the field, carrying the field's type, filled in its turn; a GameObject that "children"
+	// made already is the field's (so that the fields declared before it can be placed under it).
 	static object Blank(GameObject parent, string name, Type type, JsonElement json, int depth)
 	{
-		GameObject child = Scenes.Child(parent, name);
+		Transform made = type == typeof(GameObject) ? parent.transform.Find(name) : null;
+		GameObject child = made != null ? made.gameObject : Scenes.Child(parent, name);
 		if (type == typeof(GameObject))
 		{
 			Fill(child, null, json, depth);

@@ -19,22 +19,25 @@ public class WalkthroughTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			string[] shows = Shows(run.Run(Then(NEW_PLAYER,
+			string output = run.Run(Then(NEW_PLAYER,
 				"click ButtonOk", "click Button3", "click ButtonNext", "click Button2", "click ButtonNext",
 				"click ButtonYes", "click ButtonNext", "show",
-				"click ButtonLetsGo", "click ButtonLetsImprove", "wait 2", "click ButtonStart", "wait 90", "show",
+				"click ButtonLetsGo", "click ButtonLetsImprove", "wait 2", "click ButtonStart", "wait 90", "show", "click fbShare",
 				"click navButtonsJustNext/buttonNext", "wait 2", "show",
 				"click ButtonNext", "show",
 				"click Dialog/Button1", "wait 1", "show",
 				"click Dialog/Button2", "show",
 				"click ButtonCreateAccount", "show",
-				"click ButtonGameYourBrain", "wait 2", "show", "quit")));
+				"click ButtonGameYourBrain", "wait 2", "show", "quit"));
+			string[] shows = Shows(output);
 
 			Assert.Contains("[ScreenWalkthroughQuestionSummary]", shows[0]);
 			// the hole played out untouched: its score, the walkthrough's tip and Next only
 			Assert.Contains("[ScreenHoleCompleteAttention]", shows[1]);
 			Assert.Contains("proTip: Well done! That was your first Attention hole.", shows[1]);
 			Assert.DoesNotContain("buttonReplay", shows[1]);
+			// nor share
+			Assert.DoesNotContain("FacebookAndroid.showDialog", output);
 			Assert.Contains("AwarenessScoreText: Your score: 0.00", shows[2]);
 			// a fresh server has fewer than ten walkthrough leaders: the dialog, again after a retry, then skip
 			Assert.Contains("[ScreenWalkthroughAttentionCompareLeaderboard]", shows[3]);
