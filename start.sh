@@ -5,6 +5,7 @@
 #   ./start.sh [SCENE]           SCENE: another scene to boot instead of the boot scene
 #   SERVER_DATA=path             the server's data file (default ./server-data.json)
 #   GAME_PLAYERPREFS=path        the game's PlayerPrefs file (default ./playerprefs.json)
+#   GAME_RESOURCES=path          the Resources folder the game reads (default ./Resources)
 set -e
 cd "$(dirname "$0")"
 root=$(pwd)
@@ -24,5 +25,5 @@ done
 
 export GAME_SERVER="http://127.0.0.1:$port"
 export GAME_PLAYERPREFS="${GAME_PLAYERPREFS:-$root/playerprefs.json}"
-export GAME_RESOURCES="$root/Resources"
+export GAME_RESOURCES="${GAME_RESOURCES:-$root/Resources}"
 dotnet bin/Debug/net10.0/Game.dll "$@"
