@@ -6,7 +6,7 @@ using UnityEngine;
 /// loads the boot scene (or the scene that the first argument names) and runs frames while it reads the
 /// player's commands from standard input (see Commands).
 /// Environment: GAME_RESOURCES (the Resources folder), GAME_PLAYERPREFS (the PlayerPrefs file), GAME_SERVER
-/// (the base URL that every web request goes to).
+/// (the base URL that every web request goes to), GAME_SEED (a number: Random's seed, so that a run repeats).
 /// </summary>
 public class Program
 {
@@ -15,6 +15,9 @@ public class Program
 
 	public static int Main(string[] args)
 	{
+		string seed = Environment.GetEnvironmentVariable("GAME_SEED");
+		if (!string.IsNullOrEmpty(seed))
+			UnityEngine.Random.seed = int.Parse(seed);
 		Scenes.Register();
 		Prefabs.Make();
 

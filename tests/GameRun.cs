@@ -95,6 +95,8 @@ public class GameRun : IDisposable
 		info.Environment["GAME_SERVER"] = "http://127.0.0.1:" + port;
 		info.Environment["GAME_PLAYERPREFS"] = PlayerPrefsPath;
 		info.Environment["GAME_RESOURCES"] = ResourcesPath;
+		// the same seed for every run, so that the holes' assertions hold
+		info.Environment["GAME_SEED"] = "0";
 
 		StringBuilder output = new StringBuilder();
 		using (Process game = Process.Start(info))

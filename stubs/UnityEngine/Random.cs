@@ -1,10 +1,11 @@
-// Stands in for Unity's engine API (UnityEngine.Random): seedable, so that a run repeats.
+// Stands in for Unity's engine API (UnityEngine.Random): seeded anew at each launch, as Unity's player does;
+// seedable, so that a run repeats.
 namespace UnityEngine
 {
 	public sealed class Random
 	{
-		static int s_Seed;
-		static System.Random s_Random = new System.Random(0);
+		static int s_Seed = System.Environment.TickCount;
+		static System.Random s_Random = new System.Random(s_Seed);
 
 		public static int seed
 		{
