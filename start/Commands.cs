@@ -17,7 +17,8 @@ using Object = UnityEngine.Object;
 ///   drag X1 Y1 X2 Y2        down, moved, up
 ///   key CODE                a key press (a KeyCode name, e.g. Escape)
 ///   show                    "screens:", then the screens (front first) and the text of every active MUIText
-///                           under each; "in view:", then what a tap can reach in the game's own views (see ShowInView);
+///                           under each (and of a TextMesh, an element's alpha below 1, the clip an Animation has
+///                           played); "in view:", then what a tap can reach in the game's own views (see ShowInView);
 ///                           then what each game camera shows (see ShowPicture)
 ///   quit                    ends
 /// </summary>
@@ -189,16 +190,22 @@ public class Commands
 		}
 		foreach (MUIText text in Object.FindObjectsOfType<MUIText>())
 		{
-			if (string.IsNullOrEmpty(text.text))
-				continue;
-			PoolScreen screen = text.GetComponentInParent<PoolScreen>();
-			Transform owner = screen != null ? screen.transform : text.transform.root;
-			if (!texts.ContainsKey(owner))
-			{
-				owners.Add(owner);
-				texts[owner] = new List<string>();
-			}
-			texts[owner].Add(PathOf(text.transform, owner) + ": " + text.text.Replace("\n", " / "));
+			if (!string.IsNullOrEmpty(text.text))
+				Line(owners, texts, text, ": " + text.text.Replace("\n", " / "));
+		}
+		// what else shows beside the texts: a text mesh's text, an element faded below full alpha, the clip that an
+		// animation has played (a rating's trophies)
+		foreach (TextMesh mesh in Object.FindObjectsOfType<TextMesh>())
+			Line(owners, texts, mesh, ": " + mesh.text);
+		foreach (MUIBase element in Object.FindObjectsOfType<MUIBase>())
+		{
+			if (element.GetAlpha() < 1f)
+				Line(owners, texts, element, " alpha: " + element.GetAlpha().ToString("0.00", CultureInfo.InvariantCulture));
+		}
+		foreach (Animation animation in Object.FindObjectsOfType<Animation>())
+		{
+			if (animation.playedClip != null)
+				Line(owners, texts, animation, " played: " + animation.playedClip);
 		}
 
 		Console.WriteLine("screens:");
@@ -325,6 +332,19 @@ public class Commands
 	}
 
 	// The names from the root (or from below the owner) down to the object, joined by '/'.
+	// A line of show under the screen that the component belongs to, else under its root object.
+	static void Line(List<Transform> owners, Dictionary<Transform, List<string>> lines, Component component, string rest)
+	{
+		PoolScreen screen = component.GetComponentInParent<PoolScreen>();
+		Transform owner = screen != null ? screen.transform : component.transform.root;
+		if (!lines.ContainsKey(owner))
+		{
+			owners.Add(owner);
+			lines[owner] = new List<string>();
+		}
+		lines[owner].Add(PathOf(component.transform, owner) + rest);
+	}
+
 	static string PathOf(Transform t, Transform owner)
 	{
 		string path = t.name;

@@ -18,8 +18,9 @@ using Object = UnityEngine.Object;
 ///     "ScreenLoading": { "MentalKey": { "components": [ "Animation" ] } },   a field's child, filled the same way
 ///     "ScreenWelcome": { "children": { "textTitle": { "component": "MUIText", "text": "Welcome" } } },
 ///     "ElementRoutineHoleButton": { "iconLock": "IconLock" },           art by name: a blank of the field's RequireType
-///     "Dialog": { "transitionIn": "DialogIn" } }                       a clip by name: a blank clip of that name
-///     "ScreenSyncError": { "transitionOut": { "name": "Out", "length": 0.3 } }   one that lasts, in the object's Animation
+///     "Dialog": { "transitionIn": "DialogIn" },                        a clip by name: a blank clip of that name
+///     "ratingParent": { "components": [ "Animation" ], "clips": [ "1Trophy", { "name": "Out", "length": 0.3 } ] } }
+///                                                        blank clips (of a length, if given) that the object's Animation plays
 /// "components" adds engine or game components to the object; "children" adds objects that no field names;
 /// "position" sets an object's local position ([x, y, z]), "active": false leaves it inactive; an array of objects fills an array field's children
 /// (each may give its "name" and its "parent", the path of a child already made); so may a field's child ("parent").
@@ -109,6 +110,14 @@ public class Prefabs
 					Type type = FindType(typeName.GetString());
 					if (go.GetComponent(type) == null)
 						go.AddComponent(type);
+				}
+			}
+			if (json.TryGetProperty("clips", out list))
+			{
+				foreach (JsonElement clip in list.EnumerateArray())
+				{
+					AnimationClip blank = (AnimationClip)Value(clip, typeof(AnimationClip));
+					go.GetComponent<Animation>().AddClip(blank, blank.name);
 				}
 			}
 			if (json.TryGetProperty("active", out list))
@@ -262,10 +271,7 @@ public class Prefabs
 		}
 		else
 		{
-			object set = Value(value, type);
-			field.SetValue(component, set);
-			if (set is AnimationClip && go.GetComponent<Animation>() != null)
-				go.GetComponent<Animation>().AddClip((AnimationClip)set, ((AnimationClip)set).name);
+			field.SetValue(component, Value(value, type));
 			// art that a reference names: a blank of the type the field requires
 			RequireType require = (RequireType)Attribute.GetCustomAttribute(field, typeof(RequireType));
 			if (type == typeof(AssetManagerRef) && value.ValueKind == JsonValueKind.String && require != null && typeof(ScriptableObject).IsAssignableFrom(require.type)

@@ -69,7 +69,7 @@ public class DebugAndExamplesTests
 
 			Assert.Contains("[ScreenExampleMain]", shows[1]);
 			Assert.Contains("[ScreenExampleOptions]", shows[2]);
-			Assert.Contains("Full Screen False", output);
+			Assert.Contains("Full Screen True", output);
 			Assert.Contains("Locked button clicked", output);
 			Assert.Contains("Username: golfer", output);
 			Assert.Contains("[ScreenExampleAnchor]", shows[3]);

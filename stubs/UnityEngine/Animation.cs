@@ -28,6 +28,13 @@ namespace UnityEngine
 		List<AnimationClip> m_Clips = new List<AnimationClip>();
 		[NonSerialized] AnimationClip m_Playing;
 		[NonSerialized] float m_Start;
+		[NonSerialized] string m_Played;
+
+		// The stand-in's own: the name of the clip played last (null before any), which the start's show prints.
+		public string playedClip
+		{
+			get { return m_Played; }
+		}
 
 		// The default clip, played by Play().
 		public AnimationClip clip
@@ -67,6 +74,7 @@ namespace UnityEngine
 			if (m_Clip == null)
 				return false;
 			m_Playing = m_Clip;
+			m_Played = m_Clip.name;
 			m_Start = Time.time;
 			return true;
 		}
@@ -78,6 +86,7 @@ namespace UnityEngine
 			if (found == null)
 				return false;
 			m_Playing = found;
+			m_Played = animation;
 			m_Start = Time.time;
 			return true;
 		}
