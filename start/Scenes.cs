@@ -38,13 +38,22 @@ public class Scenes
 	}
 
 	// The menus' scene: GameManager (kept across loads, so a reload of Main finds the one it has) and the UI
-	// camera whose MUISystem sends the pointer to the screens.
+	// camera whose MUISystem sends the pointer to the screens; the debug menu's spawner, and in a build that is not
+	// a release build (DebugMenuSpawner's own rule) the frame rate counter and the device info.
 	static void MainScene()
 	{
 		if (Object.FindObjectOfType<GameManager>() == null)
 			new GameObject("GameManager").AddComponent<GameManager>();
 		UICamera();
 		new GameObject("DebugMenuSpawner").AddComponent<DebugMenuSpawner>();
+		if (GeneratedBuildData.instance.type == BuildMode.release)
+			return;
+		GameObject counter = new GameObject("SimpleFPSCounter");
+		counter.AddComponent<MUIText>();
+		counter.AddComponent<SimpleFPSCounter>();
+		DevInfoDisplay info = new GameObject("DevInfoDisplay").AddComponent<DevInfoDisplay>();
+		info.FPSCounterText = Child(info.gameObject, "FPSCounterText").AddComponent<TextMesh>();
+		info.ResolutionText = Child(info.gameObject, "ResolutionText").AddComponent<TextMesh>();
 	}
 
 	// Between two scenes: the screens and the loading camera come with SceneTransitioner.

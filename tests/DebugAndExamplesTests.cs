@@ -34,6 +34,9 @@ public class DebugAndExamplesTests
 			// the button once preseeding is done, then the menu with the build's data and its two buttons
 			Assert.Contains("DebugMenuButton/DebugText: Debug Menu", shows[1]);
 			Assert.DoesNotContain("Build Mode", shows[1]);
+			// the frame rate counter and the device info, which their own code fills
+			Assert.Matches(@"\(SimpleFPSCounter\)\n  SimpleFPSCounter: v: 20150429 fps: \d+\n(.*\n)*\(DevInfoDisplay\)\n"
+				+ @"  FPSCounterText: \d+ / \d+ / \d+ / \d+\n  ResolutionText: 1136x640\n", shows[1]);
 			Assert.Contains("DebugMenuInfoElement/text: Unknown  0 / Build Mode debug / PlayerIO Build Mode dev / "
 				+ "Use Development Server False / Source Version  / Build Version 20150429 / Language: English / Quality Level: 0", shows[2]);
 			Assert.Contains("DebugMenuOneButtonElement/text: Disable Debug Menu", shows[2]);
