@@ -331,7 +331,6 @@ public class Commands
 		return '?';
 	}
 
-	// The names from the root (or from below the owner) down to the object, joined by '/'.
 	// A line of show under the screen that the component belongs to, else under its root object.
 	static void Line(List<Transform> owners, Dictionary<Transform, List<string>> lines, Component component, string rest)
 	{
@@ -345,6 +344,7 @@ public class Commands
 		lines[owner].Add(PathOf(component.transform, owner) + rest);
 	}
 
+	// The names from the root (or from below the owner) down to the object, joined by '/'.
 	static string PathOf(Transform t, Transform owner)
 	{
 		string path = t.name;
