@@ -143,7 +143,7 @@ public class AdaptabilityController : MonoBehaviour
 		}
 		/// <summary>
 		/// Waits up to half a second for the HUD to show. If it never does, this gives up and
-		/// leaves pauseWait set. Otherwise the HUD is unpaused and input resumes once half a second
+		/// clears pauseWait. Otherwise the HUD is unpaused and input resumes once half a second
 		/// has passed in total.
 		/// </summary>
 		private IEnumerator ResumeAfterWait ()
@@ -152,6 +152,7 @@ public class AdaptabilityController : MonoBehaviour
 				while (!manager.adaptabilityHUD.gameObject.activeInHierarchy) {
 						if (pauseTimer > 0.5f) {
 								// this will keep the pause wait from going on forever if the hud ever stops showing (half second limit)
+								pauseWait = false;
 								yield break;
 						}
 						pauseTimer += Time.deltaTime;
