@@ -52,7 +52,7 @@ public class AdaptabilityIntersection : MonoBehaviour
 		CardinalDirection returnValue = CardinalDirection.Invalid;
 		
 		// all degrees based on U3D geometry
-		switch(Mathf.FloorToInt(ballGlobalEulerAngles.y))
+		switch(Mathf.RoundToInt(ballGlobalEulerAngles.y) % 360)
 		{
 			case 0: // ball facing north
 				switch(targetLocalDirection)
