@@ -32,7 +32,7 @@ public class AdaptabilityMapManager : MonoBehaviour
 	Vector3 mapCamStartPos;
 	[SerializeField]
 	GameObject MapBall;
-	bool cameraHideBreak;
+	int cameraHideCount;
 	#region Camera and Ball routines
 	IEnumerator camRotateRoutine;
 	IEnumerator camZoomRoutine;
@@ -211,7 +211,7 @@ public class AdaptabilityMapManager : MonoBehaviour
 		
 		float inverseTime = 1f / 0.75f;
 		
-		if(!instantaneous)
+		if(zoomIn && !instantaneous)
 		{	
 			while(timer < 1f)
 			{
@@ -230,12 +230,15 @@ public class AdaptabilityMapManager : MonoBehaviour
 			}
 		}
 		
-		MapCamera.transform.position = posEnd;
-		MapCamera.orthographicSize = zoomEnd;
+		if(zoomIn)
+		{
+			MapCamera.transform.position = posEnd;
+			MapCamera.orthographicSize = zoomEnd;
+		}
 		timer = 0f;
 		
 		// With a negative duration this loop is skipped and the camera zooms straight back out.
-		while(timer < duration)
+		while(zoomIn && timer < duration)
 		{
 			timer += Time.deltaTime;
 			posEnd = manager.controller.transform.position; posEnd.y = 800f;
@@ -280,34 +283,35 @@ public class AdaptabilityMapManager : MonoBehaviour
 	IEnumerator CameraHide(float duration, bool showCamera = false, bool skipBlinky = false)
 	{
 		// currently doing nothing regarding skipBlinky
-		cameraHideBreak = false;		
+		int run = cameraHideCount;
 		
 		float timer = 0f;
 		MapCamera.enabled = showCamera;
 		while(timer < duration)
 		{
 			
-			// Set by HideTheCamera and ShowThenHideTheCamera before they start a new hide, so an
-			// earlier running hide stops waiting. Each new run clears the flag again on its first
-			// step.
-			if(cameraHideBreak)
+			// The count is raised by HideTheCamera and ShowThenHideTheCamera before they start a
+			// new hide, so an earlier running hide stops waiting. Each run keeps the count it saw
+			// on its first step.
+			if(run != cameraHideCount)
 			{
-				break;
+				yield break;
 			}
 			
 			timer += Time.deltaTime;
 			
 			yield return null;			
 		}
-		// A run ended by the break still applies its final state. It does this before the newer
-		// run, which started in the same frame, takes over.
+		// A run stopped by a newer one ends above without changing the camera.
 		MapCamera.enabled = duration > -1f ? !showCamera : showCamera;
 	}
 	
 	IEnumerator CameraShowThenHide(float duration)
 	{
+		int run = cameraHideCount;
 		yield return StartCoroutine(CameraHide(duration, true));
-		StartCoroutine(CameraHide(-1f));
+		if(run == cameraHideCount)
+			StartCoroutine(CameraHide(-1f));
 	}
 	
 	IEnumerator BallHide(float duration, bool showBall = false)
@@ -362,12 +366,12 @@ public class AdaptabilityMapManager : MonoBehaviour
 	}
 	public void HideTheCamera(float duration, bool showCamera = false, bool skipBlinky = false)
 	{
-		cameraHideBreak = true;
+		cameraHideCount++;
 		StartCoroutine(CameraHide(duration, showCamera, skipBlinky));
 	}
 	public void ShowThenHideTheCamera(float duration)
 	{
-		cameraHideBreak = true;
+		cameraHideCount++;
 		StartCoroutine(CameraShowThenHide(duration));
 	}
 	#endregion
