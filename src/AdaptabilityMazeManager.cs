@@ -189,7 +189,7 @@ public class AdaptabilityMazeManager : MonoBehaviour
 
     /// <summary>
     /// Tells whether the tile lies in the far row for the given facing. North and East compare
-    /// against size - 2, while South and West compare against 0.
+    /// against size - 2, while South and West compare against 1.
     /// </summary>
     public bool TileOnTopRow(AdaptabilityTile testTile, CardinalDirection currentNorthDir)
     {
@@ -203,10 +203,10 @@ public class AdaptabilityMazeManager : MonoBehaviour
                 bonusIsUnreachable = testTile.position.x >= width - 2;
                 break;
             case CardinalDirection.South:
-                bonusIsUnreachable = testTile.position.y <= 0;
+                bonusIsUnreachable = testTile.position.y <= 1;
                 break;
             case CardinalDirection.West:
-                bonusIsUnreachable = testTile.position.x <= 0;
+                bonusIsUnreachable = testTile.position.x <= 1;
                 break;
 
         }
@@ -326,7 +326,7 @@ public class AdaptabilityMazeManager : MonoBehaviour
     {
         CardinalDirection movingDirection = CardinalDirection.Invalid;
 
-        float currentAngle = Mathf.FloorToInt(ballGlobalEulerAngles.y);
+        float currentAngle = Mathf.RoundToInt(ballGlobalEulerAngles.y) % 360;
 
         switch ((int)currentAngle)
         {
