@@ -33,7 +33,7 @@ public class AdaptabilityMiniMapManager : MonoBehaviour
 	[SerializeField] private Camera ZoomCam				= null;
 	[SerializeField] private GameObject MinimapBall		= null;
 	
-	private bool cameraHideBreak						= false;
+	private int cameraHideCount							= 0;
 	
 	//--//
 	//Unity Functions
@@ -220,9 +220,9 @@ public class AdaptabilityMiniMapManager : MonoBehaviour
 	
 	IEnumerator CameraHide(float duration, bool showCamera = false, bool skipBlinky = false)
 	{
-		// Clearing the flag here lets this run; HideTheCamera sets it first so any earlier hide
-		// loop stops on its next frame.
-		cameraHideBreak					= false;
+		// Each hide takes a new id; any earlier hide loop sees a newer id and stops on its next
+		// frame without changing the camera.
+		int hideId						= ++cameraHideCount;
 		
 		float timer						= 0.0f;
 		
@@ -231,8 +231,8 @@ public class AdaptabilityMiniMapManager : MonoBehaviour
 		
 		while(timer < duration)
 		{
-			if(cameraHideBreak)
-				break;
+			if(hideId != cameraHideCount)
+				yield break;
 			
 			timer						+= Time.deltaTime;
 			yield return null;
@@ -245,10 +245,12 @@ public class AdaptabilityMiniMapManager : MonoBehaviour
 	
 	IEnumerator CameraShowThenHide(float duration)
 	{
+		int showId = cameraHideCount + 1;
 		yield return StartCoroutine(CameraHide(duration, true, false));
 		
 		// The second hide uses -1, so after the timed show the camera stays off.
-		StartCoroutine(CameraHide(-1.0f, false, false));
+		if(showId == cameraHideCount)
+			StartCoroutine(CameraHide(-1.0f, false, false));
 	}
 	
 	IEnumerator BallHide(float duration, bool showBall = false)
@@ -299,16 +301,11 @@ public class AdaptabilityMiniMapManager : MonoBehaviour
 	
 	public void HideTheCamera(float duration, bool showCamera = false, bool skipBlinky = false)
 	{
-		// Stops any hide loop still running before this one starts and resets the flag.
-		cameraHideBreak				= true;
-		
 		StartCoroutine(CameraHide(duration, showCamera, skipBlinky));
 	}
 	
 	public void ShowThenHideTheCamera(float duration)
 	{
-		cameraHideBreak				= true;
-		
 		StartCoroutine(CameraShowThenHide(duration));
 	}
 	
@@ -340,6 +337,7 @@ public class AdaptabilityMiniMapManager : MonoBehaviour
 			// WALLTHICKNESS; longer sides keep their length.
 			if(kv.Value.tileData.tileType == AdaptabilityTileType.Wall && topEdge != null)
 			{
+				topEdge.enabled						= true;
 				topEdge.material					= wallTopUpMaterial;
 				
 				Vector3 topDim						= topEdge.transform.localScale;
@@ -376,6 +374,7 @@ public class AdaptabilityMiniMapManager : MonoBehaviour
 			// Spacers use fixed square sizes: SPACERDIM when raised, SPACERDOWNDIM when lowered.
 			if(kv.Value.tileData.tileType == AdaptabilityTileType.Wall && topEdge != null)
 			{
+				topEdge.enabled						= true;
 				topEdge.material					= wallSpacerMaterial;
 				
 				Vector3 topDim						= topEdge.transform.localScale;
