@@ -50,8 +50,7 @@ public class AdaptabilitySoundControl : MonoBehaviour
 
 	IEnumerator _PlayRandomSound(AdaptabilitySoundGroups soundGroup, float delay = 0.0f, float volume = 1.0f)
 	{
-		// This waits for the delay here, then passes the same delay on to PlaySound, so a group
-		// sound starts after twice the delay.
+		// This waits for the delay here, then plays the sound with no further delay.
 		yield return new WaitForSeconds(delay);
 
 		foreach(SoundGroup sg in soundGroups)
@@ -60,7 +59,7 @@ public class AdaptabilitySoundControl : MonoBehaviour
 			{
 				// Expects the group to have at least one effect; Random.Range with int bounds
 				// never picks the upper bound.
-				PlaySound(sg.effects[Random.Range(0, sg.effects.Length)], delay, volume);
+				PlaySound(sg.effects[Random.Range(0, sg.effects.Length)], 0.0f, volume);
 				yield break;
 			}
 		}
