@@ -162,9 +162,9 @@ public class AdaptabilityTileData
 			{
 				if(obstructions[i].EnterDirectionCheck(enterDirection))
 				{
-					// The first matching entry is always taken, since obs is still null at that
-					// point; oneShot and hasPlayed are not checked here.
-					if((obs == null) || (obstructions[i].oneShot && !obstructions[i].hasPlayed))
+					// The first matching entry that is either repeatable or a one-shot that has
+					// not played yet is taken.
+					if((!obstructions[i].oneShot) || (obstructions[i].oneShot && !obstructions[i].hasPlayed))
 					{
 						obs	= obstructions[i];
 						break;
