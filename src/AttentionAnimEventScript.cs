@@ -44,10 +44,6 @@ public class AttentionAnimEventScript : MonoBehaviour
 					//do nothing
 					break;
 			}		
-			
-			// Plays the clip again after the switch, so soundID 1 sounds twice and other ids
-			// replay the last chosen clip, or clip 0 before any.
-			mySoundControl.PlaySound( clip , 0f , 1f );
 		}
 	}
 
