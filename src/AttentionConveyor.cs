@@ -185,9 +185,8 @@ public class AttentionConveyor : MonoBehaviour
 						DisplayPieces[rPiece].SetNumber(PieceNumbers[numberIndex]);
 						DisplayPieces[rPiece].NumberID = numberIndex;
 						
-						// This reads the number after numberIndex, so PieceNumbers must hold at
-						// least one entry beyond it.
-						if ( PieceNumbers[numberIndex] == PieceNumbers[numberIndex + 1] )
+						// This reads the number after numberIndex, when PieceNumbers holds one.
+						if ( numberIndex < (PieceNumbers.Length - 1) && PieceNumbers[numberIndex] == PieceNumbers[numberIndex + 1] )
 						{
 							DisplayPieces[rPiece].Attrib.HasHorizontalMatch = true;
 						}
@@ -268,7 +267,7 @@ public class AttentionConveyor : MonoBehaviour
 						DisplayPieces[lPiece].SetNumber(PieceNumbers[numberIndex]);
 						DisplayPieces[lPiece].NumberID = numberIndex;
 						
-						if ( PieceNumbers[numberIndex] == PieceNumbers[numberIndex + 1] )
+						if ( numberIndex < (PieceNumbers.Length - 1) && PieceNumbers[numberIndex] == PieceNumbers[numberIndex + 1] )
 						{
 							DisplayPieces[lPiece].Attrib.HasHorizontalMatch = true;
 						}
