@@ -280,6 +280,8 @@ public class AttentionEngine : MonoBehaviour {
                         pieceTwo.Attrib.ComboNumber = 3;
                         pair2[1].Attrib.ComboNumber = 3;
                         pair3[1].Attrib.ComboNumber = 3;
+                        CurrentGameResult.ComboTwoCount -= 2;
+                        CurrentGameResult.ComboThreeCount++;
                     }
                 }
                 else {
@@ -303,7 +305,7 @@ public class AttentionEngine : MonoBehaviour {
 
                     // First tries to find a vertical partner for pieceOne; pieceTwo is tried only
                     // when pieceOne has none.
-                    int vertMatchID = Conveyors[vertID].GetVerticalMatchID(pieceOne);
+                    int vertMatchID = Conveyors.Length > 1 ? Conveyors[vertID].GetVerticalMatchID(pieceOne) : -1;
                     if (vertMatchID >= 0) {
                         pair2[0] = pieceOne;
                         pair2[0].Attrib.IsVerticallyMatched = true;
@@ -328,7 +330,7 @@ public class AttentionEngine : MonoBehaviour {
                         }
                     }
                     else {
-                        vertMatchID = Conveyors[vertID].GetVerticalMatchID(pieceTwo);
+                        vertMatchID = Conveyors.Length > 1 ? Conveyors[vertID].GetVerticalMatchID(pieceTwo) : -1;
 
                         if (vertMatchID >= 0) {
                             pair2[0] = pieceTwo;
