@@ -160,14 +160,14 @@ public class AwarenessEngine : MonoBehaviour
             isMyInput=false;
             if( Physics.Raycast(ray, out hit))
             {
-              // Hits on GUI buttons are passed as a null target, so a button under the pointer is
-              // never taken for a flag.
+              // Hits on GUI buttons are passed as a null target only to end a drag, so a button
+              // under the pointer is never taken for a flag or for a tap on empty space.
               if(hit.transform.tag != ThinQUISettings.GUIButtonTagName)
               {
                 worldPoint=ray.GetPoint(1f);
                 HandleInput(worldPoint, hit.transform.gameObject, DraggableItem.StatusType.Released);
               }
-              else
+              else if(MovingFlag)
               {
                 worldPoint=ray.GetPoint(1f);
                 HandleInput(worldPoint, null, DraggableItem.StatusType.Released);
