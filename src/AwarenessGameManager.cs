@@ -787,6 +787,10 @@ public class AwarenessGameManager : OBROVIOGameManager
 	private void CalculateCourseScores()
 	{
 		GameStateData curState;
+		Array.Resize(ref HoleFlagColorScores, Mathf.Max(HoleFlagColorScores.Length, CourseScoreCard.Length));
+		Array.Resize(ref HoleFlagSizeScores, Mathf.Max(HoleFlagSizeScores.Length, CourseScoreCard.Length));
+		Array.Resize(ref HoleFlagWindSpeedScores, Mathf.Max(HoleFlagWindSpeedScores.Length, CourseScoreCard.Length));
+		Array.Resize(ref HoleFlagLocationScores, Mathf.Max(HoleFlagLocationScores.Length, CourseScoreCard.Length));
 		float tempColor = 0f;
 		float sumColor = 0f;
 		float[] sumHoleColor = new float[HoleFlagColorScores.Length];
@@ -804,8 +808,8 @@ public class AwarenessGameManager : OBROVIOGameManager
 		float aX = 0f;
 		float aY = 0f;
 
-		// Holes are 1-based and each result is indexed by HoleNumber-1, so a hole number above the
-		// 9-slot arrays throws.
+		// Holes are 1-based and each result is indexed by HoleNumber-1. The per-hole arrays are
+		// grown above to hold every hole on the score card.
 		for (int k = 0; k < GameStateResults.Count; k++)
 		{
 			curState = GameStateResults[k];
@@ -876,7 +880,7 @@ public class AwarenessGameManager : OBROVIOGameManager
 			tempSize = ThinQUtility.PercentageToScore(tempSize/sumSize);
 			tempLocation = ThinQUtility.PercentageToScore(tempLocation/sumLocation);
 			
-			// Every one of the nine holes is divided. A hole with no results gives 0/0, which is
+			// Every hole slot is divided. A hole with no results gives 0/0, which is
 			// NaN.
 			for (int h = 0; h < HoleFlagWindSpeedScores.Length; h++)
 			{
