@@ -113,9 +113,9 @@ public class CameraSize : MonoBehaviour
               }
               else
               {
-                  // Field of view grows linearly with the pixel height; defaultFOV is not used
+                  // Field of view falls back to defaultFOV when no ratio entry matches
                   // here.
-                  cam.fieldOfView = Screen.height * fovMultiplyer;
+                  cam.fieldOfView = defaultFOV;
               }
               cam.rect = defaultRect;
           }
