@@ -56,7 +56,7 @@ public class DistracTRON : MonoBehaviour
             if (movingList.Count > 0)
             {
                 RunningDistractions++;
-                // This path raises RunningDistractions but nothing here lowers it again.
+                // This path raises RunningDistractions; StartMovingObjectWithDelay lowers it when the animation ends.
                 StartCoroutine(StartMovingObjectWithDelay(MovingObjects[movingList[UnityEngine.Random.Range(0, movingList.Count)]], delay));
             }
         }
@@ -66,6 +66,12 @@ public class DistracTRON : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         movingObject.SendMessage("Distract");
+        yield return null; //the animation takes a frame to start.
+        while (movingObject.animation.isPlaying)
+        {
+            yield return null;
+        }
+        RunningDistractions--;
     }
 
     public void StartStateDistractions(DistractionInfo stateDistraction, int hole)
