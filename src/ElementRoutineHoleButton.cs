@@ -100,11 +100,13 @@ public class ElementRoutineHoleButton : PoolJson
         }
         else if (this.myGameAndHole.locked)
         {
+            this.holeLabel.gameObject.SetActive(false);
             this.StartCoroutine(this.SetLocked());
         }
         else
         {
             this.holeButton.SetDisabled(false);
+            this.gameIcon.SetColor(Color.white);
             this.holeLabel.gameObject.SetActive(true);
             this.holeLabel.SetText(this.textHoleNum, this.myGameAndHole.holeNumber.ToString());
         }
