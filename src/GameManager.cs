@@ -1642,8 +1642,12 @@ void ExitState() {
 			if( string.IsNullOrEmpty(leaderboardData) == false ){
 				if( (leaderboardData.Length % 4 == 0 ) )
 				{
-					byte[] base64DecodedBytes = System.Convert.FromBase64String( leaderboardData );
-					leaderboardData = System.Text.Encoding.UTF8.GetString(base64DecodedBytes);
+					try {
+						byte[] base64DecodedBytes = System.Convert.FromBase64String( leaderboardData );
+						leaderboardData = System.Text.Encoding.UTF8.GetString(base64DecodedBytes);
+					} catch( FormatException ) {
+						// Not encoded; use the response text as it is
+					}
 				}
 			}
 			LeaderboardManager.instance.SetLeaderboardString( leaderboardData );
