@@ -160,7 +160,7 @@ public class Graph : MonoBehaviour {
 												normVals[count] = values[count];
 												}
 						if(min < 0) {
-								normVals[count] = (normVals[count] + min)/normalizeDiff;
+								normVals[count] = (normVals[count] - min)/normalizeDiff;
 								} else {
 										normVals[count] = (normVals[count] - min)/normalizeDiff;
 										}
