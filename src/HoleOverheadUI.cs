@@ -112,6 +112,10 @@ public class HoleOverheadUI : MonoBehaviour {
 		}
 			
 		var pos = dot.transform.position;
+		// A new shot spot replaces any glide still running, so only the latest one moves the dot.
+		if( shotNumber >= 1 && shotNumber <= 4 ) {
+			StopAllCoroutines();
+		}
 		// Depth layer 0 is the hidden depth. Only holes 1 to 9 switch to layer 8, so any hole
 		// number above 9 leaves the map hidden.
 		float zPos = AwarenessEngine.ZLayers[0];
@@ -331,8 +335,8 @@ public class HoleOverheadUI : MonoBehaviour {
 		// The start is read once, so the glide begins wherever the dot sits when the coroutine
 		// starts.
 		var StartPos = dot.transform.localPosition;
-		// Each UpdateHoleUI call for shots 2 to 4 starts its own MoveDot run, and every run writes
-		// localPosition each frame until its own time is up.
+		// Each UpdateHoleUI call for shots 2 to 4 starts its own MoveDot run, and the run writes
+		// localPosition each frame until its time is up or a later shot stops it.
 		while( t < time) {
 			t += Time.deltaTime;
 			// Lerp clamps t/time to 0..1, so an overshoot on the last frame still lands the dot
