@@ -218,7 +218,7 @@ public class LeaderboardManager : MonoBehaviour
 		{
 			if (data.ContainsKey("rank"))
 			{
-				this.walkthroughRank = (string) data["rank"];
+				this.walkthroughRank = data["rank"] != null ? data["rank"].ToString() : null;
 			}
 			
 			if (data.ContainsKey("leaderboardEntries"))
