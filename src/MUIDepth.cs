@@ -103,7 +103,7 @@ public class MUIDepth
 				forward = false;
 				break;
 			case DepthControlMethod.Front:
-				newIndex = 0;
+				newIndex = (transformList.Count > 1 && transformList[1].position.z < transformList[0].position.z) ? 1 : 0;
 				forward = true;
 				break;
 			case DepthControlMethod.Back:
