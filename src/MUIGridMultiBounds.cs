@@ -67,7 +67,7 @@ public class MUIGridMultiBounds : MUIMultiBounds
 		if (column > 0)
 		{
 		    int indexOfFirstObjInRow = row * columns;
-            yOffset = this.boundsObjects[indexOfFirstObjInRow].bounds.center.y;
+            yOffset = this.boundsObjects[indexOfFirstObjInRow].bounds.center.y - objCenter.y;
 		}
 		
         // Assumes every cell is as wide as the new object; columns are centred on this transform.
@@ -117,7 +117,7 @@ public class MUIGridMultiBounds : MUIMultiBounds
 		bounds = new Bounds(transform.position, Vector3.zero);
         for (int i = 0; i < index; ++i)
         {
-            bounds.Encapsulate(boundsObjects[i].bounds.extents);
+            bounds.Encapsulate(boundsObjects[i].bounds);
         }
 		trueBounds = bounds;
 		
