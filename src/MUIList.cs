@@ -213,9 +213,9 @@ public class MUIList : MUIInputBase
 	
 	private void JumpToPage(int page)
 	{
-		// This only moves x, so it is meaningful for horizontal lists. The offset is applied to
-		// initialListPosition, not to the current position.
-		listParent.transform.position = new Vector3(initialListPosition.x + GetOffsetToPage(page), listParent.transform.position.y, listParent.transform.position.z);
+		// This only moves x, so it is meaningful for horizontal lists. The offset is measured from
+		// the current page, so it is applied to the current position.
+		listParent.transform.position = new Vector3(listParent.transform.position.x + GetOffsetToPage(page), listParent.transform.position.y, listParent.transform.position.z);
 	}
 	
 	private float GetOffsetToPage(int page)
@@ -300,14 +300,15 @@ public class MUIList : MUIInputBase
 	{
 		if (allowClipping != enabled)
 		{
-			allowClipping = enabled;
-			if (allowClipping == true)
+			if (enabled == true)
 			{
+				allowClipping = enabled;
 				RefreshClipRectangles();
 			}
 			else 
 			{
 				RemoveClipRectangles();
+				allowClipping = enabled;
 			}
 		}
 	}
@@ -374,7 +375,8 @@ public class MUIList : MUIInputBase
 		boundsObject.RemoveBoundsObjectAt(index, (scrollDirection == MUIListDirection.Vertical));
 		// This must be removed at the same index as the bounds entry, or the visibility flags
 		// shift onto the wrong elements.
-		visibleObjects.RemoveAt (index);
+		if (index < visibleObjects.Count)
+			visibleObjects.RemoveAt (index);
 		
 		if (scrollDirection == MUIListDirection.Vertical)
 		{
@@ -698,7 +700,7 @@ public class MUIList : MUIInputBase
 		float boundsWidth 	= boundsRight - boundsLeft;
 		if (boundsWidth <= colliderWidth)
 		{
-			listParent.transform.position += Vector3.right * (boxCollider.center.x - boundsObject.bounds.center.x);
+			listParent.transform.position += Vector3.right * ((collider.bounds.center.x - collider.bounds.extents.x) - boundsLeft);
 		}
 	}
 	
