@@ -41,6 +41,7 @@ public class MUIMultiBounds : MonoBehaviour
 			bounds = new Bounds(transform.position, Vector3.zero);
 			trueBounds = bounds;
 			lastPosition = transform.position;
+			lastScale = transform.lossyScale;
 		}
 	}
 	public void Clear()
@@ -81,6 +82,7 @@ public class MUIMultiBounds : MonoBehaviour
 			if (boundsObjects[i].obj.isValid)
 			{
 				boundsObjects[i].bounds = CalculateBounds(boundsObjects[i].obj, isVertical,true);
+				trueBounds.Encapsulate(boundsObjects[i].bounds);
 				bounds.Encapsulate(boundsObjects[i].bounds);
 			}
 		}
