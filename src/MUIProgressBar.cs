@@ -63,12 +63,12 @@ public class MUIProgressBar : MUIBase
 				direction == ProgressBarDirection.Left )
 			{
 				// The minimum percentage keeps the bar at least as wide as its two 9-slice
-				// borders, e.g. borders of 10+10 on a width of 200 give 20/(200/0.01) = 0.001.
-				scale9HorizontalOffset = ( image.scale9borderLeft + image.scale9borderRight ) / ( originalWidth / 0.01f );
+				// borders, e.g. borders of 10+10 on a width of 200 give 20/200 = 0.1.
+				scale9HorizontalOffset = ( image.scale9borderLeft + image.scale9borderRight ) / originalWidth;
 			}
 			else
 			{
-				scale9HorizontalOffset = ( image.scale9borderTop + image.scale9borderBottom ) / ( originalHeight / 0.01f );
+				scale9HorizontalOffset = ( image.scale9borderTop + image.scale9borderBottom ) / originalHeight;
 			}
 		}
 		
