@@ -30,7 +30,7 @@ public class MUITextFiller : MonoBehaviour {
 
 		timer = delayPerCharacter;
 		forward = true;
-		index = 0;
+		index = -1;
 		stopped = false;
 	}
 
