@@ -75,6 +75,8 @@ public class ScreenAdaptabilityHUD : PoolScreen
 
 	private bool fadeBreak;
 
+	private IEnumerator timeIsRunningOutRoutine;
+
 	/// <summary>
 	/// Counters are capped at 999 on the way in, so the counter text never needs more than three
 	/// digits; negative values pass through unchanged.
@@ -189,6 +191,16 @@ public class ScreenAdaptabilityHUD : PoolScreen
 		timeIsRunningOut = false;
 	}
 
+	private void StartTimeIsRunningOut(float flashDuration)
+	{
+		if (timeIsRunningOutRoutine != null)
+		{
+			StopCoroutine(timeIsRunningOutRoutine);
+		}
+		timeIsRunningOutRoutine = TimeIsRunningOut(flashDuration);
+		StartCoroutine(timeIsRunningOutRoutine);
+	}
+
 	private void MUIImageLerpToAlpha(MUIImage lerpImage, float fadeDuration, float lerpToAlpha)
 	{
 		Color lerpToColor = new Color(lerpImage.color.r, lerpImage.color.g, lerpImage.color.b, lerpToAlpha);
@@ -294,19 +306,19 @@ public class ScreenAdaptabilityHUD : PoolScreen
 			{
 				fadeBreak = true;
 				timeIsRunningOut = true;
-				StartCoroutine(TimeIsRunningOut(0.5f));
+				StartTimeIsRunningOut(0.5f);
 			}
 			else if (timeRatio < 0.9f && !timeIsRunningOut)
 			{
 				fadeBreak = true;
 				timeIsRunningOut = true;
-				StartCoroutine(TimeIsRunningOut(0.25f));
+				StartTimeIsRunningOut(0.25f);
 			}
 			else if (timeRatio < 0.95f && !timeIsRunningOut)
 			{
 				fadeBreak = true;
 				timeIsRunningOut = true;
-				StartCoroutine(TimeIsRunningOut(0.15f));
+				StartTimeIsRunningOut(0.15f);
 			}
 		}
 		else
@@ -319,7 +331,7 @@ public class ScreenAdaptabilityHUD : PoolScreen
 				if (timeLimit - totalTime >= 0.75f && !timeIsRunningOut)
 				{
 					timeIsRunningOut = true;
-					StartCoroutine(TimeIsRunningOut(4f));
+					StartTimeIsRunningOut(4f);
 				}
 				else
 				{
