@@ -97,7 +97,18 @@ public class ScreenCompetitionCourse : PoolScreen
 				// created stay null, so they are checked first.
 				if(i < competitionLength)
 				{
+					if(holeButtons[i] == null)
+					{
+						PoolRef spawnRef = new ElementCompetitionHoleButtonEntry().SpawnPrefab();
+						holeButtons[i] = spawnRef.gameObject.GetComponent<ElementCompetitionHoleButton>();
+						spawnRef.transform.parent = this.transform;
+						spawnRef.transform.localPosition = new Vector3((-2.5f + i % 6) * horizontalSeparationValue * 0.01f, (1 - i / 6) * verticalSeparationValue * 0.01f, -0.1f);
+					}
 					holeButtons[i].myGameAndHole = new GameListElement(GameManager.instance.GetHoleProgress(GameManager.instance.currentCourseID, i + 1));
+					if(i == 0 && !holeButtons[i].myGameAndHole.completed && holeButtons[i].myGameAndHole.locked)
+					{
+						holeButtons[i].myGameAndHole.locked = false;
+					}
 					holeButtons[i].Init();
 				}
 				else
