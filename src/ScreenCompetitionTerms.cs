@@ -40,6 +40,7 @@ public class ScreenCompetitionTerms : PoolScreen
 	{
 		// The acceptance is reset on despawn, so the next time the screen opens the checkbox is
 		// unticked again.
+		hasAccepted = false;
 		SetAccept(false);
 		ButtonInvisibleAccept.clickCallback -= ButtonInvisibleAcceptCallback;
 		ButtonPrizes.clickCallback -= ButtonPrizesCallback;

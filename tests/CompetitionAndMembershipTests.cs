@@ -19,7 +19,8 @@ public class CompetitionAndMembershipTests
 		"click ScreenAuthentication/buttonLogin",
 		"wait 3" };
 
-	// Registered through the terms, on to the competition's first hole (Awareness), started; the flag shows at 11 s.
+	// Registered through the terms (ticked, cancelled, and unticked again when they reopen), on to the competition's
+	// first hole (Awareness), started; the flag shows at 11 s.
 	static readonly string[] TO_THE_FLAG = {
 		"click ButtonCompetition",
 		"show",
@@ -27,6 +28,9 @@ public class CompetitionAndMembershipTests
 		"click ButtonPlayNow",
 		"show",
 		"click Dialog/Button1",
+		"click ButtonInvisibleAccept",
+		"click ScreenCompetitionTerms/ButtonCancel",
+		"click PlayNowButton",
 		"click ButtonInvisibleAccept",
 		"click ButtonPlayNow",
 		"wait 2",
