@@ -36,12 +36,22 @@ public class ScreenExampleMain : PoolScreen
     }
 
 	/// <summary>
-	/// Callbacks added in OnScreenSpawn are not removed here, so each further spawn of the pooled
-	/// screen adds another copy to every button.
+	/// Callbacks added in OnScreenSpawn are removed here, so each further spawn of the pooled
+	/// screen adds only one copy to every button.
 	/// </summary>
 	public override void OnDespawn()
 	{
-
+        buttonOptionsDemo.clickCallback -= OptionsDemoCallback;
+        buttonLoginDemo.clickCallback -= LoginDemoCallback;
+        buttonAnchorDemo.clickCallback -= AnchorDemoCallback;
+        buttonMouseOverDemo.clickCallback -= MouseOverDemoCallback;
+        buttonListDemo.clickCallback -= ListDemoCallback;
+        pieDemo.clickCallback -= PieDemoCallback;
+        pagedListDemo.clickCallback -= PagedListDemoCallback;
+        DebugDialogDemo.clickCallback -= DebugDialogCallback;
+        DialogDemo.clickCallback -= DialogCallback;
+        SkinA.clickCallback -= SkinACallback;
+        SkinB.clickCallback -= SkinBCallback;
 	}
 
     void OptionsDemoCallback()
