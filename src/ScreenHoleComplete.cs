@@ -189,6 +189,10 @@ public class ScreenHoleComplete : PoolScreen{
 		if (GameManager.instance.currentGameMode == GameMode.Walkthrough)
 		{
 			navButtonsJustNext.SetActive(true);
+			navButtonsAll.SetActive(false);
+			navButtonsNoNext.SetActive(false);
+			navButtonsNoReplay.SetActive(false);
+			navButtonsJustMenu.SetActive(false);
 			float score = (float)GameManager.instance.GetHoleCompleteData(HoleCompleteIndex.GameScore);
 			GameManager.instance.RequestWalkthroughGameLeadersAndRank(GameManager.instance.currentGame, score);
 		}
@@ -200,6 +204,7 @@ public class ScreenHoleComplete : PoolScreen{
 			navButtonsNoNext.SetActive(!canAdvance && canReplay);
 			navButtonsNoReplay.SetActive(canAdvance && !canReplay);
 			navButtonsJustMenu.SetActive(!canAdvance && !canReplay);
+			navButtonsJustNext.SetActive(false);
 		}
 		StartCoroutine(NavButtonsPulse());
 		
@@ -213,6 +218,11 @@ public class ScreenHoleComplete : PoolScreen{
 		{
 			shareParent.SetActive(false);
 			challengeParent.SetActive(false);
+		}
+		else
+		{
+			shareParent.SetActive(true);
+			challengeParent.SetActive(true);
 		}
 
 		GameManager.instance.SendGameScoresToDB();
