@@ -93,9 +93,13 @@ public class ScreenLeaderboard : PoolScreen
         HoleCompletedText.SetActive(!showQLeaderboards);
 
         //If This is False it means you have no Leaderboard Data. Hide The Leaderboard in this case.
-        if(LeaderboardManager.instance.leaderboards[leaderboardGameID].Count < LEADERBOARD_SIZE)
+        bool hasData = LeaderboardManager.instance.leaderboards[leaderboardGameID].Count >= LEADERBOARD_SIZE;
+        foreach (ElementQLeaderboardElement element in qLeaderboardElements)
         {
-            // Returns before any row is refreshed, so rows keep whatever they last showed.
+            element.gameObject.SetActive(hasData);
+        }
+        if(!hasData)
+        {
             return false;
         }
 
