@@ -207,7 +207,6 @@ public class ServerDataHandler
         {
             List<string> gameStrings = GameSaveableData.instance.ReadSaveGameStringsFromPrefs();
             List<string> failed = new List<string>();
-            GameSaveableData.instance.ClearSavedGameStrings();
 
             bool hasFailed = false;
             bool working = false;
@@ -255,12 +254,22 @@ public class ServerDataHandler
                 else
                 {
                     GameManager.instance.GrantExperience(ExperienceEvent.PlayedAGame);
+
+                    // Keep only the games that still need sending
+                    List<string> remaining = new List<string>(failed);
+                    remaining.AddRange(gameStrings.GetRange(i + 1, gameStrings.Count - i - 1));
+                    GameSaveableData.instance.ClearSavedGameStrings();
+                    if (remaining.Count > 0)
+                    {
+                        GameSaveableData.instance.WriteAllSaveGameStringsToPrefs(remaining);
+                    }
                 }
             }
 
             // Save any games not sent
             if (failed.Count > 0)
             {
+                GameSaveableData.instance.ClearSavedGameStrings();
                 GameSaveableData.instance.WriteAllSaveGameStringsToPrefs(failed);
             }
         }
