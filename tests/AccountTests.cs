@@ -4,7 +4,7 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// The account and sync jobs (issue 8), run as the start command runs them, through the game's own screens:
+/// The account and sync jobs, run as the start command runs them, through the game's own screens:
 /// log in, create an account, the sync on entering the menu (uploads first; the server down, then back),
 /// a remembered player, log out and the language flags.
 /// </summary>

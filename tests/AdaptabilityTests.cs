@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// An Adaptability hole (issue 15), played as a player plays it: from the main menu to hole 1 of the Adaptability
+/// An Adaptability hole, played as a player plays it: from the main menu to hole 1 of the Adaptability
 /// course (How To Play and its Legend first, the HUD's pause back to the in-game menu), Start, the legend,
 /// Continue, and the ball rolling through the maze (see the map in show) while the arrow keys choose its turns, to
 /// the hole-complete screen. Hole 1's maze: from the tee the ball rolls north to a

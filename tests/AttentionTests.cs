@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// An Attention hole played from the main menu (issue 12): Freestyle, the Attention course, hole 1, the in-game
+/// An Attention hole played from the main menu: Freestyle, the Attention course, hole 1, the in-game
 /// menu, the tutorial, 45 s of balls on two belts, the hole-complete screen. The game repeats itself from the same
 /// start, so the player first looks at the belts every two seconds without tapping, then plays the same hole again
 /// twice, tapping what the look showed: neighbours that differ (poor), neighbours that match (good). The good

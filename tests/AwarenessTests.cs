@@ -5,7 +5,7 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// An Awareness hole (issue 11), played as a player plays it: from the main menu to hole 1 of the Awareness
+/// An Awareness hole, played as a player plays it: from the main menu to hole 1 of the Awareness
 /// course, Start, the flag shown and hidden, a tap where it was, its colour, size and wind on the wheel, a drag
 /// onto its place, Submit, and the hole-complete screen; the record reaches the server.
 /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// Competition, Q leaderboards, membership and the daily popups (issue 10), run as the start command runs them:
+/// Competition, Q leaderboards, membership and the daily popups, run as the start command runs them:
 /// the player logs in through the log-in screen and each job shows what the server stand-in's data and settings say.
 /// </summary>
 public class CompetitionAndMembershipTests

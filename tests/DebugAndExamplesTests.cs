@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The debug and example tools (issue 17), run as the start command runs them: the debug menu in a debug build
+/// The debug and example tools, run as the start command runs them: the debug menu in a debug build
 /// (and none in the shipped release build), the UI examples' scene, the server test buttons' scene and a share.
 /// </summary>
 public class DebugAndExamplesTests
@@ -119,7 +119,7 @@ public class DebugAndExamplesTests
 		}
 	}
 
-	// Share (issue 17): a Synchronicity hole left untapped, then the hole-complete screen's Facebook and Twitter buttons.
+	// Share: a Synchronicity hole left untapped, then the hole-complete screen's Facebook and Twitter buttons.
 	[Fact]
 	public void ASharePostsTheScoreGameAndHoleAndShowsTheTweetPosted()
 	{

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// An Intention hole (issue 14), played as a player plays it: from the main menu to hole 1 of the Intention
+/// An Intention hole, played as a player plays it: from the main menu to hole 1 of the Intention
 /// course, Start, Low chosen, and a tap where the first pieces of the first row cross; the hole-complete screen
 /// shows what that tap implemented, the record reaches the server and the next sync shows the hole's score.
 /// </summary>

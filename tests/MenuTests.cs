@@ -7,7 +7,7 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// The menus after a sync (issue 9), run as the start command runs them: the player logs in through the
+/// The menus after a sync, run as the start command runs them: the player logs in through the
 /// log-in screen and each menu shows what the server stand-in's data says.
 /// </summary>
 public class MenuTests

@@ -3,7 +3,7 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// The program's start (issue 7), run as the start command runs it: a new player passes the preloader and sees
+/// The program's start, run as the start command runs it: a new player passes the preloader and sees
 /// the Welcome screen with the persistent menu; its buttons lead to the log-in screen and to the first
 /// walkthrough screen; quit ends the program.
 /// </summary>

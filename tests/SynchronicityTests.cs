@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// A Synchronicity hole (issue 13), played as a player plays it: from the main menu to hole 1 of the Synchronicity
+/// A Synchronicity hole, played as a player plays it: from the main menu to hole 1 of the Synchronicity
 /// course, Start, the tutorial, four lead-in ticks and a tap on each of the twelve beats (60 a minute), and the
 /// hole-complete screen; the record reaches the server and the next start's sync shows the hole's score. A second
 /// round tapped a quarter beat late scores nothing and its typical miss is late.

@@ -4,7 +4,7 @@ using Xunit;
 using static GameRun;
 
 /// <summary>
-/// The new player's walkthrough (issue 16), from the welcome screen with a new PlayerPrefs file and a fresh server:
+/// The new player's walkthrough, from the welcome screen with a new PlayerPrefs file and a fresh server:
 /// a new account, the questionnaire, the Attention walkthrough hole, its results against the walkthrough leaders,
 /// the Q-Handicap and the congratulations, then the new player's menu; and the intro's skip.
 /// </summary>
