@@ -159,11 +159,7 @@ public class Graph : MonoBehaviour {
 										} else {
 												normVals[count] = values[count];
 												}
-						if(min < 0) {
-								normVals[count] = (normVals[count] - min)/normalizeDiff;
-								} else {
-										normVals[count] = (normVals[count] - min)/normalizeDiff;
-										}
+						normVals[count] = (normVals[count] - min)/normalizeDiff;
 						}
 				return normVals;
 				}
