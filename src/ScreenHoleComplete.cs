@@ -261,7 +261,7 @@ public class ScreenHoleComplete : PoolScreen{
 	/// <summary>
 	/// Waits 1.67 s, then steps the counter every frame once 0.005 s have passed, in steps of 1.11,
 	/// then 0.11, then 0.01 as it nears the score. The step can pass the score, e.g. 2.00 goes 1.11
-	/// then 2.22, and the final text shows that counter, not the score. A score of 0 or below never
+	/// then 2.22, and the final text shows the score. A score of 0 or below never
 	/// ends above zero.
 	/// </summary>
 	public IEnumerator CountyUpHoleComplete(float score, MUIText text, string finalFormattingString = "N2"){
@@ -297,7 +297,7 @@ public class ScreenHoleComplete : PoolScreen{
 			yield return null;
 		}
 
-		text.SetUnlocalizedText(counter.ToString(finalFormattingString));
+		text.SetUnlocalizedText(score.ToString(finalFormattingString));
 	}
 
 	public void ReturnToMainMenu(){

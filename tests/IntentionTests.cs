@@ -50,8 +50,9 @@ public class IntentionTests
 			Assert.Contains("text_Accuracy: 96.67", shows[3]);
 			Assert.Contains("text_IntendedRisk: Low", shows[3]);
 			Assert.Contains("text_ImplementedRisk: Low", shows[3]);
-			// a match of the risk chosen scores its accuracy times the risk's share: Low pays a third
-			Assert.Contains("text_IntentionScore: 32.23", shows[3]);
+			// a match of the risk chosen scores its accuracy times the risk's share: Low pays a third, and the count-up
+			// ends on that score, not on the step past it (32.23)
+			Assert.Contains("text_IntentionScore: 32.22", shows[3]);
 
 			// the record uploaded and the hole's progress saved; the sync brings the hole's score back (the mean of
 			// none and this one)
