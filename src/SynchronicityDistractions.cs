@@ -16,6 +16,7 @@ public class SynchronicityDistractions : MonoBehaviour
     private float quietDuration;
 
     float totalDistractionDuration;
+    int numberOfDistractions;
     
     public void StartDistractionLoop(int holeNum, float roundLength)
     {
@@ -32,16 +33,17 @@ public class SynchronicityDistractions : MonoBehaviour
 		{		
 			Distractions[CurrentDistractionsID].RandomizeSounds();
 					
-			// The loop bound is re-read each pass, so decrementing it when the sum passes
-			// roundLength also shortens the loop. NumberOfDistractions is changed permanently for
-			// later calls.
-			for (int ii = 0; ii < Distractions[CurrentDistractionsID].NumberOfDistractions; ii++)
+			// The count is this round's own copy: the sound that brings the sum to roundLength and
+			// those after it are left out of the round and of the sum.
+			numberOfDistractions = Distractions[CurrentDistractionsID].NumberOfDistractions;
+			for (int ii = 0; ii < numberOfDistractions; ii++)
 			{				
 				totalDistractionDuration +=  soundControl.GameSounds[ Distractions[CurrentDistractionsID].SoundIDs[ ii ] ].length;
 
 				if (totalDistractionDuration >= roundLength)
 				{
-					Distractions[CurrentDistractionsID].NumberOfDistractions --;
+					totalDistractionDuration -= soundControl.GameSounds[ Distractions[CurrentDistractionsID].SoundIDs[ ii ] ].length;
+					numberOfDistractions = ii;
 				}
 			}
 
@@ -50,7 +52,7 @@ public class SynchronicityDistractions : MonoBehaviour
 			
 			//add in a spacing for each distraction
 			//the 1 second is to adjust for the ball drop 1 second delay which is a guess
-			distractionSoundDelay = (quietDuration / Distractions[CurrentDistractionsID].NumberOfDistractions) + 1 - 3;
+			distractionSoundDelay = (quietDuration / numberOfDistractions) + 1 - 3;
 
 			StartCoroutine(DistractionLoop());
 		}
@@ -59,7 +61,7 @@ public class SynchronicityDistractions : MonoBehaviour
     IEnumerator DistractionLoop()
     {
         //play distraction sounds
-        for ( int i = 0; i < Distractions[CurrentDistractionsID].NumberOfDistractions; i ++)
+        for ( int i = 0; i < numberOfDistractions; i ++)
         {          
 			
 			float volume;
@@ -76,7 +78,7 @@ public class SynchronicityDistractions : MonoBehaviour
 			StartCoroutine( soundControl.Play( Distractions[CurrentDistractionsID].SoundIDs[ i ], distractionSoundDelay, volume ) );
 
 			// After the first sound, each wait is the gap share plus this sound's length.
-			distractionSoundDelay = quietDuration / Distractions[CurrentDistractionsID].NumberOfDistractions;
+			distractionSoundDelay = quietDuration / numberOfDistractions;
 			distractionSoundDelay += soundControl.GameSounds[Distractions[CurrentDistractionsID].SoundIDs[i]].length;
 			
 			yield return new WaitForSeconds(distractionSoundDelay);
