@@ -90,12 +90,13 @@ public class MUIPreview : MonoBehaviour
         spawnedObject.transform.position = transform.position;
         spawnedObject.transform.rotation = transform.rotation;
 
-        spawnedObject.transform.parent = parent;
-
         if (inheritScale == true)
         {
             spawnedObject.transform.localScale = transform.localScale;
         }
+
+        // Parented after the scale is copied, as in Awake, so the scale is not applied on top of the parent's.
+        spawnedObject.transform.parent = parent;
 
         return spawnedObject.GetPoolObject<T>();
     }
