@@ -98,8 +98,8 @@ public class MUIProgressBar : MUIBase
 
 		isInitialized = true;
 
-		// The bar starts empty, while initialPct is not read here.
-		SetSize(0f);
+		// The bar starts at initialPct.
+		SetSize(initialPct);
 	}
 	
 	private void SetSize( float pct )
